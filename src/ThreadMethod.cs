@@ -1,0 +1,7 @@
+namespace LDProgrammer
+{
+    /// <summary>
+    /// Takes no arguments and returns nothing.
+    /// </summary>
+    internal delegate void ThreadMethodDelegate();
+}
