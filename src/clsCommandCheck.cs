@@ -39,8 +39,15 @@ namespace LDProgrammer
 
             Length_Err,
 
-            NumOfArg_Err
+            NumOfArg_Err,
 
+            Arg_NON = No_Err
+
+        }
+
+        public static class Result
+        {
+            public const Err_Type OK = Err_Type.No_Err;
         }
 
 

@@ -25,7 +25,10 @@ namespace LDProgrammer
             INV,
             MEP,
             INC,
-            DEC
+            DEC,
+            Null = Non,
+            NONE = Non,
+            ORF = LDI
         }
 
         public enum Type
