@@ -649,7 +649,7 @@ namespace LDProgrammer
         }
         public void Send(Byte[] bSend, String IpAddr, int nPort)
         {
-            IPEndPoint remoteEP = new IPEndPoint(IPAddress.Parse(IpAddr), nPort);
+            IPEndPoint remoteEP = new IPEndPoint(IPAddress.Parse(clsNetConfig.Broadcast(IpAddr)), nPort);
             try
             {
                 IPEndPoint ep = new IPEndPoint(IPAddress.Parse(IPAddr), nPort);
@@ -668,7 +668,7 @@ namespace LDProgrammer
         {
             try
             {
-                IPEndPoint remoteEP = new IPEndPoint(IPAddress.Parse(IpAddr), nPort);
+                IPEndPoint remoteEP = new IPEndPoint(IPAddress.Parse(clsNetConfig.Broadcast(IpAddr)), nPort);
                 // This needs a client from an earlier Start or Send; otherwise the exception is
                 // caught and only logged.
                 udpclient.Send(bSend, bSend.Length, remoteEP);
@@ -808,7 +808,7 @@ namespace LDProgrammer
 
             try {
 
-                IPAddress[] ips = System.Net.Dns.GetHostAddresses(System.Net.Dns.GetHostName());
+                IPAddress[] ips = clsNetConfig.LocalIPv4();
                 IEnumerable<IPAddress> ip4_ips = ips.Where(_ip => _ip.AddressFamily == AddressFamily.InterNetwork);
                 // The sender binds to the first IPv4 address of this host on port 40001. If that
                 // port is already bound, or the host has no IPv4 address, the catch returns false.
@@ -816,7 +816,7 @@ namespace LDProgrammer
                 {
                     // A 4-byte NMT frame: byte 0 is 3 (same value as CommandHeader.NMTCOMMAND_P),
                     // then the NMT code (1 reset, 2 start, 3 stop), then two zero bytes.
-                    client.Send(new byte[] { 3, (byte)nmt, 0, 0 }, 4, new IPEndPoint(send_ip, 40001));
+                    client.Send(new byte[] { 3, (byte)nmt, 0, 0 }, 4, new IPEndPoint(IPAddress.Parse(clsNetConfig.Broadcast(send_ip.ToString())), 40001));
                 } 
 
                 // True means only that the datagram was handed to the socket; no reply is awaited.

@@ -249,7 +249,7 @@ namespace LDProgrammer
         IPAddress LocalIP()
         {
             IPAddress ret;
-            IPAddress[] localIP = Dns.GetHostAddresses(Dns.GetHostName());
+            IPAddress[] localIP = clsNetConfig.LocalIPv4();
 
             // Index 1 of the host's address list is used when present, index 0 otherwise; which
             // adapter that is depends on the order the resolver returns.

@@ -509,7 +509,7 @@ namespace LDProgrammer
         private void backgroundWorker1_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
             // ホストコンピュータのIPリスト取得
-            IPAddress[] ip_list = Dns.GetHostAddresses(Dns.GetHostName());
+            IPAddress[] ip_list = clsNetConfig.LocalIPv4();
             // IPv4のみ抽出
             IEnumerable<IPAddress> ipV4_list = ip_list.Where(ip => ip.AddressFamily == System.Net.Sockets.AddressFamily.InterNetwork);
             if (ipV4_list.Any())

@@ -329,7 +329,7 @@ namespace LDProgrammer
         private void frmDiscovery_Load(object sender, EventArgs e) {
             this.Text = this.Text + " " + Application.ProductVersion;
 
-			IPAddress[] hosts = Dns.GetHostAddresses(Dns.GetHostName());
+			IPAddress[] hosts = clsNetConfig.LocalIPv4();
 
             // Only this host's IPv4 addresses are offered as the local address for the search.
             foreach (IPAddress addr in hosts) {
@@ -812,7 +812,7 @@ namespace LDProgrammer
             // F5 does the same refresh as button2. It lists the local addresses again and clears
             // all search results.
             if ( e.KeyCode == Keys.F5) {
-                IPAddress[] hosts = Dns.GetHostAddresses(Dns.GetHostName());
+                IPAddress[] hosts = clsNetConfig.LocalIPv4();
 
                 CNetworkState.node_list = new SortedList<string, List<int>>();
 
@@ -840,7 +840,7 @@ namespace LDProgrammer
         }
 
         private void button2_Click(object sender, EventArgs e) {
-            IPAddress[] hosts = Dns.GetHostAddresses(Dns.GetHostName());
+            IPAddress[] hosts = clsNetConfig.LocalIPv4();
 
             CNetworkState.node_list = new SortedList<string, List<int>>();
 

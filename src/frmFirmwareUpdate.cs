@@ -504,7 +504,7 @@ namespace LDProgrammer
         /// </summary>
         private void frmFirmwareUpdate_Load(object sender, EventArgs e)
         {
-            IPAddress[] adrList = Dns.GetHostAddresses(Dns.GetHostName());
+            IPAddress[] adrList = clsNetConfig.LocalIPv4();
             foreach (IPAddress address in adrList)
             {
                 if (address.AddressFamily == System.Net.Sockets.AddressFamily.InterNetwork)

@@ -54,7 +54,7 @@ namespace LDProgrammer
         private void frmMonitorStart_Load(object sender, EventArgs e)
         {
             //> PCのIPアドレスをプルダウンリストに追加
-            IPAddress[] hosts2 = Dns.GetHostAddresses(Dns.GetHostName()); //ホスト名
+            IPAddress[] hosts2 = clsNetConfig.LocalIPv4(); //ホスト名
 
             // v4だけダウンリストに代入
             IEnumerable<IPAddress> pcip = from ip in hosts2
@@ -189,6 +189,12 @@ namespace LDProgrammer
         {
             comboBox_ip.Items.Clear();
             //> PCのIPアドレスをプルダウンリストに追加
+            // App.config の LocalAddress があればそれだけ
+            if (clsNetConfig.LocalAddress != "")
+            {
+                comboBox_ip.Items.Add(clsNetConfig.LocalAddress);
+                return;
+            }
             NetworkInterface[] AllNetworks = NetworkInterface.GetAllNetworkInterfaces();
 
             foreach (NetworkInterface Network in AllNetworks)
