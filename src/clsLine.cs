@@ -436,7 +436,7 @@ namespace LDProgrammer
         /// Switches the global display to decimal and repaints every block with a mode at or above
         /// NONE.
         /// </summary>
-        private void dec_menu_Click(object sender, EventArgs e)
+        internal void dec_menu_Click(object sender, EventArgs e)
         {
             frmMain.hex_flag = false;
 
@@ -456,7 +456,7 @@ namespace LDProgrammer
         /// Switches the global display to hexadecimal and repaints the same set of blocks as
         /// dec_menu_Click.
         /// </summary>
-        private void hex_menu_Click(object sender, EventArgs e)
+        internal void hex_menu_Click(object sender, EventArgs e)
         {
             frmMain.hex_flag = true;
 

@@ -1,0 +1,515 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Runtime.Serialization.Formatters.Binary;
+using System.Windows.Forms;
+
+namespace LDProgrammer
+{
+    /// <summary>
+    /// メイン画面。An MDI container holding the logic tree and the editors of the open project.
+    /// </summary>
+    public partial class frmMain : Form, IMessageFilter
+    {
+        #region 共有設定
+        /// <summary>
+        /// 表示倍率 (0.5 - 1.25)
+        /// </summary>
+        public static double 倍率 = 1.0;
+        public static int FontSize_Main = 9;
+        public static int FontSize_Comment = 8;
+        /// <summary>
+        /// Always comment_flag ? 30 : 0.
+        /// </summary>
+        public static int comment_Hight = 0;
+        public static bool comment_flag;
+        public static bool hex_flag;
+        public static bool online_flag;
+        public static bool advanced_mode;
+        public static bool Control_flag;
+        public static bool Shift_flag;
+        /// <summary>
+        /// プロジェクトフォルダ
+        /// </summary>
+        public static string FilePass = "";
+        public static CUdpComm udp;
+        public static string Default_PC_Address;
+        public static bool play_auto;
+        public static bool play_mode;
+        public static bool recored_mode;
+        public static frmRecoed frmrecored;
+        #endregion
+
+        /// <summary>
+        /// プロジェクトファイル名 (in FilePass)
+        /// </summary>
+        public const string ProjectFile = "project.ldp";
+
+        public clsshare share = new clsshare();
+        public frmsearch frm_serach;
+
+        public frmMain()
+        {
+            InitializeComponent();
+            Application.AddMessageFilter(this);
+        }
+
+        #region 外部から呼ばれるメソッド
+        /// <summary>
+        /// アクティブなエディタにフォーカス
+        /// </summary>
+        public void Panel_Foucse()
+        {
+            frmLD f = this.ActiveMdiChild as frmLD;
+            if (f != null && f.panel != null)
+            {
+                f.Activate();
+                f.panel.Focus();
+            }
+        }
+
+        /// <summary>
+        /// デバイスリストを表示
+        /// </summary>
+        public void TreeViewClick(string name)
+        {
+            frmIOMonitor f = new frmIOMonitor(share.ld_list[name]);
+            f.MdiParent = this;
+            f.Show();
+        }
+
+        /// <summary>
+        /// ロジックツリーの再表示
+        /// </summary>
+        public void Tree_Reflesh()
+        {
+            treeView1.BeginUpdate();
+            treeView1.Nodes.Clear();
+            TreeNode root = treeView1.Nodes.Add("Logic");
+            foreach (string name in share.ld_list.Keys)
+            {
+                root.Nodes.Add(name, name);
+            }
+            root.Expand();
+            treeView1.EndUpdate();
+            this.Text = "LDProgrammer - " + FilePass;
+        }
+
+        /// <summary>
+        /// Brings a deserialized logic up to date: fields that an older stream lacks, and the
+        /// NonSerialized row list, get their current defaults.
+        /// </summary>
+        public void OldLogic_Addtional_Data(ref clsLDData ld)
+        {
+            clsLDData now = new clsLDData(ld.Name);
+            ld.Logic = new List<clsLine>();
+            ld.frmld = null;
+            Array.Resize(ref ld.Comment_X, now.Comment_X.Length);
+            Array.Resize(ref ld.Comment_Y, now.Comment_Y.Length);
+            Array.Resize(ref ld.Comment_D, now.Comment_D.Length);
+            Array.Resize(ref ld.Comment_M, now.Comment_M.Length);
+            Array.Resize(ref ld.Comment_T, now.Comment_T.Length);
+            Array.Resize(ref ld.Comment_C, now.Comment_C.Length);
+            Array.Resize(ref ld.Comment_PC, now.Comment_PC.Length);
+            Array.Resize(ref ld.Comment_S, now.Comment_S.Length);
+            Array.Resize(ref ld.Comment_SD, now.Comment_SD.Length);
+            ld.PG_Comment = ld.PG_Comment ?? now.PG_Comment;
+            ld.Logic_param = ld.Logic_param ?? now.Logic_param;
+            foreach (lien_parmeter line in ld.Logic_param)
+            {
+                for (int i = 0; i < line.lien_parm.Length; i++)
+                {
+                    line.lien_parm[i] = line.lien_parm[i] ?? new block_parm();
+                    line.lien_parm[i].label3 = line.lien_parm[i].label3 ?? "";
+                }
+            }
+        }
+
+        /// <summary>
+        /// モニタ停止。Also called by an editor that lost its connection.
+        /// </summary>
+        public void stopToolStripMenuItem1_Click(object sender, EventArgs e)
+        {
+            foreach (frmLD f in this.MdiChildren.OfType<frmLD>())
+            {
+                if (f.Get_Online_Mode())
+                {
+                    f.Monitor_Update_Stop();
+                }
+            }
+            online_flag = false;
+            Monitorclass.data_clear();
+        }
+
+        /// <summary>
+        /// 基本入力/拡張入力の切替 (F12)
+        /// </summary>
+        public void toolStripButton_basic_Click(object sender, EventArgs e)
+        {
+            advanced_mode = !advanced_mode;
+            toolStripButton_basic.Text = advanced_mode ? "Advanced" : "Basic";
+        }
+        #endregion
+
+        #region プロジェクト
+        /// <summary>
+        /// 新規プロジェクト。Closes the open logics and makes folder the project folder.
+        /// </summary>
+        public void New_Project(string folder)
+        {
+            Close_Editors();
+            share = new clsshare();
+            FilePass = folder;
+            Directory.CreateDirectory(Path.Combine(folder, "Logic"));
+            Tree_Reflesh();
+        }
+
+        /// <summary>
+        /// プロジェクトを開く。Reads the logics and the node list saved in folder.
+        /// </summary>
+        public void Open_Project(string folder)
+        {
+            New_Project(folder);
+            string file = Path.Combine(folder, ProjectFile);
+            if (File.Exists(file))
+            {
+                using (FileStream fs = new FileStream(file, FileMode.Open))
+                {
+                    share = (clsshare)new BinaryFormatter().Deserialize(fs);
+                }
+                foreach (string name in share.ld_list.Keys.ToList())
+                {
+                    clsLDData ld = share.ld_list[name];
+                    OldLogic_Addtional_Data(ref ld);
+                    share.ld_list[name] = ld;
+                }
+            }
+            Tree_Reflesh();
+        }
+
+        /// <summary>
+        /// プロジェクトの保存。The open editors' row numbers and comments are copied into the
+        /// logic first, as the editor does when it closes.
+        /// </summary>
+        public void Save_Project()
+        {
+            foreach (frmLD f in this.MdiChildren.OfType<frmLD>())
+            {
+                for (int i = 0; i < f.project.Count; i++)
+                {
+                    f.Logic_param[i].No = f.project[i].textbox_line.Text;
+                    f.Logic_param[i].comment = f.project[i].lbl_Line_Comment.Text;
+                }
+            }
+            using (FileStream fs = new FileStream(Path.Combine(FilePass, ProjectFile), FileMode.Create))
+            {
+                new BinaryFormatter().Serialize(fs, share);
+            }
+        }
+
+        private void Close_Editors()
+        {
+            foreach (Form f in this.MdiChildren)
+            {
+                f.Close();
+            }
+        }
+
+        /// <summary>
+        /// プロジェクトフォルダの選択
+        /// </summary>
+        private string Select_Folder()
+        {
+            using (FolderBrowserDialog dlg = new FolderBrowserDialog())
+            {
+                return dlg.ShowDialog(this) == DialogResult.OK ? dlg.SelectedPath : null;
+            }
+        }
+
+        private bool Project_Check()
+        {
+            if (FilePass == "")
+            {
+                MessageBox.Show("Create or open a project first.", "Error");
+                return false;
+            }
+            return true;
+        }
+        #endregion
+
+        #region ロジック
+        /// <summary>
+        /// 新規ロジック。frmInformation refuses a wrong or existing name.
+        /// </summary>
+        public void New_Logic()
+        {
+            clsLDData ld;
+            using (frmInformation f = new frmInformation())
+            {
+                if (f.ShowDialog(this) != DialogResult.OK)
+                {
+                    return;
+                }
+                ld = new clsLDData(f.logic_name);
+                ld.writer_name = f.writer_name;
+                ld.created_date = DateTime.Now;
+                share.ld_list.Add(ld.Name, ld);
+            }
+            Tree_Reflesh();
+            Open_Logic(ld.Name);
+        }
+
+        /// <summary>
+        /// ロジックをエディタで開く
+        /// </summary>
+        public frmLD Open_Logic(string name)
+        {
+            clsLDData ld = share.ld_list[name];
+            if (ld.frmld != null)
+            {
+                ld.frmld.Activate();
+                return ld.frmld;
+            }
+            frmLD f = new frmLD(name, share);
+            f.Name = name;
+            f.Text = name;
+            f.MdiParent = this;
+            f.KeyDown += f.frmLD_KeyDown;
+            if (ld.Logic_param.Count > 0)
+            {
+                foreach (lien_parmeter p in ld.Logic_param.ToList())
+                {
+                    f.Add_Line(p);
+                }
+            }
+            else
+            {
+                for (int i = 0; i < 10; i++)
+                {
+                    f.Add_Line();
+                }
+                f.Add_End_Line();
+            }
+            f.Copy_Parameter(null);
+            f.FormClosed += (s, e) =>
+            {
+                ld.frmld = null;
+                ld.Logic = new List<clsLine>();
+            };
+            f.Show();
+            f.FB_Reflesh();
+            return f;
+        }
+
+        /// <summary>
+        /// ビルド済みバイナリの取込み。A name that is already used is renamed through
+        /// frmInformation.
+        /// </summary>
+        public void Import_Binary(string path)
+        {
+            clsLDData ld = null;
+            using (clsNemonictoLD conv = new clsNemonictoLD())
+            {
+                conv.read(path, ref ld);
+            }
+            ld.created_date = DateTime.Now;
+            if (share.ld_list.ContainsKey(ld.Name))
+            {
+                using (frmInformation f = new frmInformation(ld.Name, ld.created_date, ld.build_date, ld.logic_size, ld.writer_name, true))
+                {
+                    if (f.ShowDialog(this) != DialogResult.OK)
+                    {
+                        return;
+                    }
+                    ld.Name = f.logic_name;
+                }
+            }
+            share.ld_list.Add(ld.Name, ld);
+            Tree_Reflesh();
+        }
+
+        private string Selected_Logic()
+        {
+            TreeNode node = treeView1.SelectedNode;
+            if (node != null && node.Parent != null)
+            {
+                return node.Text;
+            }
+            frmLD f = this.ActiveMdiChild as frmLD;
+            return f == null ? null : f.Text;
+        }
+
+        private void treeView1_NodeMouseDoubleClick(object sender, TreeNodeMouseClickEventArgs e)
+        {
+            if (e.Node.Parent != null)
+            {
+                Open_Logic(e.Node.Text);
+            }
+        }
+        #endregion
+
+        #region メニュー
+        private void newProjectToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            string folder = Select_Folder();
+            if (folder != null)
+            {
+                New_Project(folder);
+            }
+        }
+
+        private void openProjectToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            string folder = Select_Folder();
+            if (folder != null)
+            {
+                Open_Project(folder);
+            }
+        }
+
+        private void saveToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            if (Project_Check())
+            {
+                Save_Project();
+            }
+        }
+
+        private void newLogicToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            if (Project_Check())
+            {
+                New_Logic();
+            }
+        }
+
+        private void propertiesToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            string name = Selected_Logic();
+            if (name == null)
+            {
+                return;
+            }
+            clsLDData ld = share.ld_list[name];
+            using (frmInformation f = new frmInformation(ld.Name, ld.created_date, ld.build_date, ld.logic_size, ld.writer_name))
+            {
+                f.ShowDialog(this);
+            }
+        }
+
+        private void importToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            if (!Project_Check())
+            {
+                return;
+            }
+            using (OpenFileDialog dlg = new OpenFileDialog())
+            {
+                dlg.Filter = "Logic binary|*.bin";
+                dlg.InitialDirectory = Path.Combine(FilePass, "Logic");
+                if (dlg.ShowDialog(this) == DialogResult.OK)
+                {
+                    Import_Binary(dlg.FileName);
+                }
+            }
+        }
+
+        private void binaryToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            string name = Selected_Logic();
+            string file = FilePass + "\\Logic\\" + name + ".bin";
+            if (name != null && File.Exists(file))
+            {
+                new frmDebugbinary(File.ReadAllBytes(file)).Show(this);
+            }
+        }
+
+        private void printToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            (this.ActiveMdiChild as frmLD)?.Print();
+        }
+
+        private void printPreviewToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            (this.ActiveMdiChild as frmLD)?.PrintPreview();
+        }
+
+        private void pageSetupToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            (this.ActiveMdiChild as frmLD)?.PrintSetup();
+        }
+
+        private void exitToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            this.Close();
+        }
+
+        private void UndotoolStripButton_Click(object sender, EventArgs e)
+        {
+            (this.ActiveMdiChild as frmLD)?.Undo();
+        }
+
+        /// <summary>
+        /// デバイスコメント表示の切替
+        /// </summary>
+        private void commentToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            comment_flag = !comment_flag;
+            comment_Hight = comment_flag ? 30 : 0;
+            commentToolStripMenuItem.Checked = comment_flag;
+            foreach (frmLD f in this.MdiChildren.OfType<frmLD>())
+            {
+                f.FB_Reflesh();
+            }
+        }
+
+        /// <summary>
+        /// 16進/10進表示の切替 (the editor's own dec/hex handlers)
+        /// </summary>
+        private void hexToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            frmLD f = this.ActiveMdiChild as frmLD;
+            if (f == null)
+            {
+                hex_flag = sender == hexToolStripMenuItem;
+            }
+            else if (sender == hexToolStripMenuItem)
+            {
+                f.project[0].hex_menu_Click(sender, e);
+            }
+            else
+            {
+                f.project[0].dec_menu_Click(sender, e);
+            }
+            hexToolStripMenuItem.Checked = hex_flag;
+            decToolStripMenuItem.Checked = !hex_flag;
+        }
+
+        private void frmMain_MdiChildActivate(object sender, EventArgs e)
+        {
+            UndotoolStripButton.Enabled = this.ActiveMdiChild is frmLD;
+        }
+
+        /// <summary>
+        /// マウスホイールはアクティブなエディタへ (Ctrl+wheel zooms).
+        /// </summary>
+        public bool PreFilterMessage(ref Message m)
+        {
+            const int WM_MOUSEWHEEL = 0x020A;
+            frmLD f = this.ActiveMdiChild as frmLD;
+            if (m.Msg == WM_MOUSEWHEEL && f != null && f.panel != null)
+            {
+                f.FormScroll((short)((long)m.WParam >> 16));
+                return Control.ModifierKeys == Keys.Control;
+            }
+            return false;
+        }
+
+        private void frmMain_FormClosed(object sender, FormClosedEventArgs e)
+        {
+            Application.RemoveMessageFilter(this);
+        }
+        #endregion
+    }
+}
