@@ -356,6 +356,24 @@ namespace LDProgrammer
             }
         }
 
+        //--------------------------------
+        //ロジックファイルのアップロード (clsftp_win32.Uploade と同じ呼び方)
+        //--------------------------------
+        /// <summary>
+        /// Logs in as _user with an empty password and stores file under the remote name "logic".
+        /// A missing local file is a failure with no transfer.
+        /// </summary>
+        public bool Uploade(string _ip_address, string _user, string file)
+        {
+            if (!File.Exists(file) || !login(_ip_address, _user, ""))
+            {
+                return false;
+            }
+            bool result = UploadFile(file, "logic");
+            Disconnect();
+            return result;
+        }
+
         // サーバにデータ送信
         void SendFromLocal(ref Socket socket)
         {

@@ -364,7 +364,7 @@ namespace LDProgrammer
                     // The lower neighbour's logic is uploaded as "user1" and the upper neighbour's
                     // as "user2", from FilePass\logic\<LogicName>.bin. A LogicName of "" or "NA"
                     // means no file, so the node's logic for that side is removed instead.
-                    clsftp_win32 ftp = new clsftp_win32();
+                    clsftp ftp = new clsftp();
                     if (flag)
                     {
                         if (networkLib.ContainsKey(downipadd))

@@ -94,7 +94,7 @@ namespace LDProgrammer
             this.saveToolStripMenuItem2.Name = "saveToolStripMenuItem2";
             this.saveToolStripMenuItem2.Size = new System.Drawing.Size(49, 22);
             this.saveToolStripMenuItem2.Text = "Save";
-            this.saveToolStripMenuItem2.Click += new System.EventHandler(this.saveToolStripMenuItem1_Click);
+            this.saveToolStripMenuItem2.Click += new System.EventHandler(this.saveToolStripMenuItem_Click);
             // 
             // statusStrip1
             // 
