@@ -52,7 +52,6 @@ namespace LDProgrammer
                 MessageBox.Show("Write Failed", "Error");
                 return;
             }
-            MessageBox.Show("Completed.");
             this.DialogResult = DialogResult.OK;
             this.Close();
         }

@@ -22,6 +22,8 @@ namespace LDProgrammer.Tests
         public static readonly List<string> Messages = new List<string>();
         static readonly List<KeyValuePair<Type, Action<Form>>> answers = new List<KeyValuePair<Type, Action<Form>>>();
         static readonly HashSet<Form> answered = new HashSet<Form>();
+        static readonly Queue<KeyValuePair<DialogResult, Action>> replies = new Queue<KeyValuePair<DialogResult, Action>>();
+        static readonly Queue<string> save_names = new Queue<string>();
         const BindingFlags Any = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static;
 
         static Ui()
@@ -77,6 +79,29 @@ namespace LDProgrammer.Tests
             }
         }
 
+        /// <summary>
+        /// Queues the button (Yes, OK, ...) that answers the next message box, and what runs on the
+        /// UI thread just before it; a message box with none queued is only closed.
+        /// </summary>
+        public static void Reply(DialogResult button, Action before = null)
+        {
+            lock (replies)
+            {
+                replies.Enqueue(new KeyValuePair<DialogResult, Action>(button, before));
+            }
+        }
+
+        /// <summary>
+        /// Queues the file name that the next file dialog returns with OK.
+        /// </summary>
+        public static void Save_As(string path)
+        {
+            lock (save_names)
+            {
+                save_names.Enqueue(path);
+            }
+        }
+
         static void Answer_Dialogs(object sender, EventArgs e)
         {
             foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
@@ -89,6 +114,30 @@ namespace LDProgrammer.Tests
                 {
                     answered.Add(f);
                     Messages.Add(string.Join(" ", f.Controls.Cast<Control>().Select(c => c.Text)) + " " + Get(f, "msgbox_text"));
+                    KeyValuePair<DialogResult, Action> reply = new KeyValuePair<DialogResult, Action>(DialogResult.None, null);
+                    lock (replies)
+                    {
+                        if (replies.Count > 0) reply = replies.Dequeue();
+                    }
+                    if (reply.Value != null) reply.Value();
+                    if (reply.Key != DialogResult.None) f.DialogResult = reply.Key;
+                    f.Close();
+                    continue;
+                }
+                FileDialog fd = Get(f, "owner") as FileDialog;
+                if (fd != null)
+                {
+                    string name = null;
+                    lock (save_names)
+                    {
+                        if (save_names.Count > 0) name = save_names.Dequeue();
+                    }
+                    answered.Add(f);
+                    fd.FileName = name ?? "";
+                    // Mono's dialog takes any close for Cancel unless this is set.
+                    FieldInfo end = typeof(FileDialog).GetField("disable_form_closed_event", Any);
+                    if (end != null && name != null) end.SetValue(fd, true);
+                    f.DialogResult = name != null ? DialogResult.OK : DialogResult.Cancel;
                     f.Close();
                     continue;
                 }
