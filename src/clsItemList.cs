@@ -454,21 +454,24 @@ namespace LDProgrammer
                 case 0x07:                              //MEP
                     temp = Func.MEP;
                     break;
-                case 0x10:                              //INV
+                case 0x05:                              //INV
                     temp = Func.INV;
                     break;
-                case 0x11:                              //LBL
+                case 0x06:                              //LBL
                     temp = Func.LBL;
                     break;
 
-                case 0x80:                              //OUT
+                case 0x81:                              //OUT
                     temp = Func.OUT;
                     break;
-                case 0x81:                              //JMP
+                case 0x80:                              //JMP
                     temp = Func.JMP;
                     break;
-                case 0x82:                              //RST
+                case 0x83:                              //RST
                     temp = Func.RST;
+                    break;
+                case 0x87:                              //SET
+                    temp = Func.SET;
                     break;
 
                 case 0x90:                              //INC

@@ -362,7 +362,7 @@ namespace LDProgrammer
                     backgroundWorker1.ReportProgress(50);
 
                     // The lower neighbour's logic is uploaded as "user1" and the upper neighbour's
-                    // as "user2", from FilePass\logic\<LogicName>.bin. A LogicName of "" or "NA"
+                    // as "user2", from FilePass\Logic\<LogicName>.bin. A LogicName of "" or "NA"
                     // means no file, so the node's logic for that side is removed instead.
                     clsftp_win32 ftp = new clsftp_win32();
                     if (flag)
@@ -372,7 +372,7 @@ namespace LDProgrammer
                             string file_path = networkLib[downipadd].LogicName;
                             if (file_path != "" && file_path != "NA")
                             {
-                                flag = ftp.Uploade(ipadd, "user1", frmMain.FilePass + @"\logic\" + file_path + ".bin");
+                                flag = ftp.Uploade(ipadd, "user1", frmMain.FilePass + @"\Logic\" + file_path + ".bin");
                                 if (flag)
                                 {
                                     tcp_com.Connect();
@@ -415,7 +415,7 @@ namespace LDProgrammer
                             {
                                 // One-second pause between the two uploads to the same node.
                                 Thread.Sleep(1000);
-                                flag = ftp.Uploade(ipadd, "user2", frmMain.FilePass + @"\logic\" + file_path + ".bin");
+                                flag = ftp.Uploade(ipadd, "user2", frmMain.FilePass + @"\Logic\" + file_path + ".bin");
                                 if (flag)
                                 {
                                     tcp_com.Connect();

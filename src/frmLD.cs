@@ -2167,7 +2167,7 @@ namespace LDProgrammer
                             // disk; disposing it again at the end of the using block is harmless.
                             fs.Close();
 
-                            clsZip.ZipCompression(frmMain.FilePass + "\\Logic\\backup\\temp", frmMain.FilePass + "\\logic\\backup\\" + this.Name);
+                            clsZip.ZipCompression(frmMain.FilePass + "\\Logic\\backup\\temp", frmMain.FilePass + "\\Logic\\backup\\" + this.Name);
                         }
                     }
                 }
@@ -3776,18 +3776,19 @@ namespace LDProgrammer
             // closed.
             this.panel = null;
             //プロジェクトのDispose
-            Invoke(new Action(() =>
+            // FormClosed runs on the UI thread, and the form's handle may already be gone, so the
+            // delegate is run directly rather than through Invoke.
+            new Action(() =>
             {
                 // Dispose開始
                 for (int i = this.project.Count() - 1; i >= 0; i--)
                 {
-                    // Invoke from the UI thread runs this delegate synchronously, and the rows are
-                    // disposed from the end.
+                    // The rows are disposed from the end.
                     project[i].Dispose();
                 }
                 // projectのインスタンスを破棄
                 this.project = null;
-            }));
+            }).Invoke();
             Console.WriteLine("ロジェクトDispose終了メモリ使用量：" + GC.GetTotalMemory(false).ToString());
         }
 

@@ -336,7 +336,7 @@ namespace LDProgrammer
                 MessageBox.Show("There is no logic that can be loaded.", ip_propaty);
                 return;
             }
-            Logic_name_back = frmMain.FilePass + "\\logic\\" + Logic_name;
+            Logic_name_back = frmMain.FilePass + "\\Logic\\" + Logic_name;
             if (Logic_name != file_name || Build_time != Build_time_back)
             {
                 if (DialogResult.OK == MessageBox.Show("Logic\n" + "  Logic name : " + Logic_name + "\n  Build time : " + Build_time + "\n"
@@ -346,7 +346,7 @@ namespace LDProgrammer
                                         , MessageBoxButtons.OKCancel, MessageBoxIcon.Question))
                 {
                     Logic_name = file_name;
-                    Logic_name_back = frmMain.FilePass + "\\logic\\" + Logic_name;
+                    Logic_name_back = frmMain.FilePass + "\\Logic\\" + Logic_name;
  
                 }
                 else

@@ -1,66 +1,352 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Runtime.Serialization.Formatters.Binary;
 using System.Windows.Forms;
 using Xunit;
 
 namespace LDProgrammer.Tests
 {
+    /// <summary>
+    /// The offline jobs: project, logic, drawing, comments, editing, build, search and save, each
+    /// through the main window and the editor as the program joins them.
+    /// </summary>
     public class EditorTests
     {
         /// <summary>
-        /// A new project with one new logic, opened in its editor as the main window opens it.
+        /// A new project with one new logic, opened in its editor by File > New Logic.
         /// </summary>
         internal static frmLD New_Logic(string name)
         {
             string dir = Ui.NewFolder();
             Ui.Run(() => Ui.App.New_Project(dir));
-            Ui.Answer<frmInformation>(f =>
-            {
-                DataGridView grid = Ui.Get<DataGridView>(f, "dataGrid_Info");
-                grid[1, 0].Value = name;
-                grid[1, 1].Value = "tester";
-                Ui.Click(f, "button_ok_Click");
-            });
+            Ui.Answer<frmInformation>(f => Information_OK(f, name));
             Ui.Run(() => Ui.Click(Ui.App, "newLogicToolStripMenuItem_Click"));
             return Ui.Run(() => Ui.App.share.ld_list[name].frmld);
+        }
+
+        static void Information_OK(frmInformation f, string name)
+        {
+            DataGridView grid = Ui.Get<DataGridView>(f, "dataGrid_Info");
+            grid[1, 0].Value = name;
+            grid[1, 1].Value = "tester";
+            Ui.Click(f, "button_ok_Click");
         }
 
         /// <summary>
         /// Enter on the selected cell, then the operands typed into frmCommandInput.
         /// </summary>
-        internal static void Input(frmLD f, string func, string arg1, string arg2 = "")
+        internal static void Input(frmLD f, string func, string arg1, string arg2 = "", string comment = null)
         {
             Ui.Answer<frmCommandInput>(c =>
             {
                 if (func != null) Ui.Get<ComboBox>(c, "comboBox_Func").Text = func;
                 Ui.Get<TextBox>(c, "textBox_Arg1").Text = arg1;
                 Ui.Get<TextBox>(c, "textBox_Arg2").Text = arg2;
+                if (comment != null)
+                {
+                    DataGridView grid = Ui.Get<DataGridView>(c, "dataGridView1");
+                    Ui.Get<ComboBox>(c, "comboBox_Format").Text = arg1.Substring(0, 1);
+                    int address = Convert.ToInt32(arg1.Substring(1));
+                    grid[2, address].Value = comment;
+                    Ui.Call(c, "dataGridView1_CellEndEdit", grid, new DataGridViewCellEventArgs(2, address));
+                }
                 Ui.Click(c, "button1_Click");
             });
-            CBlock b = Ui.Run(() => Ui.Get<CBlock>(f, "now_select_block"));
+            CBlock b = Selected(f);
             Ui.Key(f, Keys.Return);
-            Assert.True(Ui.Wait(() => b.label == arg1), "entry of " + arg1 + " " + string.Join("|", Ui.Messages));
+            Assert.True(Ui.Wait(() => b.label == arg1), "entry of " + arg1 + ": " + string.Join("|", Ui.Messages));
         }
 
-        [Fact]
-        public void Draw_Build()
+        /// <summary>
+        /// The same through advanced mode: one mnemonic line in frmAdvanceMode.
+        /// </summary>
+        static void Advanced(frmLD f, string line)
         {
-            frmLD f = New_Logic("MAIN");
-            Ui.Key(f, Keys.F5);
-            Input(f, null, "X0");
-            for (int i = 1; i < 9; i++)
+            Ui.Answer<frmAdvanceMode>(a =>
+            {
+                Ui.Get<TextBox>(a, "textBox1").Text = line;
+                Ui.Call(a, "frmAdvanceMode_KeyDown", a, new KeyEventArgs(Keys.Return));
+            });
+            CBlock b = Selected(f);
+            Ui.Key(f, Keys.Return);
+            Assert.True(Ui.Wait(() => b.label == line.Split(' ')[1]), "entry of " + line + ": " + string.Join("|", Ui.Messages));
+        }
+
+        static CBlock Selected(frmLD f)
+        {
+            return Ui.Run(() => Ui.Get<CBlock>(f, "now_select_block"));
+        }
+
+        static CBlock Cell(frmLD f, int row, int col)
+        {
+            return Ui.Run(() => f.project[row].block_list[col]);
+        }
+
+        static void Line_To_Out(frmLD f)
+        {
+            while (Selected(f).Colum < 9)
             {
                 Ui.Key(f, Keys.F11);
                 Ui.Key(f, Keys.Right);
             }
+        }
+
+        static void Home(frmLD f)
+        {
+            while (Selected(f).Colum > 0)
+            {
+                Ui.Key(f, Keys.Left);
+            }
+        }
+
+        /// <summary>
+        /// LD X0 -> OUT Y0 on the first row.
+        /// </summary>
+        internal static void Simple_Rung(frmLD f)
+        {
+            Ui.Key(f, Keys.F5);
+            Input(f, null, "X0");
+            Line_To_Out(f);
             Ui.Key(f, Keys.F9);
             Input(f, null, "Y0");
+        }
+
+        static string Logic_Dir()
+        {
+            return Path.Combine(frmMain.FilePass, "Logic");
+        }
+
+        [Fact]
+        public void Start_New_Logic_Properties()
+        {
+            Assert.True(Ui.Run(() => Ui.App.Visible && Ui.App.IsMdiContainer));
+            frmLD f = New_Logic("MAIN");
+            Assert.True(Directory.Exists(Logic_Dir()));
+            Assert.Equal("MAIN", Ui.Run(() => f.Text));
+
+            // A duplicate and then an invalid name are refused by frmInformation.
+            Ui.Messages.Clear();
+            Ui.Answer<frmInformation>(i =>
+            {
+                Information_OK(i, "MAIN");
+                Information_OK(i, "BAD NAME");
+                Ui.Click(i, "button_cancel_Click");
+            });
+            Ui.Run(() => Ui.Click(Ui.App, "newLogicToolStripMenuItem_Click"));
+            Assert.Contains(Ui.Messages, m => m.Contains("already exsits"));
+            Assert.Contains(Ui.Messages, m => m.Contains("Invalid name."));
+            Assert.Equal(new[] { "MAIN" }, Ui.Run(() => Ui.App.share.ld_list.Keys.ToArray()));
+
+            string shown = null;
+            Ui.Answer<frmInformation>(i =>
+            {
+                DataGridView grid = Ui.Get<DataGridView>(i, "dataGrid_Info");
+                shown = grid[1, 0].Value + "/" + grid[1, 1].Value + "/" + grid[1, 4].Value;
+                Ui.Click(i, "button_cancel_Click");
+            });
+            Ui.Run(() => Ui.Click(Ui.App, "propertiesToolStripMenuItem_Click"));
+            Assert.Equal("MAIN/tester/-", shown);
+        }
+
+        [Fact]
+        public void Draw_And_Build()
+        {
+            frmLD f = New_Logic("MAIN");
+            // Row 0: LD X0, LDI X1, LDP X2, LDF X3 -> OUT Y0; row 1: an OR branch M0 under X0.
+            Ui.Key(f, Keys.F5); Input(f, null, "X0");
+            Ui.Key(f, Keys.F6); Input(f, null, "X1");
+            Ui.Key(f, Keys.F7); Input(f, null, "X2");
+            Ui.Key(f, Keys.F8); Input(f, null, "X3");
+            Line_To_Out(f);
+            Ui.Key(f, Keys.F9); Input(f, null, "Y0");
+            Ui.Key(f, Keys.Down); Home(f);
+            Ui.Key(f, Keys.F5 | Keys.Shift); Input(f, null, "M0");
+            // Row 2: an FB compare and an FB action.
+            Ui.Key(f, Keys.Down); Home(f);
+            Ui.Key(f, Keys.F10); Input(f, "GT (>)", "D10", "K5");
+            Line_To_Out(f);
+            Ui.Key(f, Keys.F10); Input(f, "MOV", "K1", "D20");
+            // Row 3 through advanced mode (F12).
+            Ui.Key(f, Keys.F12);
+            Ui.Key(f, Keys.Down); Home(f);
+            Advanced(f, "LD X4");
+            Line_To_Out(f);
+            Advanced(f, "OUT Y1");
+            Ui.Key(f, Keys.F12);
+
             Ui.Key(f, Keys.F4);
-            string bin = Path.Combine(frmMain.FilePass, "Logic", "MAIN.bin");
-            Console.WriteLine(string.Join("|", Ui.Messages));
-            Assert.True(File.Exists(bin));
-            Console.WriteLine(BitConverter.ToString(File.ReadAllBytes(bin)));
+            Assert.Equal(new[] { "LD X0", "OR M0", "ANDI X1", "ANDP X2", "ANDF X3", "OUT Y0", "END_LINE", "GT (>) D10 K5", "MOV K1 D20", "END_LINE", "LD X4", "OUT Y1", "END_LINE", "END" },
+                File.ReadAllLines(Path.Combine(Logic_Dir(), "temp")).Select(l => l.Trim()).ToArray());
+
+            byte[] bin = File.ReadAllBytes(Path.Combine(Logic_Dir(), "MAIN.bin"));
+            Assert.Equal(32 + 14 * 6, bin.Length);
+            Assert.Equal(50, bin[4]);
+            Assert.Equal((byte)bin.Skip(32).Sum(b => b), bin[5]);
+            Assert.Equal(14, (bin[6] << 8) + bin[7]);
+            Assert.Equal("MAIN", System.Text.Encoding.ASCII.GetString(bin, 8, 24).Trim());
+            Assert.Equal(new byte[] { 0x01, 0x00, 0x00, 0x00, 0x00, 0x00 }, bin.Skip(32).Take(6).ToArray());
+            Assert.Equal(32 + 14 * 6, Ui.Run(() => Ui.App.share.ld_list["MAIN"].logic_size));
+
+            // The backup zip holds the serialized logic.
+            string zip = Path.Combine(Logic_Dir(), "backup", "MAIN");
+            string tmp = Path.GetTempFileName();
+            Assert.True(clsZip.Decompression(zip, tmp, ""));
+            using (FileStream fs = File.OpenRead(tmp))
+            {
+                clsLDData ld = (clsLDData)new BinaryFormatter().Deserialize(fs);
+                Assert.Equal("X0", ld.Logic_param[0].lien_parm[0].label);
+            }
+        }
+
+        [Fact]
+        public void Build_Error_Is_Listed_And_Selected()
+        {
+            frmLD f = New_Logic("MAIN");
+            Simple_Rung(f);
+            // A contact with no device on row 1.
+            Ui.Key(f, Keys.Down); Home(f);
+            Ui.Key(f, Keys.F5);
+            Ui.Key(f, Keys.Up);
+            Ui.Key(f, Keys.F4);
+            Assert.False(File.Exists(Path.Combine(Logic_Dir(), "MAIN.bin")));
+            frmBuildResult result = Ui.Run(() => Ui.Get<frmBuildResult>(f, "frmbuild"));
+            ListView list = Ui.Get<ListView>(result, "listView1");
+            // The contact's cell and the rest of its unfinished rung are listed.
+            CBlock error = Cell(f, 1, 0);
+            ListViewItem item = Ui.Run(() => list.Items.Cast<ListViewItem>().Single(i => i.Tag == error));
+            Assert.Equal("LD", Ui.Run(() => item.SubItems[2].Text));
+            Assert.True(Ui.Run(() => error.error_flag && !error.click_flag));
+            Assert.False(Ui.Run(() => list.Items.Cast<ListViewItem>().Any(i => ((CBlock)i.Tag).Row == 0)));
+            Ui.Run(() =>
+            {
+                item.Selected = true;
+                Ui.Call(result, "listView1_Click", list, EventArgs.Empty);
+            });
+            Assert.True(Ui.Run(() => error.click_flag && !Cell(f, 0, 0).click_flag));
+        }
+
+        [Fact]
+        public void Device_And_Rung_Comments()
+        {
+            frmLD f = New_Logic("MAIN");
+            Ui.Key(f, Keys.F5);
+            Input(f, null, "X0", comment: "start switch");
+            Assert.Equal("start switch", Ui.Run(() => Ui.App.share.ld_list["MAIN"].Comment_X[0]));
+
+            // View > Device Comment makes room for the comments in every cell.
+            int height = Ui.Run(() => Cell(f, 0, 0).Height);
+            Ui.Run(() => Ui.Click(Ui.App, "commentToolStripMenuItem_Click"));
+            Assert.Equal(30, frmMain.comment_Hight);
+            Assert.Equal(height + 30, Ui.Run(() => Cell(f, 0, 0).Height));
+            Ui.Run(() => Ui.Click(Ui.App, "commentToolStripMenuItem_Click"));
+            Assert.Equal(0, frmMain.comment_Hight);
+
+            Label label = Ui.Run(() => f.project[0].lbl_Line_Comment);
+            Ui.Answer<frmInputComment>(c =>
+            {
+                Ui.Get<TextBox>(c, "textBox_Comment").Text = "motor start";
+                Ui.Click(c, "button_OK_Click");
+            });
+            Ui.Run(() => Ui.Call(f, "lbl_Line_Comment_DoubleClick", label, EventArgs.Empty));
+            Assert.Equal("motor start", Ui.Run(() => label.Text));
+        }
+
+        [Fact]
+        public void Rows_Cells_And_Undo()
+        {
+            frmLD f = New_Logic("MAIN");
+            Ui.Key(f, Keys.F5); Input(f, null, "X0");
+            Ui.Key(f, Keys.Left);
+            Ui.Key(f, Keys.C | Keys.Control);
+            Ui.Key(f, Keys.Down);
+            Ui.Key(f, Keys.V | Keys.Control);
+            Assert.Equal("X0", Cell(f, 1, 0).label);
+            Ui.Key(f, Keys.Delete);
+            Assert.Equal(clsItemList.Func.Non, Cell(f, 1, 0).mode);
+            Ui.Run(() => Ui.Click(Ui.App, "UndotoolStripButton_Click"));
+            Assert.Equal("X0", Cell(f, 1, 0).label);
+
+            int rows = Ui.Run(() => f.project.Count);
+            Ui.Key(f, Keys.Up);
+            Ui.Key(f, Keys.Insert | Keys.Shift);
+            Assert.Equal(rows + 1, Ui.Run(() => f.project.Count));
+            Assert.Equal("X0", Cell(f, 1, 0).label);
+            Ui.Key(f, Keys.Delete | Keys.Shift);
+            Assert.Equal(rows, Ui.Run(() => f.project.Count));
+            Assert.Equal("X0", Cell(f, 0, 0).label);
+
+            Ui.Key(f, Keys.X | Keys.Control);
+            Assert.Equal(clsItemList.Func.Non, Cell(f, 0, 0).mode);
+            Ui.Key(f, Keys.Z | Keys.Control);
+            Assert.Equal("X0", Cell(f, 0, 0).label);
+        }
+
+        [Fact]
+        public void Search_Wheel_Hex_Preview()
+        {
+            frmLD f = New_Logic("MAIN");
+            Simple_Rung(f);
+            Ui.Key(f, Keys.Left);
+            Ui.Key(f, Keys.F | Keys.Control);
+            frmsearch s = Ui.Run(() => Ui.App.frm_serach);
+            Assert.True(frmsearch.show_flag);
+            Assert.True(Ui.Run(() => s.Find("y0")));
+            Assert.True(Ui.Run(() => Cell(f, 0, 9).click_flag && !Cell(f, 0, 8).click_flag));
+            Ui.Run(() => s.Close());
+            Assert.False(frmsearch.show_flag);
+
+            // The main window hands the mouse wheel to the active editor.
+            Message wheel = Message.Create(f.Handle, 0x020A, (IntPtr)(-120 << 16), IntPtr.Zero);
+            Ui.Run(() => Ui.App.PreFilterMessage(ref wheel));
+            Assert.Equal(260, Ui.Run(() => f.panel.VerticalScroll.Minimum));
+
+            Ui.Run(() => Ui.Call(Ui.App, "hexToolStripMenuItem_Click", Ui.Get(Ui.App, "hexToolStripMenuItem"), EventArgs.Empty));
+            Assert.True(frmMain.hex_flag);
+            Ui.Run(() => Ui.Call(Ui.App, "hexToolStripMenuItem_Click", Ui.Get(Ui.App, "decToolStripMenuItem"), EventArgs.Empty));
+            Assert.False(frmMain.hex_flag);
+
+            int pages = 0;
+            Ui.Answer<PrintPreviewDialog>(d =>
+            {
+                pages = d.PrintPreviewControl.Document == null ? -1 : 1;
+                d.Close();
+            });
+            Ui.Messages.Clear();
+            Ui.Run(() => Ui.Click(Ui.App, "printPreviewToolStripMenuItem_Click"));
+            Assert.Equal(1, pages);
+            Assert.Empty(Ui.Messages);
+        }
+
+        [Fact]
+        public void Save_Reopen_Import()
+        {
+            frmLD f = New_Logic("MAIN");
+            Simple_Rung(f);
+            Ui.Run(() => Ui.App.share.ld_list["MAIN"].Comment_Y[0] = "lamp");
+            Ui.Run(() => f.project[0].lbl_Line_Comment.Text = "first rung");
+            Ui.Key(f, Keys.F4);
+            string folder = frmMain.FilePass;
+            Ui.Run(() => Ui.Click(Ui.App, "saveToolStripMenuItem_Click"));
+            Ui.Run(() => f.Close());
+
+            Ui.Run(() => Ui.App.Open_Project(folder));
+            frmLD g = Ui.Run(() => Ui.App.Open_Logic("MAIN"));
+            Assert.NotSame(f, g);
+            Assert.Equal("X0", Cell(g, 0, 0).label);
+            Assert.Equal(clsItemList.Func.OUT, Cell(g, 0, 9).mode);
+            Assert.Equal("Y0", Cell(g, 0, 9).label);
+            Assert.Equal("first rung", Ui.Run(() => g.project[0].lbl_Line_Comment.Text));
+            Assert.Equal("lamp", Ui.Run(() => Ui.App.share.ld_list["MAIN"].Comment_Y[0]));
+
+            // Import of the built binary: the name is taken, so it is renamed.
+            Ui.Answer<frmInformation>(i => Information_OK(i, "IMPORTED"));
+            Ui.Run(() => Ui.App.Import_Binary(Path.Combine(folder, "Logic", "MAIN.bin")));
+            block_parm[] row = Ui.Run(() => Ui.App.share.ld_list["IMPORTED"].Logic_param[0].lien_parm);
+            Assert.Equal("X0", row[0].label);
+            Assert.Equal(clsItemList.Func.LD, row[0].mode);
+            Assert.Equal("Y0", row[9].label);
+            Assert.Equal(clsItemList.Func.OUT, row[9].mode);
         }
     }
 }
