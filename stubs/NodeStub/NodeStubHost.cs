@@ -100,7 +100,9 @@ namespace NodeStub
 
         /// <summary>
         /// Starts one node per address. Every address must be a loopback address (127.x.x.x)
-        /// other than the PC's and the broadcast address. A running set is stopped first.
+        /// other than the PC's. Discovery and NMT sent to the broadcast address reach every node;
+        /// best it is no node's address (default 127.0.0.255), so that it stays when a node is
+        /// renumbered. A running set is stopped first.
         /// </summary>
         public static void Start(string[] addresses, NodeStubSettings settings)
         {
@@ -111,8 +113,8 @@ namespace NodeStub
                 if (!IPAddress.IsLoopback(a) || a.AddressFamily != AddressFamily.InterNetwork)
                     throw new ArgumentException("only 127.x.x.x addresses are allowed: " + a);
             }
-            if (list.Contains(settings.Pc) || list.Contains(settings.Broadcast) || list.Distinct().Count() != list.Count)
-                throw new ArgumentException("node addresses must differ from each other, from the PC and from the broadcast address");
+            if (list.Contains(settings.Pc) || settings.Pc.Equals(settings.Broadcast) || list.Distinct().Count() != list.Count)
+                throw new ArgumentException("node addresses must differ from each other and from the PC's, and so must the broadcast address");
 
             lock (sync)
             {
@@ -125,17 +127,21 @@ namespace NodeStub
                         nodes.Add(n);
                         n.Start();
                     }
-                    broadcast_discovery = new UdpClient(new IPEndPoint(settings.Broadcast, StubNode.DiscoveryPort));
-                    broadcast_nmt = new UdpClient(new IPEndPoint(settings.Broadcast, StubNode.NmtPort));
+                    // broadcast アドレスがノードのアドレスなら、そのノードのソケットが全ノードへ配る
+                    if (!list.Contains(settings.Broadcast))
+                    {
+                        broadcast_discovery = new UdpClient(new IPEndPoint(settings.Broadcast, StubNode.DiscoveryPort));
+                        broadcast_nmt = new UdpClient(new IPEndPoint(settings.Broadcast, StubNode.NmtPort));
+                        UdpClient d = broadcast_discovery, m = broadcast_nmt;
+                        Run(() => BroadcastLoop(d, false));
+                        Run(() => BroadcastLoop(m, true));
+                    }
                 }
                 catch
                 {
                     StopLocked();
                     throw;
                 }
-                UdpClient d = broadcast_discovery, m = broadcast_nmt;
-                Run(() => BroadcastLoop(d, false));
-                Run(() => BroadcastLoop(m, true));
             }
             WriteLog("broadcast " + settings.Broadcast + ", pc " + settings.Pc);
         }
@@ -196,11 +202,16 @@ namespace NodeStub
                 {
                     return;
                 }
-                foreach (StubNode n in Nodes)
-                {
-                    if (nmt) n.OnNmt(data);
-                    else n.OnDiscovery(data, from);
-                }
+                Broadcast(data, from, nmt);
+            }
+        }
+
+        internal static void Broadcast(byte[] data, IPEndPoint from, bool nmt)
+        {
+            foreach (StubNode n in Nodes)
+            {
+                if (nmt) n.OnNmt(data);
+                else n.OnDiscovery(data, from);
             }
         }
 

@@ -317,7 +317,9 @@ namespace NodeStub
                 {
                     return;
                 }
-                if (nmt) OnNmt(data);
+                // このノードのアドレスが broadcast アドレスなら全ノードへ
+                if (Address.Equals(settings.Broadcast)) NodeStubHost.Broadcast(data, from, nmt);
+                else if (nmt) OnNmt(data);
                 else OnDiscovery(data, from);
             }
         }
