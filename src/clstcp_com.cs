@@ -335,11 +335,11 @@ namespace LDProgrammer
         }
 
         /// <summary>
-        /// 強制ON/OFF (force=true) または強制解除 (force=false)。bit は D のビット位置。
+        /// 強制ON/OFF (force=true) または強制解除 (force=false)。bit は D のビット位置 (-1 は 0 と同じ)。
         /// </summary>
         public bool Force_Monitor_Setting(bool force, int device, int address, int bit, bool on)
         {
-            return Transact(0x23, force ? 1 : 0, new byte[] { (byte)device, (byte)((address >> 8) & 0xFF), (byte)(address & 0xFF), (byte)bit, (byte)(on ? 1 : 0) });
+            return Transact(0x23, force ? 1 : 0, new byte[] { (byte)device, (byte)((address >> 8) & 0xFF), (byte)(address & 0xFF), (byte)(bit > 0 ? bit : 0), (byte)(on ? 1 : 0) });
         }
 
         /// <summary>
