@@ -32,7 +32,7 @@ namespace LDProgrammer
             InitializeComponent();
             // The name uses the same "Index-SubIndex" form as the settings table key that
             // Set_value looks up.
-            Name = _Index.ToString() + "-" + _SubIndex.ToString();
+            Name = _Index.ToString("00") + "-" + _SubIndex.ToString("00");
             Index = _Index; SubIndex = _SubIndex; LSB = _LSB; Length = _Length;
             textBox_Index.Text = Index.ToString();
             textBox_Sub.Text = SubIndex.ToString();
@@ -42,7 +42,7 @@ namespace LDProgrammer
 
         public void Set_value(SortedDictionary<string, clsItem> param)
         {
-            string cs_index = Index.ToString() + "-" + SubIndex.ToString();
+            string cs_index = Index.ToString("00") + "-" + SubIndex.ToString("00");
             // A missing key or text that is not a whole number from 0 to ulong max is swallowed,
             // leaving the stored value unchanged.
             try { param[cs_index].value = Convert.ToUInt64(textBox_Value.Text); } catch { }

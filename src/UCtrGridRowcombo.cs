@@ -21,7 +21,7 @@ namespace LDProgrammer
         public UCtrGridRowcombo(int _Index, int _SubIndex, int _LSB, int _Length, string Name, ulong _value, List<string> items)
         {
             InitializeComponent();
-            this.Name = _Index.ToString() + "-" + _SubIndex.ToString();
+            this.Name = _Index.ToString("00") + "-" + _SubIndex.ToString("00");
             Index = _Index; SubIndex = _SubIndex; LSB = _LSB; Length = _Length;
             textBox_Index.Text = Index.ToString();
             textBox_SubIndex.Text = SubIndex.ToString();
@@ -67,7 +67,7 @@ namespace LDProgrammer
         {
             int value = comboBox_Value.SelectedIndex;
 
-            string index = Index.ToString() + "-" + SubIndex.ToString();
+            string index = Index.ToString("00") + "-" + SubIndex.ToString("00");
             if (LSB == 0) param[index].value = (ulong)value;
             try { param[index].value = param[index].value; } catch { }
         }
