@@ -68,8 +68,10 @@ namespace LDProgrammer
             int value = comboBox_Value.SelectedIndex;
 
             string index = Index.ToString("00") + "-" + SubIndex.ToString("00");
-            if (LSB == 0) param[index].value = (ulong)value;
-            try { param[index].value = param[index].value; } catch { }
+            // A field under 8 bits wide goes back into its own bits and keeps the others, as
+            // Read_value cut it out; a wider one is the whole number.
+            ulong mask = Length < 8 ? ((1UL << Length) - 1) << LSB : ulong.MaxValue;
+            try { param[index].value = (param[index].value & ~mask) | (((ulong)value << LSB) & mask); } catch { }
         }
         /// <summary>
         /// Value is the shown item text, not its position.
