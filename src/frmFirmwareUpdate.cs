@@ -15,6 +15,11 @@ namespace LDProgrammer
     {
         CUdpComm udp = null;
 
+        /// <summary>
+        /// A node's update state; ProgressChanged colours its label from it.
+        /// </summary>
+        private enum Result { Non, OK, NG, Downloading }
+
         List<IPAddress> discovery_result = new List<IPAddress>();
         SortedList<int, Result> firmware_result = new SortedList<int, Result>();
         byte Mode;
@@ -790,6 +795,8 @@ namespace LDProgrammer
                                 // the file checked by button_nxp_file, 2 for the one checked by
                                 // button_r8_file.
                                 Mode = 1;
+                                // DoWork reports block numbers 1..n, which ProgressChanged scales by 100.
+                                progressBar1.Maximum = (b.Length + 511) / 512 * 100;
                                 backgroundWorker1.RunWorkerAsync(b);
                                 Change_Update_Mode(true);
                             }
@@ -832,6 +839,8 @@ namespace LDProgrammer
                             if (b != null)
                             {
                                 Mode = 2;
+                                // Mode 2 also reports up to node count + 900 during its final wait.
+                                progressBar1.Maximum = Math.Max((b.Length + 511) / 512, firmware_result.Count + 900) * 100;
                                 backgroundWorker1.RunWorkerAsync(b);
                                 Change_Update_Mode(true);
                             }
