@@ -393,8 +393,9 @@ namespace LDProgrammer
 
                 // The search is a broadcast of four 0xFF bytes to UDP port 40002.
                 byte[] data = new byte[4] { 0xff, 0xff, 0xff, 0xff };
-                udp.Send(data, "255.255.255.255", 40002);
+                // The handler is attached before the send: a reply that comes before it is dropped.
                 udp.OnRcv += new CUdpComm.OnReceiveHandler(udp_OnRcv);
+                udp.Send(data, "255.255.255.255", 40002);
                 System.Threading.Thread.Sleep(200);
             }
             else {
@@ -415,8 +416,8 @@ namespace LDProgrammer
                     udp.IPAddr = cmbox_GatewayIpAddress.Text;
 
                     udp.Discovery = true;
-                    udp.Send(data, "255.255.255.255", 40002);
                     udp.OnRcv += new CUdpComm.OnReceiveHandler(udp_OnRcv);
+                    udp.Send(data, "255.255.255.255", 40002);
                     System.Threading.Thread.Sleep(200);
                 } else {
                     udp.Send_Only(data, "255.255.255.255", 40002);

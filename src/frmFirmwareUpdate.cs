@@ -599,9 +599,10 @@ namespace LDProgrammer
                 discovery_result.Clear();
 
                 byte[] bData = { 0xFF, 0xFF, 0xFF, 0xFF };
-                udp.Send(bData, "255.255.255.255", 40002);
-
+                // The handler is attached before the send: a reply that comes before it is dropped.
                 udp.OnRcv += new CUdpComm.OnReceiveHandler(udp_OnRcv);
+
+                udp.Send(bData, "255.255.255.255", 40002);
             }
             else
             {
