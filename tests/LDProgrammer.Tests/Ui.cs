@@ -22,6 +22,7 @@ namespace LDProgrammer.Tests
         public static readonly List<string> Messages = new List<string>();
         static readonly List<KeyValuePair<Type, Action<Form>>> answers = new List<KeyValuePair<Type, Action<Form>>>();
         static readonly HashSet<Form> answered = new HashSet<Form>();
+        static readonly Queue<DialogResult> replies = new Queue<DialogResult>();
         const BindingFlags Any = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static;
 
         static Ui()
@@ -77,6 +78,18 @@ namespace LDProgrammer.Tests
             }
         }
 
+        /// <summary>
+        /// Queues the button (Yes, OK, ...) that answers the next message box; a message box with
+        /// no queued reply is closed.
+        /// </summary>
+        public static void Reply(DialogResult button)
+        {
+            lock (replies)
+            {
+                replies.Enqueue(button);
+            }
+        }
+
         static void Answer_Dialogs(object sender, EventArgs e)
         {
             foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
@@ -89,6 +102,14 @@ namespace LDProgrammer.Tests
                 {
                     answered.Add(f);
                     Messages.Add(string.Join(" ", f.Controls.Cast<Control>().Select(c => c.Text)) + " " + Get(f, "msgbox_text"));
+                    lock (replies)
+                    {
+                        if (replies.Count > 0)
+                        {
+                            f.DialogResult = replies.Dequeue();
+                            continue;
+                        }
+                    }
                     f.Close();
                     continue;
                 }
