@@ -266,19 +266,20 @@ namespace LDProgrammer.Tests
             Assert.Equal(clsItemList.Func.Non, Cell(f, 1, 0).mode);
             Ui.Run(() => Ui.Click(Ui.App, "UndotoolStripButton_Click"));
             Assert.Equal("X0", Cell(f, 1, 0).label);
+            Ui.Key(f, Keys.X | Keys.Control);
+            Assert.Equal(clsItemList.Func.Non, Cell(f, 1, 0).mode);
+            Ui.Key(f, Keys.Z | Keys.Control);
+            Assert.Equal("X0", Cell(f, 1, 0).label);
 
+            // A row inserted above row 0 moves it down; deleting the new row moves it back.
             int rows = Ui.Run(() => f.project.Count);
             Ui.Key(f, Keys.Up);
             Ui.Key(f, Keys.Insert | Keys.Shift);
             Assert.Equal(rows + 1, Ui.Run(() => f.project.Count));
             Assert.Equal("X0", Cell(f, 1, 0).label);
+            Ui.Key(f, Keys.Up);
             Ui.Key(f, Keys.Delete | Keys.Shift);
             Assert.Equal(rows, Ui.Run(() => f.project.Count));
-            Assert.Equal("X0", Cell(f, 0, 0).label);
-
-            Ui.Key(f, Keys.X | Keys.Control);
-            Assert.Equal(clsItemList.Func.Non, Cell(f, 0, 0).mode);
-            Ui.Key(f, Keys.Z | Keys.Control);
             Assert.Equal("X0", Cell(f, 0, 0).label);
         }
 

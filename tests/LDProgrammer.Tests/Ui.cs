@@ -125,8 +125,9 @@ namespace LDProgrammer.Tests
                 }
                 if (act != null)
                 {
+                    // Posted, so that the timer goes on answering the dialogs the answer opens.
                     answered.Add(f);
-                    act(f);
+                    f.BeginInvoke(act, f);
                 }
             }
         }
