@@ -15,6 +15,7 @@ namespace LDProgrammer
 
         private void InitializeComponent()
         {
+            this.components = new System.ComponentModel.Container();
             this.menuStrip1 = new System.Windows.Forms.MenuStrip();
             this.fileToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.newProjectToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
@@ -32,6 +33,17 @@ namespace LDProgrammer
             this.commentToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.hexToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.decToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.monitorToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.downloadToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.monitorStartToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.stopToolStripMenuItem1 = new System.Windows.Forms.ToolStripMenuItem();
+            this.recordToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.deviceListToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.networkToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.nodeListToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.discoveryToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.firmwareUpdateToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.timer_play = new System.Windows.Forms.Timer(this.components);
             this.toolStrip1 = new System.Windows.Forms.ToolStrip();
             this.UndotoolStripButton = new System.Windows.Forms.ToolStripButton();
             this.toolStripButton_basic = new System.Windows.Forms.ToolStripButton();
@@ -45,7 +57,9 @@ namespace LDProgrammer
             // 
             this.menuStrip1.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.fileToolStripMenuItem,
-            this.viewToolStripMenuItem});
+            this.viewToolStripMenuItem,
+            this.monitorToolStripMenuItem,
+            this.networkToolStripMenuItem});
             this.menuStrip1.Name = "menuStrip1";
             // 
             // fileToolStripMenuItem
@@ -106,6 +120,45 @@ namespace LDProgrammer
             this.decToolStripMenuItem.Checked = true;
             this.decToolStripMenuItem.Text = "Dec";
             this.decToolStripMenuItem.Click += new System.EventHandler(this.hexToolStripMenuItem_Click);
+            // 
+            // monitorToolStripMenuItem
+            // 
+            this.monitorToolStripMenuItem.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.downloadToolStripMenuItem,
+            this.monitorStartToolStripMenuItem,
+            this.stopToolStripMenuItem1,
+            this.recordToolStripMenuItem,
+            this.deviceListToolStripMenuItem});
+            this.monitorToolStripMenuItem.Text = "&Monitor";
+            this.downloadToolStripMenuItem.Text = "Download";
+            this.downloadToolStripMenuItem.Click += new System.EventHandler(this.downloadToolStripMenuItem_Click);
+            this.monitorStartToolStripMenuItem.Text = "Start";
+            this.monitorStartToolStripMenuItem.Click += new System.EventHandler(this.monitorStartToolStripMenuItem_Click);
+            this.stopToolStripMenuItem1.Text = "Stop";
+            this.stopToolStripMenuItem1.Click += new System.EventHandler(this.stopToolStripMenuItem1_Click);
+            this.recordToolStripMenuItem.Text = "Record / Replay...";
+            this.recordToolStripMenuItem.Click += new System.EventHandler(this.recordToolStripMenuItem_Click);
+            this.deviceListToolStripMenuItem.Text = "Device List";
+            this.deviceListToolStripMenuItem.Click += new System.EventHandler(this.deviceListToolStripMenuItem_Click);
+            // 
+            // networkToolStripMenuItem
+            // 
+            this.networkToolStripMenuItem.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.nodeListToolStripMenuItem,
+            this.discoveryToolStripMenuItem,
+            this.firmwareUpdateToolStripMenuItem});
+            this.networkToolStripMenuItem.Text = "&Network";
+            this.nodeListToolStripMenuItem.Text = "Node List...";
+            this.nodeListToolStripMenuItem.Click += new System.EventHandler(this.nodeListToolStripMenuItem_Click);
+            this.discoveryToolStripMenuItem.Text = "IP Address Changer...";
+            this.discoveryToolStripMenuItem.Click += new System.EventHandler(this.discoveryToolStripMenuItem_Click);
+            this.firmwareUpdateToolStripMenuItem.Text = "Firmware Update...";
+            this.firmwareUpdateToolStripMenuItem.Click += new System.EventHandler(this.firmwareUpdateToolStripMenuItem_Click);
+            // 
+            // timer_play
+            // 
+            this.timer_play.Interval = 50;
+            this.timer_play.Tick += new System.EventHandler(this.timer_play_Tick);
             // 
             // toolStrip1
             // 
@@ -171,6 +224,17 @@ namespace LDProgrammer
         private System.Windows.Forms.ToolStripMenuItem commentToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem hexToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem decToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem monitorToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem downloadToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem monitorStartToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem stopToolStripMenuItem1;
+        private System.Windows.Forms.ToolStripMenuItem recordToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem deviceListToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem networkToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem nodeListToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem discoveryToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem firmwareUpdateToolStripMenuItem;
+        private System.Windows.Forms.Timer timer_play;
         private System.Windows.Forms.ToolStrip toolStrip1;
         public System.Windows.Forms.ToolStripButton UndotoolStripButton;
         private System.Windows.Forms.ToolStripButton toolStripButton_basic;

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Net;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Windows.Forms;
 
@@ -349,6 +350,198 @@ namespace LDProgrammer
         }
         #endregion
 
+        #region オンライン
+        /// <summary>
+        /// モニタデータの受信開始。The node sends its monitor frames to this PC address.
+        /// </summary>
+        private void Udp_Start(string pc_address)
+        {
+            if (udp != null && udp.IPAddr == pc_address)
+            {
+                return;
+            }
+            if (udp != null)
+            {
+                udp.Close();
+            }
+            udp = new CUdpComm();
+            udp.OnRcv += udp_OnRcv;
+            udp.Start(pc_address, clsNetConfig.MonitorUdpPort);
+        }
+
+        /// <summary>
+        /// モニタデータ受信。Each frame is kept whole, under the sending node's address: type 4
+        /// holds the D values, the others the bit image.
+        /// </summary>
+        private void udp_OnRcv(IPAddress ip, byte[] data, CUdpComm.Enum_UdpType type)
+        {
+            Store_Frame(ip.ToString(), data);
+            if (recored_mode)
+            {
+                frmrecored.Add(data);
+            }
+        }
+
+        private static void Store_Frame(string ip, byte[] data)
+        {
+            SortedDictionary<string, byte[]> dic = data[0] == 4 ? Monitorclass.data4 : Monitorclass.data3;
+            lock (dic)
+            {
+                dic[ip] = data;
+            }
+        }
+
+        /// <summary>
+        /// モニタ開始。frmMonitorStart gives the PC address and the node.
+        /// </summary>
+        private void monitorStartToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            frmLD f = this.ActiveMdiChild as frmLD;
+            if (f == null || f.Get_Online_Mode())
+            {
+                return;
+            }
+            using (frmMonitorStart start = new frmMonitorStart(share, f.Name))
+            {
+                if (start.ShowDialog(this) != DialogResult.OK)
+                {
+                    return;
+                }
+                Udp_Start(start.PC_Address);
+                online_flag = true;
+                if (!f.Monitor_Update_Start(start.IB_E_Address))
+                {
+                    online_flag = this.MdiChildren.OfType<frmLD>().Any(ld => ld.Get_Online_Mode());
+                    MessageBox.Show("Monitor start failed.", "Error");
+                }
+                else if (frmrecored != null)
+                {
+                    frmrecored.Recored_Button_Enable();
+                }
+            }
+        }
+
+        /// <summary>
+        /// ロジックのダウンロード。The built binary goes to the node as "logic", the backup zip
+        /// beside it under the logic's name.
+        /// </summary>
+        private void downloadToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            frmLD f = this.ActiveMdiChild as frmLD;
+            string ip;
+            if (f == null || !Monitorclass.used_node_check(share, f.Name, out ip))
+            {
+                return;
+            }
+            MessageBox.Show(Download(f.Name, ip) ? "Download Completed." : "Download Failed.");
+        }
+
+        public static bool Download(string name, string ip)
+        {
+            string bin = FilePass + "\\Logic\\" + name + ".bin";
+            string zip = FilePass + "\\Logic\\backup\\" + name;
+            if (!File.Exists(bin) || !File.Exists(zip))
+            {
+                return false;
+            }
+            clsftp ftp = new clsftp();
+            if (!ftp.login(ip, "user", ""))
+            {
+                return false;
+            }
+            bool result = ftp.UploadFile(bin, "logic") && ftp.UploadFile(zip, name);
+            ftp.Disconnect();
+            return result;
+        }
+
+        private void deviceListToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            string name = Selected_Logic();
+            if (name != null)
+            {
+                TreeViewClick(name);
+            }
+        }
+
+        /// <summary>
+        /// 記録・再生画面
+        /// </summary>
+        private void recordToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            if (frmrecored != null)
+            {
+                frmrecored.Activate();
+                return;
+            }
+            frmrecored = new frmRecoed();
+            frmrecored.OnCommand += frmrecored_OnCommand;
+            frmrecored.FormClosed += (s, ev) =>
+            {
+                timer_play.Stop();
+                if (this.MdiChildren.OfType<frmLD>().Any(ld => ld.Get_Online_Mode() && ld.Call_Node == Replay_Node()))
+                {
+                    stopToolStripMenuItem1_Click(null, null);
+                }
+                frmrecored = null;
+            };
+            frmrecored.Show(this);
+            timer_play.Start();
+        }
+
+        /// <summary>
+        /// 再生はPC自身のアドレスで表示する (the editor's link check then always finds it).
+        /// </summary>
+        private static string Replay_Node()
+        {
+            return Default_PC_Address ?? clsNetConfig.LocalIPv4().First(a => a.AddressFamily == System.Net.Sockets.AddressFamily.InterNetwork).ToString();
+        }
+
+        /// <summary>
+        /// 記録データを1コマ表示。The active editor is put into replay on the first frame.
+        /// </summary>
+        private bool Replay_Frame()
+        {
+            byte[] frame = frmrecored.Get_Next();
+            frmLD f = this.ActiveMdiChild as frmLD;
+            if (frame == null || f == null)
+            {
+                return false;
+            }
+            Store_Frame(Replay_Node(), frame);
+            if (!f.Get_Online_Mode())
+            {
+                online_flag = true;
+                f.Start_Replay(Replay_Node());
+            }
+            return true;
+        }
+
+        private void timer_play_Tick(object sender, EventArgs e)
+        {
+            if (play_mode && play_auto && !Replay_Frame())
+            {
+                play_auto = false;
+            }
+        }
+
+        private void frmrecored_OnCommand(frmRecoed.Command command)
+        {
+            switch (command)
+            {
+                case frmRecoed.Command.先頭:
+                    frmrecored.Now_Count = 0;
+                    break;
+                case frmRecoed.Command.前:
+                    frmrecored.Now_Count = Math.Max(0, frmrecored.Now_Count - 2);
+                    break;
+                case frmRecoed.Command.最後:
+                    frmrecored.Now_Count = Math.Max(0, frmrecored.Get_Log_Count() - 1);
+                    break;
+            }
+            Replay_Frame();
+        }
+        #endregion
+
         #region メニュー
         private void newProjectToolStripMenuItem_Click(object sender, EventArgs e)
         {
@@ -443,6 +636,21 @@ namespace LDProgrammer
         private void exitToolStripMenuItem_Click(object sender, EventArgs e)
         {
             this.Close();
+        }
+
+        private void nodeListToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            new frmNodeList(share).ShowDialog(this);
+        }
+
+        private void discoveryToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            new frmDiscovery().ShowDialog(this);
+        }
+
+        private void firmwareUpdateToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            new frmFirmwareUpdate().ShowDialog(this);
         }
 
         private void UndotoolStripButton_Click(object sender, EventArgs e)

@@ -83,7 +83,7 @@ namespace LDProgrammer.Tests
             return Ui.Run(() => f.project[row].block_list[col]);
         }
 
-        static void Line_To_Out(frmLD f)
+        internal static void Line_To_Out(frmLD f)
         {
             while (Selected(f).Colum < 9)
             {
@@ -92,7 +92,7 @@ namespace LDProgrammer.Tests
             }
         }
 
-        static void Home(frmLD f)
+        internal static void Home(frmLD f)
         {
             while (Selected(f).Colum > 0)
             {

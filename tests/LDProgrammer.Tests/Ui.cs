@@ -23,6 +23,7 @@ namespace LDProgrammer.Tests
         static readonly List<KeyValuePair<Type, Action<Form>>> answers = new List<KeyValuePair<Type, Action<Form>>>();
         static readonly HashSet<Form> answered = new HashSet<Form>();
         static readonly Queue<DialogResult> replies = new Queue<DialogResult>();
+        static readonly Queue<string> files = new Queue<string>();
         const BindingFlags Any = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static;
 
         static Ui()
@@ -90,6 +91,23 @@ namespace LDProgrammer.Tests
             }
         }
 
+        /// <summary>
+        /// Queues the path that answers the next file dialog (Open or Save).
+        /// </summary>
+        public static void File(string path)
+        {
+            lock (files)
+            {
+                files.Enqueue(path);
+            }
+        }
+
+        static void Answer_File(Form f, string path)
+        {
+            f.Controls.OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = path;
+            f.Controls.OfType<Button>().First(b => b.Text == "Save" || b.Text == "Open").PerformClick();
+        }
+
         static void Answer_Dialogs(object sender, EventArgs e)
         {
             foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
@@ -114,10 +132,18 @@ namespace LDProgrammer.Tests
                     continue;
                 }
                 Action<Form> act = null;
+                lock (files)
+                {
+                    if (f.GetType().Name == "DialogForm" && files.Count > 0)
+                    {
+                        string path = files.Dequeue();
+                        act = d => Answer_File(d, path);
+                    }
+                }
                 lock (answers)
                 {
                     int i = answers.FindIndex(a => a.Key == f.GetType());
-                    if (i >= 0)
+                    if (act == null && i >= 0)
                     {
                         act = answers[i].Value;
                         answers.RemoveAt(i);

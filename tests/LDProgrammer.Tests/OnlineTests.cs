@@ -1,0 +1,119 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
+using NodeStub;
+using Xunit;
+
+namespace LDProgrammer.Tests
+{
+    /// <summary>
+    /// The online jobs against the node stand-in at 127.0.0.2: download, monitor, force, the
+    /// device list, record and replay, stop.
+    /// </summary>
+    public class OnlineTests : IClassFixture<NodeStubFixture>
+    {
+        const string Node = "127.0.0.2";
+
+        /// <summary>
+        /// LD X0, AND LDI X1 -> OUT Y0; GT D10 K5 -> OUT M0; built, and run by node 127.0.0.2.
+        /// </summary>
+        static frmLD Built_Logic()
+        {
+            frmLD f = EditorTests.New_Logic("MAIN");
+            Ui.Key(f, Keys.F5); EditorTests.Input(f, null, "X0");
+            Ui.Key(f, Keys.F6); EditorTests.Input(f, null, "X1");
+            EditorTests.Line_To_Out(f);
+            Ui.Key(f, Keys.F9); EditorTests.Input(f, null, "Y0");
+            Ui.Key(f, Keys.Down); EditorTests.Home(f);
+            Ui.Key(f, Keys.F10); EditorTests.Input(f, "GT (>)", "D10", "K5");
+            EditorTests.Line_To_Out(f);
+            Ui.Key(f, Keys.F9); EditorTests.Input(f, null, "M0");
+            Ui.Key(f, Keys.F4);
+            Ui.Run(() => Ui.App.share.network_list["127.0.0"] = new SortedDictionary<int, clsNodeProperty>
+            {
+                { 2, new clsNodeProperty { IP_Address = Node, LogicName = "MAIN" } }
+            });
+            return f;
+        }
+
+        static void Start_Monitor(frmLD f)
+        {
+            Ui.Answer<frmMonitorStart>(m =>
+            {
+                Ui.Get<ComboBox>(m, "comboBox_ip").SelectedIndex = 0;
+                Ui.Get<ComboBox>(m, "comboBox_ibeip").SelectedIndex = 0;
+                Ui.Click(m, "button_OK_Click");
+            });
+            Ui.Run(() => Ui.Click(Ui.App, "monitorStartToolStripMenuItem_Click"));
+            Assert.True(Ui.Run(() => f.Get_Online_Mode()) && frmMain.online_flag);
+        }
+
+        static CBlock Cell(frmLD f, int row, int col)
+        {
+            return Ui.Run(() => f.project[row].block_list[col]);
+        }
+
+        static void Menu(frmLD f, CBlock block, string item)
+        {
+            Ui.Run(() =>
+            {
+                // As a right click on the cell opens it.
+                ContextMenuStrip menu = block.ContextMenuStrip;
+                Ui.Call(menu, "SetSourceControl", block);
+                menu.Show(block, new System.Drawing.Point(5, 5));
+                clsLine line = f.project[block.Row];
+                Ui.Call(line, "menu_Click", menu.Items.Cast<ToolStripItem>().First(i => i.Text == item), EventArgs.Empty);
+                menu.Close();
+            });
+        }
+
+        [Fact]
+        public void Download_Monitor_Force_Device_List()
+        {
+            frmLD f = Built_Logic();
+            Ui.Messages.Clear();
+            Ui.Answer<frmSelectIP>(s => Ui.Click(s, "button_OK_Click"));
+            Ui.Run(() => Ui.Click(Ui.App, "downloadToolStripMenuItem_Click"));
+            Assert.Contains(Ui.Messages, m => m.Contains("Download Completed."));
+            string logic = Path.Combine(frmMain.FilePass, "Logic");
+            Assert.Equal(File.ReadAllBytes(Path.Combine(logic, "MAIN.bin")), NodeStubHost.Node(Node).File("user", "logic"));
+            Assert.Equal(File.ReadAllBytes(Path.Combine(logic, "backup", "MAIN")), NodeStubHost.Node(Node).File("user", "MAIN"));
+
+            Start_Monitor(f);
+            Assert.True(NodeStubHost.Node(Node).Monitoring);
+            CBlock x0 = Cell(f, 0, 0), gt = Cell(f, 1, 0);
+            Assert.True(Ui.Wait(() => Monitorclass.data3.ContainsKey(Node) && Monitorclass.data4.ContainsKey(Node)));
+            Assert.False(Ui.Run(() => x0.now_status || gt.now_status));
+
+            // Force X0 ON: the node's frames and the contact show it.
+            Menu(f, x0, "Force ON");
+            Assert.True(Ui.Run(() => x0.force_flag && x0.forece_value));
+            Assert.True(Ui.Wait(() => x0.now_status));
+            Menu(f, x0, "Force Remove");
+            Assert.False(Ui.Run(() => x0.force_flag));
+            Assert.True(Ui.Wait(() => !x0.now_status));
+
+            // D10 written from the device list reaches the node and the compare shows it.
+            Menu(f, gt, "Device List");
+            frmIOMonitor io = Ui.Run(() => Ui.App.MdiChildren.OfType<frmIOMonitor>().Single());
+            Ui.Run(() =>
+            {
+                Ui.Get<ToolStripComboBox>(io, "toolStripComboBox1").Text = "D";
+                DataGridView grid = Ui.Get<DataGridView>(io, "dataGridView1");
+                grid[2, 10].Value = "7";
+                Ui.Call(io, "dataGridView1_CellEndEdit", grid, new DataGridViewCellEventArgs(2, 10));
+            });
+            Assert.Equal(7, NodeStubHost.Node(Node).D(10));
+            Assert.True(Ui.Wait(() => gt.now_status && gt.now_data[0] == 7));
+            Ui.Run(() => io.Close());
+
+            Ui.Run(() => Ui.App.stopToolStripMenuItem1_Click(null, null));
+            Assert.False(frmMain.online_flag);
+            Assert.False(Ui.Run(() => f.Get_Online_Mode()));
+            Assert.True(Ui.Wait(() => !NodeStubHost.Node(Node).Monitoring));
+        }
+    }
+}
