@@ -139,7 +139,7 @@ namespace LDProgrammer.Tests
 
             // Export to CSV
             string csv = Path.Combine(Ui.NewFolder(), "info.csv");
-            Ui.Save_As(csv);
+            Ui.File(csv);
             Ui.Run(() => Ui.Click(f, "exportToCSVToolStripMenuItem_Click"));
             string[] lines = File.ReadAllLines(csv);
             Assert.Equal(3, lines.Length);
@@ -304,7 +304,7 @@ namespace LDProgrammer.Tests
             }
 
             string csv = Path.Combine(Ui.NewFolder(), "msm.csv");
-            Ui.Save_As(csv);
+            Ui.File(csv);
             Ui.Run(() => Ui.Click(f, "saveToolStripMenuItem_Click"));
             Assert.Equal("*,*,127.0.0.2,100,Normal,Warning,0.0% 0.0% 4.2% 12.5% 6.7% ,0.0% 4.2% 12.5% 25.0% 58.3% ,", File.ReadAllLines(csv)[1]);
             Ui.Run(() => f.Close());

@@ -23,7 +23,7 @@ namespace LDProgrammer.Tests
         static readonly List<KeyValuePair<Type, Action<Form>>> answers = new List<KeyValuePair<Type, Action<Form>>>();
         static readonly HashSet<Form> answered = new HashSet<Form>();
         static readonly Queue<KeyValuePair<DialogResult, Action>> replies = new Queue<KeyValuePair<DialogResult, Action>>();
-        static readonly Queue<string> save_names = new Queue<string>();
+        static readonly Queue<string> files = new Queue<string>();
         const BindingFlags Any = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static;
 
         static Ui()
@@ -81,7 +81,7 @@ namespace LDProgrammer.Tests
 
         /// <summary>
         /// Queues the button (Yes, OK, ...) that answers the next message box, and what runs on the
-        /// UI thread just before it; a message box with none queued is only closed.
+        /// UI thread just before; a message box with no queued reply is closed.
         /// </summary>
         public static void Reply(DialogResult button, Action before = null)
         {
@@ -92,14 +92,20 @@ namespace LDProgrammer.Tests
         }
 
         /// <summary>
-        /// Queues the file name that the next file dialog returns with OK.
+        /// Queues the path that answers the next file dialog (Open or Save).
         /// </summary>
-        public static void Save_As(string path)
+        public static void File(string path)
         {
-            lock (save_names)
+            lock (files)
             {
-                save_names.Enqueue(path);
+                files.Enqueue(path);
             }
+        }
+
+        static void Answer_File(Form f, string path)
+        {
+            f.Controls.OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = path;
+            f.Controls.OfType<Button>().First(b => b.Text == "Save" || b.Text == "Open").PerformClick();
         }
 
         static void Answer_Dialogs(object sender, EventArgs e)
@@ -114,38 +120,32 @@ namespace LDProgrammer.Tests
                 {
                     answered.Add(f);
                     Messages.Add(string.Join(" ", f.Controls.Cast<Control>().Select(c => c.Text)) + " " + Get(f, "msgbox_text"));
-                    KeyValuePair<DialogResult, Action> reply = new KeyValuePair<DialogResult, Action>(DialogResult.None, null);
                     lock (replies)
                     {
-                        if (replies.Count > 0) reply = replies.Dequeue();
+                        if (replies.Count > 0)
+                        {
+                            KeyValuePair<DialogResult, Action> reply = replies.Dequeue();
+                            if (reply.Value != null) reply.Value();
+                            f.DialogResult = reply.Key;
+                            continue;
+                        }
                     }
-                    if (reply.Value != null) reply.Value();
-                    if (reply.Key != DialogResult.None) f.DialogResult = reply.Key;
-                    f.Close();
-                    continue;
-                }
-                FileDialog fd = Get(f, "owner") as FileDialog;
-                if (fd != null)
-                {
-                    string name = null;
-                    lock (save_names)
-                    {
-                        if (save_names.Count > 0) name = save_names.Dequeue();
-                    }
-                    answered.Add(f);
-                    fd.FileName = name ?? "";
-                    // Mono's dialog takes any close for Cancel unless this is set.
-                    FieldInfo end = typeof(FileDialog).GetField("disable_form_closed_event", Any);
-                    if (end != null && name != null) end.SetValue(fd, true);
-                    f.DialogResult = name != null ? DialogResult.OK : DialogResult.Cancel;
                     f.Close();
                     continue;
                 }
                 Action<Form> act = null;
+                lock (files)
+                {
+                    if (f.GetType().Name == "DialogForm" && files.Count > 0)
+                    {
+                        string path = files.Dequeue();
+                        act = d => Answer_File(d, path);
+                    }
+                }
                 lock (answers)
                 {
                     int i = answers.FindIndex(a => a.Key == f.GetType());
-                    if (i >= 0)
+                    if (act == null && i >= 0)
                     {
                         act = answers[i].Value;
                         answers.RemoveAt(i);
@@ -153,8 +153,9 @@ namespace LDProgrammer.Tests
                 }
                 if (act != null)
                 {
+                    // Posted, so that the timer goes on answering the dialogs the answer opens.
                     answered.Add(f);
-                    act(f);
+                    f.BeginInvoke(act, f);
                 }
             }
         }
