@@ -157,7 +157,7 @@ namespace LDProgrammer
             // 
             // timer_play
             // 
-            this.timer_play.Interval = 50;
+            this.timer_play.Interval = 100;
             this.timer_play.Tick += new System.EventHandler(this.timer_play_Tick);
             // 
             // toolStrip1

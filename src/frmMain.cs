@@ -497,17 +497,21 @@ namespace LDProgrammer
         }
 
         /// <summary>
-        /// 記録データを1コマ表示。The active editor is put into replay on the first frame.
+        /// 記録データを1コマ表示。A sample is the two frames the node sends each time, the bit
+        /// image and the D values. The active editor is put into replay on the first sample.
         /// </summary>
         private bool Replay_Frame()
         {
-            byte[] frame = frmrecored.Get_Next();
             frmLD f = this.ActiveMdiChild as frmLD;
-            if (frame == null || f == null)
+            for (int i = 0; i < 2; i++)
             {
-                return false;
+                byte[] frame = frmrecored.Get_Next();
+                if (frame == null || f == null)
+                {
+                    return false;
+                }
+                Store_Frame(Replay_Node(), frame);
             }
-            Store_Frame(Replay_Node(), frame);
             if (!f.Get_Online_Mode())
             {
                 online_flag = true;
@@ -532,10 +536,10 @@ namespace LDProgrammer
                     frmrecored.Now_Count = 0;
                     break;
                 case frmRecoed.Command.前:
-                    frmrecored.Now_Count = Math.Max(0, frmrecored.Now_Count - 2);
+                    frmrecored.Now_Count = Math.Max(0, frmrecored.Now_Count - 4);
                     break;
                 case frmRecoed.Command.最後:
-                    frmrecored.Now_Count = Math.Max(0, frmrecored.Get_Log_Count() - 1);
+                    frmrecored.Now_Count = Math.Max(0, frmrecored.Get_Log_Count() - 2);
                     break;
             }
             Replay_Frame();

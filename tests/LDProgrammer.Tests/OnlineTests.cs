@@ -115,5 +115,68 @@ namespace LDProgrammer.Tests
             Assert.False(Ui.Run(() => f.Get_Online_Mode()));
             Assert.True(Ui.Wait(() => !NodeStubHost.Node(Node).Monitoring));
         }
+
+        [Fact]
+        public void Record_Save_Open_Replay()
+        {
+            frmLD f = Built_Logic();
+            Start_Monitor(f);
+            CBlock gt = Cell(f, 1, 0);
+            Ui.Run(() => Ui.Click(Ui.App, "recordToolStripMenuItem_Click"));
+            frmRecoed rec = Ui.Run(() => frmMain.frmrecored);
+            Assert.True(Ui.Run(() => Ui.Get<CheckBox>(rec, "cbox録画").Enabled));
+
+            // Record D10 = 0, then D10 = 7.
+            Ui.Run(() => Ui.Click(rec, "checkBox_Recored_CheckedChanged"));
+            Assert.True(frmMain.recored_mode);
+            Thread.Sleep(600);
+            using (clstcp_com tcp = new clstcp_com(Node))
+            {
+                tcp.Connect();
+                tcp.Force_Write_Value(10, 7);
+                tcp.Closed();
+            }
+            Assert.True(Ui.Wait(() => gt.now_status));
+            Thread.Sleep(600);
+            Ui.Run(() => Ui.Click(rec, "cbox_録画停止_CheckedChanged"));
+            Assert.False(frmMain.recored_mode);
+            Ui.Run(() => Ui.App.stopToolStripMenuItem1_Click(null, null));
+
+            string log = Path.Combine(Ui.NewFolder(), "test.ldlg");
+            Ui.File(log);
+            Ui.Run(() => Ui.Click(rec, "cbox保存_CheckedChanged"));
+            Assert.True(File.Exists(log));
+            Ui.Run(() => rec.Close());
+            Assert.Null(frmMain.frmrecored);
+
+            // Open the saved log in a new record window and replay it.
+            Ui.Run(() => Ui.Click(Ui.App, "recordToolStripMenuItem_Click"));
+            rec = Ui.Run(() => frmMain.frmrecored);
+            Ui.File(log);
+            Ui.Run(() => Ui.Click(rec, "cbox開く_CheckedChanged"));
+            Assert.True(frmMain.play_mode);
+            Ui.Run(() => Ui.Click(rec, "cbox先頭_CheckedChanged"));
+            Assert.True(Ui.Run(() => f.Get_Online_Mode()));
+            Assert.True(Ui.Wait(() => !gt.now_status));
+            Ui.Run(() => Ui.Click(rec, "checkBox_play_CheckedChanged"));
+            Assert.True(Ui.Wait(() => gt.now_status && !frmMain.play_auto, 10000));
+            Ui.Run(() => Ui.Click(rec, "cbox先頭_CheckedChanged"));
+            Assert.True(Ui.Wait(() => !gt.now_status));
+            Ui.Run(() => Ui.Click(rec, "cbox最後_CheckedChanged"));
+            Assert.True(Ui.Wait(() => gt.now_status));
+            Ui.Run(() => rec.Close());
+            Assert.False(Ui.Run(() => f.Get_Online_Mode()) || frmMain.online_flag);
+        }
+
+        [Fact]
+        public void No_Node_For_The_Logic()
+        {
+            frmLD f = EditorTests.New_Logic("OTHER");
+            EditorTests.Simple_Rung(f);
+            Ui.Messages.Clear();
+            Ui.Run(() => Ui.Click(Ui.App, "monitorStartToolStripMenuItem_Click"));
+            Assert.Contains(Ui.Messages, m => m.Contains("There is not node that used select logic."));
+            Assert.False(Ui.Run(() => f.Get_Online_Mode()) || frmMain.online_flag);
+        }
     }
 }
