@@ -43,6 +43,12 @@ namespace LDProgrammer
             this.nodeListToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.discoveryToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.firmwareUpdateToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.toolsToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.informationToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.errorInformationToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.mechanicalTestToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.jogToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.autoDownloadToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.timer_play = new System.Windows.Forms.Timer(this.components);
             this.toolStrip1 = new System.Windows.Forms.ToolStrip();
             this.UndotoolStripButton = new System.Windows.Forms.ToolStripButton();
@@ -59,7 +65,8 @@ namespace LDProgrammer
             this.fileToolStripMenuItem,
             this.viewToolStripMenuItem,
             this.monitorToolStripMenuItem,
-            this.networkToolStripMenuItem});
+            this.networkToolStripMenuItem,
+            this.toolsToolStripMenuItem});
             this.menuStrip1.Name = "menuStrip1";
             // 
             // fileToolStripMenuItem
@@ -155,6 +162,26 @@ namespace LDProgrammer
             this.firmwareUpdateToolStripMenuItem.Text = "Firmware Update...";
             this.firmwareUpdateToolStripMenuItem.Click += new System.EventHandler(this.firmwareUpdateToolStripMenuItem_Click);
             // 
+            // toolsToolStripMenuItem
+            // 
+            this.toolsToolStripMenuItem.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.informationToolStripMenuItem,
+            this.errorInformationToolStripMenuItem,
+            this.mechanicalTestToolStripMenuItem,
+            this.jogToolStripMenuItem,
+            this.autoDownloadToolStripMenuItem});
+            this.toolsToolStripMenuItem.Text = "&Tools";
+            this.informationToolStripMenuItem.Text = "Information...";
+            this.informationToolStripMenuItem.Click += new System.EventHandler(this.informationToolStripMenuItem_Click);
+            this.errorInformationToolStripMenuItem.Text = "Error Information...";
+            this.errorInformationToolStripMenuItem.Click += new System.EventHandler(this.errorInformationToolStripMenuItem_Click);
+            this.mechanicalTestToolStripMenuItem.Text = "Mechanical Test...";
+            this.mechanicalTestToolStripMenuItem.Click += new System.EventHandler(this.mechanicalTestToolStripMenuItem_Click);
+            this.jogToolStripMenuItem.Text = "Jog...";
+            this.jogToolStripMenuItem.Click += new System.EventHandler(this.jogToolStripMenuItem_Click);
+            this.autoDownloadToolStripMenuItem.Text = "Auto Download...";
+            this.autoDownloadToolStripMenuItem.Click += new System.EventHandler(this.autoDownloadToolStripMenuItem_Click);
+            // 
             // timer_play
             // 
             this.timer_play.Interval = 100;
@@ -234,6 +261,12 @@ namespace LDProgrammer
         private System.Windows.Forms.ToolStripMenuItem nodeListToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem discoveryToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem firmwareUpdateToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem toolsToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem informationToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem errorInformationToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem mechanicalTestToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem jogToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem autoDownloadToolStripMenuItem;
         private System.Windows.Forms.Timer timer_play;
         private System.Windows.Forms.ToolStrip toolStrip1;
         public System.Windows.Forms.ToolStripButton UndotoolStripButton;

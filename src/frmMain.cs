@@ -478,7 +478,7 @@ namespace LDProgrammer
             frmrecored.FormClosed += (s, ev) =>
             {
                 timer_play.Stop();
-                if (this.MdiChildren.OfType<frmLD>().Any(ld => ld.Get_Online_Mode() && ld.Call_Node == Replay_Node()))
+                if (this.MdiChildren.OfType<frmLD>().Any(ld => ld.Get_Online_Mode() && ld.Call_Node == PC_Address()))
                 {
                     stopToolStripMenuItem1_Click(null, null);
                 }
@@ -489,9 +489,9 @@ namespace LDProgrammer
         }
 
         /// <summary>
-        /// 再生はPC自身のアドレスで表示する (the editor's link check then always finds it).
+        /// PC自身のアドレス。Replay is shown under it, so the editor's link check always finds it.
         /// </summary>
-        private static string Replay_Node()
+        private static string PC_Address()
         {
             return Default_PC_Address ?? clsNetConfig.LocalIPv4().First(a => a.AddressFamily == System.Net.Sockets.AddressFamily.InterNetwork).ToString();
         }
@@ -510,12 +510,12 @@ namespace LDProgrammer
                 {
                     return false;
                 }
-                Store_Frame(Replay_Node(), frame);
+                Store_Frame(PC_Address(), frame);
             }
             if (!f.Get_Online_Mode())
             {
                 online_flag = true;
-                f.Start_Replay(Replay_Node());
+                f.Start_Replay(PC_Address());
             }
             return true;
         }
@@ -655,6 +655,38 @@ namespace LDProgrammer
         private void firmwareUpdateToolStripMenuItem_Click(object sender, EventArgs e)
         {
             new frmFirmwareUpdate().ShowDialog(this);
+        }
+
+        private void informationToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            new frmLifeTime(share).ShowDialog(this);
+        }
+
+        /// <summary>
+        /// エラー情報。The form searches the nodes from the PC's own address.
+        /// </summary>
+        private void errorInformationToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            new frmHostClear(share, udp, PC_Address()).ShowDialog(this);
+        }
+
+        private void mechanicalTestToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            new frmMechanicalTest(share).ShowDialog(this);
+        }
+
+        private void jogToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            string[] ips = share.Get_Node_List().Keys.ToArray();
+            if (ips.Length > 0)
+            {
+                new frmJog_Control(ips).ShowDialog(this);
+            }
+        }
+
+        private void autoDownloadToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            new frmAutoDownload(share).ShowDialog(this);
         }
 
         private void UndotoolStripButton_Click(object sender, EventArgs e)

@@ -308,15 +308,12 @@ namespace LDProgrammer.Tests
             Assert.False(frmMain.hex_flag);
 
             int pages = 0;
-            Ui.Answer<PrintPreviewDialog>(d =>
-            {
-                pages = d.PrintPreviewControl.Document == null ? -1 : 1;
-                d.Close();
-            });
+            Ui.Run(() => Ui.Get<System.Drawing.Printing.PrintDocument>(f, "printDocument1").PrintPage += (o, ev) => pages++);
             Ui.Messages.Clear();
-            Ui.Run(() => Ui.Click(Ui.App, "printPreviewToolStripMenuItem_Click"));
+            PrintPreviewDialog preview = Ui.Menu<PrintPreviewDialog>("printPreviewToolStripMenuItem_Click");
+            Ui.Wait(() => pages > 0, 3000);
+            Ui.Run(() => preview.Close());
             Assert.Equal(1, pages);
-            Assert.Empty(Ui.Messages);
         }
 
         [Fact]

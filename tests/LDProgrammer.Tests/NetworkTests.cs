@@ -42,14 +42,11 @@ namespace LDProgrammer.Tests
         }
 
         /// <summary>
-        /// Opens the form as a modal dialog of the main window, as a menu does.
+        /// Opens the form from its main window menu.
         /// </summary>
-        static T Open<T>(Func<T> make) where T : Form
+        static T Open<T>(string handler) where T : Form
         {
-            T form = null;
-            Ui.Answer<T>(f => form = f);
-            Ui.App.BeginInvoke(new Action(() => make().ShowDialog(Ui.App)));
-            Assert.True(Ui.Wait(() => form != null));
+            T form = Ui.Menu<T>(handler);
             opened.Add(form);
             return form;
         }
@@ -133,7 +130,7 @@ namespace LDProgrammer.Tests
         [Fact]
         public void Discovery_Shows_Mask_And_Gateway_Writes_Two_Nodes_And_Finds_Them_After_The_Reset()
         {
-            frmDiscovery f = Open(() => new frmDiscovery());
+            frmDiscovery f = Open<frmDiscovery>("discoveryToolStripMenuItem_Click");
             Search(f, "comboBox_Network", "127.0.0.xx", 3);
             Assert.Equal("255.255.255.0", Ui.Run(() => Ip(f, "uctr_submask").Get_IP_Address()));
             Assert.Equal("127.0.0.1", Ui.Run(() => Ip(f, "uctlr_gateway").Get_IP_Address()));
@@ -172,7 +169,7 @@ namespace LDProgrammer.Tests
         [Fact]
         public void Discovery_Refuses_A_Mask_With_A_Gap()
         {
-            frmDiscovery f = Open(() => new frmDiscovery());
+            frmDiscovery f = Open<frmDiscovery>("discoveryToolStripMenuItem_Click");
             Search(f, "comboBox_Network", "127.0.0.xx", 3);
             Ui.Run(() =>
             {
@@ -191,7 +188,7 @@ namespace LDProgrammer.Tests
         [Fact]
         public void Discovery_Information_Lists_The_Found_Nodes()
         {
-            frmDiscovery f = Open(() => new frmDiscovery());
+            frmDiscovery f = Open<frmDiscovery>("discoveryToolStripMenuItem_Click");
             Search(f, "comboBox_Network", "127.0.0.xx", 3);
             frmLifeTimeLite lite = null;
             Ui.Answer<frmLifeTimeLite>(x => lite = x);
@@ -209,7 +206,7 @@ namespace LDProgrammer.Tests
         [Fact]
         public void Firmware_Update_Sends_The_Image_In_Numbered_Blocks_To_Two_Nodes()
         {
-            frmFirmwareUpdate f = Open(() => new frmFirmwareUpdate());
+            frmFirmwareUpdate f = Open<frmFirmwareUpdate>("firmwareUpdateToolStripMenuItem_Click");
             Search(f, "comboBox_iplist", "127.0.0.xx", 3);
             Label five = Node(f, 5);
             Ui.Run(() => Ui.Call(f, "label254_Click", five, EventArgs.Empty));
@@ -274,7 +271,7 @@ namespace LDProgrammer.Tests
         [Fact]
         public void Firmware_Update_Cancel_Stops_Before_The_Next_Node()
         {
-            frmFirmwareUpdate f = Open(() => new frmFirmwareUpdate());
+            frmFirmwareUpdate f = Open<frmFirmwareUpdate>("firmwareUpdateToolStripMenuItem_Click");
             Search(f, "comboBox_iplist", "127.0.0.xx", 3);
             byte[] image = Image_With(Encoding.ASCII.GetBytes("IB-E01"), 1300);
             Choose_File(f, "button_nxp_file_Click", Image(image));
@@ -303,7 +300,7 @@ namespace LDProgrammer.Tests
         [Fact]
         public void Firmware_Files_Without_Their_Signature_Are_Refused()
         {
-            frmFirmwareUpdate f = Open(() => new frmFirmwareUpdate());
+            frmFirmwareUpdate f = Open<frmFirmwareUpdate>("firmwareUpdateToolStripMenuItem_Click");
             byte[] r8c = { 0x52, 0xFF, 0xC6, 0x38, 0xFF, 0xC6, 0x43 };
             // the main image text in an R8C file, and the R8C bytes in a main image, do not count
             int said = Ui.Messages.Count;

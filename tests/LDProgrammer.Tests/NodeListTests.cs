@@ -19,7 +19,7 @@ namespace LDProgrammer.Tests
             // window for the project's reopening (frmLD_FormClosed's Invoke).
             string folder = Ui.NewFolder();
             Ui.Run(() => { Ui.App.New_Project(folder); Ui.App.share.ld_list.Add("MAIN", new clsLDData("MAIN")); });
-            frmNodeList f = Ui.Run(() => { frmNodeList x = new frmNodeList(Ui.App.share); x.Show(Ui.App); return x; });
+            frmNodeList f = Ui.Menu<frmNodeList>("nodeListToolStripMenuItem_Click");
             Ui.Run(() =>
             {
                 Add(f, "127.0.0.2", "MAIN");

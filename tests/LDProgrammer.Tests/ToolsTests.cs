@@ -80,16 +80,6 @@ namespace LDProgrammer.Tests
             return CConvertBinary.CreateHeaderBlock(50, name, body).Concat(body).ToArray();
         }
 
-        static T Show<T>(Func<T> create) where T : Form
-        {
-            return Ui.Run(() =>
-            {
-                T f = create();
-                f.Show(Ui.App);
-                return f;
-            });
-        }
-
         static string[] Row(ListView list, int i)
         {
             return Ui.Run(() => list.Items[i].SubItems.Cast<ListViewItem.ListViewSubItem>().Select(s => s.Text).ToArray());
@@ -106,7 +96,7 @@ namespace LDProgrammer.Tests
             byte[] bin = Bin("MAIN");
             Store("127.0.0.2", "user", "logic", bin);
             Project(Node("127.0.0.2", "MAIN"), Node("127.0.0.3"));
-            frmLifeTime f = Show(() => new frmLifeTime(Ui.App.share));
+            frmLifeTime f = Ui.Menu<frmLifeTime>("informationToolStripMenuItem_Click");
             System.ComponentModel.BackgroundWorker bw = Ui.Get<System.ComponentModel.BackgroundWorker>(f, "backgroundWorker1");
             Assert.True(Ui.Wait(() => !bw.IsBusy && !Ui.Get<Form>(f, "frm").Visible));
             ListView list = Ui.Get<ListView>(f, "listView1");
@@ -169,7 +159,7 @@ namespace LDProgrammer.Tests
             Store("127.0.0.2", "user", "logic", Bin("MAIN"));
             Store("127.0.0.2", "user", "MAIN.zip", zip);
             Project(Node("127.0.0.2", "MAIN"));
-            frmLifeTime f = Show(() => new frmLifeTime(Ui.App.share));
+            frmLifeTime f = Ui.Menu<frmLifeTime>("informationToolStripMenuItem_Click");
             System.ComponentModel.BackgroundWorker bw = Ui.Get<System.ComponentModel.BackgroundWorker>(f, "backgroundWorker1");
             Assert.True(Ui.Wait(() => !bw.IsBusy));
             Ui.Run(() => Ui.Get<ListView>(f, "listView1").Items[0].Selected = true);
@@ -228,8 +218,7 @@ namespace LDProgrammer.Tests
             // Node .2 has a motor A thermal error (4); node .3 does not answer.
             NodeStubHost.Start(new[] { "127.0.0.2" }, new NodeStubSettings { MotorErrorA = 4 });
             Project(Node("127.0.0.2"), Node("127.0.0.3"));
-            string pc = clsNetConfig.LocalIPv4()[0].ToString();
-            frmHostClear f = Show(() => new frmHostClear(Ui.App.share, null, pc));
+            frmHostClear f = Ui.Menu<frmHostClear>("errorInformationToolStripMenuItem_Click");
             ListView list = Ui.Get<ListView>(f, "listView1");
             Assert.True(Ui.Wait(() => list.Items[0].SubItems[1].Text == "Error"));
             Assert.Equal(new[] { "127.0.0.2", "Error", "No Error" }, Row(list, 0));
@@ -288,7 +277,7 @@ namespace LDProgrammer.Tests
             Stub("127.0.0.3").SetMsmReadings(1, new byte[] { 160, 170, 180, 50, 60 });
             // Node .3's motor B is not enabled in its settings (03-21 = 0).
             Project(Node("127.0.0.2", "", Motors(1, 2)), Node("127.0.0.3", "", Motors(2, 0)));
-            frmMechanicalTest f = Show(() => new frmMechanicalTest(Ui.App.share));
+            frmMechanicalTest f = Ui.Menu<frmMechanicalTest>("mechanicalTestToolStripMenuItem_Click");
             Ui.Reply(DialogResult.Yes);
             Ui.Messages.Clear();
             Ui.Run(() => Ui.Click(f, "runToolStripMenuItem_Click"));
@@ -343,7 +332,7 @@ namespace LDProgrammer.Tests
         {
             NodeStubHost.Start(new[] { "127.0.0.2", "127.0.0.3" }, new NodeStubSettings());
             Project(Node("127.0.0.2"), Node("127.0.0.3"));
-            frmJog_Control f = Show(() => new frmJog_Control(Ui.App.share.Get_Node_List().Keys.ToArray()));
+            frmJog_Control f = Ui.Menu<frmJog_Control>("jogToolStripMenuItem_Click");
             StubNode node = Stub("127.0.0.2");
 
             Ui.Run(() => Ui.Click(f, "button_enable_Click"));
@@ -368,7 +357,7 @@ namespace LDProgrammer.Tests
 
         static string[][] Auto_Download()
         {
-            frmAutoDownload f = Show(() => new frmAutoDownload(Ui.App.share));
+            frmAutoDownload f = Ui.Menu<frmAutoDownload>("autoDownloadToolStripMenuItem_Click");
             Ui.Messages.Clear();
             Ui.Run(() => Ui.Click(f, "button1_Click"));
             Assert.True(Ui.Wait(() => Ui.Messages.Any(m => m.Contains("Download Completed")), 30000));

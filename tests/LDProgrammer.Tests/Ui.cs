@@ -161,6 +161,18 @@ namespace LDProgrammer.Tests
         }
 
         /// <summary>
+        /// Opens a form through a menu of the main window and returns it once it is shown.
+        /// </summary>
+        public static T Menu<T>(string handler) where T : Form
+        {
+            T form = null;
+            Answer<T>(f => form = f);
+            App.BeginInvoke(new Action(() => Click(App, handler)));
+            Assert.True(Wait(() => form != null), handler);
+            return form;
+        }
+
+        /// <summary>
         /// A private field or property of the program's object.
         /// </summary>
         public static object Get(object o, string name)
