@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using System.Threading;
 using System.Windows.Forms;
 using NodeStub;
@@ -87,6 +89,18 @@ namespace LDProgrammer.Tests
             CBlock x0 = Cell(f, 0, 0), gt = Cell(f, 1, 0);
             Assert.True(Ui.Wait(() => Monitorclass.data3.ContainsKey(Node) && Monitorclass.data4.ContainsKey(Node)));
             Assert.False(Ui.Run(() => x0.now_status || gt.now_status));
+
+            // A frame shorter than its length field is dropped; whole frames are kept under the
+            // sender's address.
+            using (UdpClient u = new UdpClient(new IPEndPoint(IPAddress.Parse("127.0.0.3"), 0)))
+            {
+                IPEndPoint pc = new IPEndPoint(IPAddress.Parse(frmMain.udp.IPAddr), clsNetConfig.MonitorUdpPort);
+                u.Send(new byte[] { 4, 0, 3, 7, 8 }, 5, pc);
+                u.Send(new byte[] { 4, 0, 9, 1, 2 }, 5, pc);
+                u.Send(new byte[] { 3, 0, 1, 5 }, 4, pc);
+            }
+            Assert.True(Ui.Wait(() => Monitorclass.data3.ContainsKey("127.0.0.3")));
+            Assert.Equal(new byte[] { 4, 0, 3, 7, 8 }, Monitorclass.data4["127.0.0.3"]);
 
             // Force X0 ON: the node's frames and the contact show it.
             Menu(f, x0, "Force ON");
