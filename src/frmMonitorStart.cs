@@ -189,12 +189,6 @@ namespace LDProgrammer
         {
             comboBox_ip.Items.Clear();
             //> PCのIPアドレスをプルダウンリストに追加
-            // App.config の LocalAddress があればそれだけ
-            if (clsNetConfig.LocalAddress != "")
-            {
-                comboBox_ip.Items.Add(clsNetConfig.LocalAddress);
-                return;
-            }
             NetworkInterface[] AllNetworks = NetworkInterface.GetAllNetworkInterfaces();
 
             foreach (NetworkInterface Network in AllNetworks)
