@@ -36,7 +36,8 @@ namespace LDProgrammer.Tests
             Ui.Key(f, Keys.F4);
             Ui.Run(() => Ui.App.share.network_list["127.0.0"] = new SortedDictionary<int, clsNodeProperty>
             {
-                { 2, new clsNodeProperty { IP_Address = Node, LogicName = "MAIN" } }
+                { 2, new clsNodeProperty { IP_Address = Node, LogicName = "MAIN" } },
+                { 3, new clsNodeProperty { IP_Address = "127.0.0.3", LogicName = "MAIN" } }
             });
             return f;
         }
@@ -92,15 +93,15 @@ namespace LDProgrammer.Tests
 
             // A frame shorter than its length field is dropped; whole frames are kept under the
             // sender's address.
-            using (UdpClient u = new UdpClient(new IPEndPoint(IPAddress.Parse("127.0.0.3"), 0)))
+            using (UdpClient u = new UdpClient(new IPEndPoint(IPAddress.Parse("127.0.0.4"), 0)))
             {
                 IPEndPoint pc = new IPEndPoint(IPAddress.Parse(frmMain.udp.IPAddr), clsNetConfig.MonitorUdpPort);
                 u.Send(new byte[] { 4, 0, 3, 7, 8 }, 5, pc);
                 u.Send(new byte[] { 4, 0, 9, 1, 2 }, 5, pc);
                 u.Send(new byte[] { 3, 0, 1, 5 }, 4, pc);
             }
-            Assert.True(Ui.Wait(() => Monitorclass.data3.ContainsKey("127.0.0.3")));
-            Assert.Equal(new byte[] { 4, 0, 3, 7, 8 }, Monitorclass.data4["127.0.0.3"]);
+            Assert.True(Ui.Wait(() => Monitorclass.data3.ContainsKey("127.0.0.4")));
+            Assert.Equal(new byte[] { 4, 0, 3, 7, 8 }, Monitorclass.data4["127.0.0.4"]);
 
             // Force X0 ON: the node's frames and the contact show it.
             Menu(f, x0, "Force ON");
@@ -123,6 +124,31 @@ namespace LDProgrammer.Tests
             Assert.Equal(7, NodeStubHost.Node(Node).D(10));
             Assert.True(Ui.Wait(() => gt.now_status && gt.now_data[0] == 7));
             Ui.Run(() => io.Close());
+
+            // A double click on the middle of the compare forces a value on its first operand.
+            Ui.Answer<frmForce_Value>(v =>
+            {
+                Ui.Get<NumericUpDown>(v, "numericUpDown_Value").Value = 3;
+                Ui.Click(v, "button_OK_Click");
+            });
+            Ui.Run(() =>
+            {
+                Cursor.Position = gt.PointToScreen(new System.Drawing.Point(gt.Width / 2, gt.Height / 2));
+                Ui.Call(f.project[1], "Function_DoubleClick", gt, EventArgs.Empty);
+            });
+            Assert.Equal(3, NodeStubHost.Node(Node).D(10));
+            Assert.True(Ui.Wait(() => !gt.now_status && gt.now_data[0] == 3));
+
+            // Change Monitor Node: the editor follows the other node of the logic.
+            Ui.Answer<frmSelectIP>(s =>
+            {
+                Ui.Get<ListBox>(s, "listBox_IP").SelectedItem = "127.0.0.3";
+                Ui.Click(s, "button_OK_Click");
+            });
+            Menu(f, x0, "Change Monitor Node");
+            Assert.Equal("127.0.0.3", Ui.Run(() => f.Call_Node));
+            Assert.True(NodeStubHost.Node("127.0.0.3").Monitoring);
+            Assert.True(Ui.Wait(() => Monitorclass.data3.ContainsKey("127.0.0.3")));
 
             Ui.Run(() => Ui.App.stopToolStripMenuItem1_Click(null, null));
             Assert.False(frmMain.online_flag);
