@@ -346,5 +346,69 @@ namespace LDProgrammer.Tests
             Assert.Equal("Y0", row[9].label);
             Assert.Equal(clsItemList.Func.OUT, row[9].mode);
         }
+
+        /// <summary>
+        /// Operands that clsCommandCheck refuses: frmCommandInput says which argument and the cell
+        /// is left as it was.
+        /// </summary>
+        [Fact]
+        public void Wrong_Arguments_Are_Refused()
+        {
+            frmLD f = New_Logic("MAIN");
+            string[][] cases =
+            {
+                new[] { "LD", "Z9", "", "Argument1" },
+                new[] { "LD", "D10.8", "", "Argument1" },
+                new[] { "GT (>)", "D10", "K300", "Argument2" },
+            };
+            foreach (string[] c in cases)
+            {
+                Ui.Messages.Clear();
+                Ui.Answer<frmCommandInput>(i =>
+                {
+                    if (c[0].StartsWith("GT")) Ui.Get<RadioButton>(i, "radioButton_Compare").Checked = true;
+                    Ui.Get<ComboBox>(i, "comboBox_Func").Text = c[0];
+                    Ui.Get<TextBox>(i, "textBox_Arg1").Text = c[1];
+                    Ui.Get<TextBox>(i, "textBox_Arg2").Text = c[2];
+                    Ui.Click(i, "button1_Click");
+                    Ui.Click(i, "button2_Click");
+                });
+                Ui.Key(f, Keys.Return);
+                Assert.True(Ui.Wait(() => Ui.Messages.Any(m => m.Contains(c[3]))), c[1] + ": " + string.Join("|", Ui.Messages));
+                Assert.True(Ui.Wait(() => !Ui.Run(() => Application.OpenForms.OfType<frmCommandInput>().Any())));
+                Assert.Equal(clsItemList.Func.Non, Cell(f, 0, 0).mode);
+            }
+        }
+
+        /// <summary>
+        /// A logic of 12000 bytes or more is not written.
+        /// </summary>
+        [Fact]
+        public void Build_Refuses_12000_Bytes()
+        {
+            string dir = Ui.NewFolder();
+            Ui.Run(() => Ui.App.New_Project(dir));
+            // 182 rows of LD X0, 8 x AND X1..X8, OUT Yn and END_LINE, then END: 2003 steps.
+            clsLDData ld = new clsLDData("BIG");
+            for (int r = 0; r <= 182; r++)
+            {
+                lien_parmeter row = new lien_parmeter();
+                for (int c = 0; c < 10; c++)
+                {
+                    block_parm b = row.lien_parm[c];
+                    b.mode = r == 182 ? (c == 9 ? clsItemList.Func.END : clsItemList.Func.ST) : (c == 9 ? clsItemList.Func.OUT : clsItemList.Func.LD);
+                    b.command_No = r == 182 ? "" : (c == 9 ? "OUT" : "LD");
+                    b.label = r == 182 ? "" : (c == 9 ? "Y" + r : "X" + c);
+                }
+                ld.Logic_param.Add(row);
+            }
+            Ui.Run(() => Ui.App.share.ld_list.Add("BIG", ld));
+            frmLD f = Ui.Run(() => Ui.App.Open_Logic("BIG"));
+            Ui.Messages.Clear();
+            Ui.Key(f, Keys.F4);
+            Assert.Equal(2003 * 6 + 32, Ui.Run(() => ld.logic_size));
+            Assert.Contains(Ui.Messages, m => m.Contains("Created logic size exceeds 12000byte."));
+            Assert.False(File.Exists(Path.Combine(Logic_Dir(), "BIG.bin")));
+        }
     }
 }

@@ -243,6 +243,29 @@ namespace LDProgrammer.Tests
             Close(f);
         }
 
+        [Fact]
+        public void Firmware_Update_R8C_Updates_The_Nodes_After_The_Transfer()
+        {
+            frmFirmwareUpdate f = Open<frmFirmwareUpdate>("firmwareUpdateToolStripMenuItem_Click");
+            Search(f, "comboBox_iplist", "127.0.0.xx", 3);
+            Ui.Run(() => Ui.Call(f, "label254_Click", Node(f, 5), EventArgs.Empty));
+            byte[] image = Image_With(new byte[] { 0x52, 0xFF, 0xC6, 0x38, 0xFF, 0xC6, 0x43 }, 700);
+            Choose_File(f, "button_r8_file_Click", Image(image));
+            int said = Ui.Messages.Count;
+            Ui.Reply(DialogResult.OK);
+            Ui.Run(() => Ui.Click(f, "button_r8_update_Click"));
+            // every node gets its image first, then the update, then the code's own 90 s wait
+            Assert.True(Ui.Wait(() => Said(said, "Do not turn off"), 20000), string.Join("|", Ui.Messages));
+            Assert.Equal(Color.Lime, Colour(f, 3));
+            Assert.Equal(Color.Lime, Colour(f, 4));
+            Assert.True(Ui.Wait(() => NodeStubHost.Node("127.0.0.4").Firmware(2) != null));
+            Assert.Equal(image, NodeStubHost.Node("127.0.0.3").Firmware(2));
+            Assert.Equal(image, NodeStubHost.Node("127.0.0.4").Firmware(2));
+            Assert.Null(NodeStubHost.Node("127.0.0.5").Firmware(2));
+            Assert.True(Ui.Wait(() => Said(said, "Firmware Update Completed."), 120000), string.Join("|", Ui.Messages));
+            Close(f);
+        }
+
         /// <summary>
         /// The stand-in's log, which holds the first reply that names the text until Open is set.
         /// </summary>
