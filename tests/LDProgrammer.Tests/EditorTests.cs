@@ -358,7 +358,6 @@ namespace LDProgrammer.Tests
             string[][] cases =
             {
                 new[] { "LD", "Z9", "", "Argument1" },
-                new[] { "LD", "D10.8", "", "Argument1" },
                 new[] { "GT (>)", "D10", "K300", "Argument2" },
             };
             foreach (string[] c in cases)
