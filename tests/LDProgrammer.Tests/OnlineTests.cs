@@ -218,5 +218,30 @@ namespace LDProgrammer.Tests
             Assert.Contains(Ui.Messages, m => m.Contains("There is not node that used select logic."));
             Assert.False(Ui.Run(() => f.Get_Online_Mode()) || frmMain.online_flag);
         }
+
+        /// <summary>
+        /// The node goes away while monitored: the stand-in stops and no longer answers a ping
+        /// (the tests run in a network namespace of their own, where that is switched off).
+        /// </summary>
+        [Fact]
+        public void Lost_Connection_Goes_Offline()
+        {
+            Assert.True(File.ReadAllLines("/proc/net/dev").Skip(2).All(l => l.Trim().StartsWith("lo:")), "run the tests in a network namespace of their own, as the README does");
+            frmLD f = Built_Logic();
+            Start_Monitor(f);
+            Ui.Messages.Clear();
+            NodeStubHost.Stop();
+            File.WriteAllText("/proc/sys/net/ipv4/icmp_echo_ignore_all", "1");
+            try
+            {
+                Assert.True(Ui.Wait(() => Ui.Messages.Any(m => m.Contains("Connection Error")), 10000));
+                Assert.False(Ui.Run(() => f.Get_Online_Mode()) || frmMain.online_flag);
+            }
+            finally
+            {
+                File.WriteAllText("/proc/sys/net/ipv4/icmp_echo_ignore_all", "0");
+                NodeStubHost.Start(new[] { "127.0.0.2", "127.0.0.3" }, "127.0.0.1");
+            }
+        }
     }
 }
