@@ -436,7 +436,7 @@ namespace LDProgrammer
             MessageBox.Show(Download(f.Name, ip) ? "Download Completed." : "Download Failed.");
         }
 
-        public static bool Download(string name, string ip)
+        private static bool Download(string name, string ip)
         {
             string bin = FilePass + "\\Logic\\" + name + ".bin";
             string zip = FilePass + "\\Logic\\backup\\" + name;
