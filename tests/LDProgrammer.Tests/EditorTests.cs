@@ -284,7 +284,7 @@ namespace LDProgrammer.Tests
         }
 
         [Fact]
-        public void Search_Wheel_Hex_Preview()
+        public void Search_Zoom_Hex_Preview()
         {
             frmLD f = New_Logic("MAIN");
             Simple_Rung(f);
@@ -297,10 +297,14 @@ namespace LDProgrammer.Tests
             Ui.Run(() => s.Close());
             Assert.False(frmsearch.show_flag);
 
-            // The main window hands the mouse wheel to the active editor.
-            Message wheel = Message.Create(f.Handle, 0x020A, (IntPtr)(-120 << 16), IntPtr.Zero);
-            Ui.Run(() => Ui.App.PreFilterMessage(ref wheel));
-            Assert.Equal(260, Ui.Run(() => f.panel.VerticalScroll.Minimum));
+            // Ctrl+wheel over the editor, as the X server delivers it, zooms out and back in.
+            int width = Cell(f, 0, 0).Width;
+            System.Drawing.Point p = Ui.Run(() => f.panel.PointToScreen(new System.Drawing.Point(100, 100)));
+            Ui.X("mousemove " + p.X + " " + p.Y);
+            Ui.X("keydown Control_L click 5 keyup Control_L");
+            Assert.True(Ui.Wait(() => frmMain.倍率 == 0.75 && Cell(f, 0, 0).Width == width * 3 / 4));
+            Ui.X("keydown Control_L click 4 keyup Control_L");
+            Assert.True(Ui.Wait(() => frmMain.倍率 == 1.0 && Cell(f, 0, 0).Width == width));
 
             Ui.Run(() => Ui.Call(Ui.App, "hexToolStripMenuItem_Click", Ui.Get(Ui.App, "hexToolStripMenuItem"), EventArgs.Empty));
             Assert.True(frmMain.hex_flag);

@@ -224,6 +224,14 @@ namespace LDProgrammer.Tests
         }
 
         /// <summary>
+        /// Mouse and keys through the X server (xdotool), as a user gives them.
+        /// </summary>
+        public static void X(string args)
+        {
+            System.Diagnostics.Process.Start("xdotool", args).WaitForExit();
+        }
+
+        /// <summary>
         /// Waits until the condition holds, checking it on the UI thread.
         /// </summary>
         public static bool Wait(Func<bool> cond, int ms = 5000)
