@@ -59,17 +59,17 @@ namespace LDProgrammer.Tests
             return Ui.Run(() => f.project[row].block_list[col]);
         }
 
-        static void Menu(frmLD f, CBlock block, string item)
+        /// <summary>
+        /// A right click on the cell, then a click on the item of its menu.
+        /// </summary>
+        static void Menu(CBlock block, string item)
         {
             Ui.Run(() =>
             {
-                // As a right click on the cell opens it.
                 ContextMenuStrip menu = block.ContextMenuStrip;
                 Ui.Call(menu, "SetSourceControl", block);
                 menu.Show(block, new System.Drawing.Point(5, 5));
-                clsLine line = f.project[block.Row];
-                Ui.Call(line, "menu_Click", menu.Items.Cast<ToolStripItem>().First(i => i.Text == item), EventArgs.Empty);
-                menu.Close();
+                menu.Items.Cast<ToolStripItem>().First(i => i.Text == item).PerformClick();
             });
         }
 
@@ -104,15 +104,15 @@ namespace LDProgrammer.Tests
             Assert.Equal(new byte[] { 4, 0, 3, 7, 8 }, Monitorclass.data4["127.0.0.4"]);
 
             // Force X0 ON: the node's frames and the contact show it.
-            Menu(f, x0, "Force ON");
+            Menu(x0, "Force ON");
             Assert.True(Ui.Run(() => x0.force_flag && x0.forece_value));
             Assert.True(Ui.Wait(() => x0.now_status));
-            Menu(f, x0, "Force Remove");
+            Menu(x0, "Force Remove");
             Assert.False(Ui.Run(() => x0.force_flag));
             Assert.True(Ui.Wait(() => !x0.now_status));
 
             // D10 written from the device list reaches the node and the compare shows it.
-            Menu(f, gt, "Device List");
+            Menu(gt, "Device List");
             frmIOMonitor io = Ui.Run(() => Ui.App.MdiChildren.OfType<frmIOMonitor>().Single());
             Ui.Run(() =>
             {
@@ -145,7 +145,7 @@ namespace LDProgrammer.Tests
                 Ui.Get<ListBox>(s, "listBox_IP").SelectedItem = "127.0.0.3";
                 Ui.Click(s, "button_OK_Click");
             });
-            Menu(f, x0, "Change Monitor Node");
+            Menu(x0, "Change Monitor Node");
             Assert.Equal("127.0.0.3", Ui.Run(() => f.Call_Node));
             Assert.True(NodeStubHost.Node("127.0.0.3").Monitoring);
             Assert.True(Ui.Wait(() => Monitorclass.data3.ContainsKey("127.0.0.3")));
