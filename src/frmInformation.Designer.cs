@@ -90,7 +90,6 @@ namespace LDProgrammer
             this.Column2.HeaderText = "Value";
             this.Column2.MaxInputLength = 24;
             this.Column2.Name = "Column2";
-            this.Column2.ReadOnly = true;
             this.Column2.Resizable = System.Windows.Forms.DataGridViewTriState.False;
             this.Column2.SortMode = System.Windows.Forms.DataGridViewColumnSortMode.NotSortable;
             this.Column2.Width = 200;

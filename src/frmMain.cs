@@ -736,16 +736,24 @@ namespace LDProgrammer
         }
 
         /// <summary>
-        /// マウスホイールはアクティブなエディタへ (Ctrl+wheel zooms).
+        /// マウスホイールはアクティブなエディタへ (Ctrl+wheel zooms). The arrow keys too, while its
+        /// ladder has the focus: focus navigation takes them before KeyDown.
         /// </summary>
         public bool PreFilterMessage(ref Message m)
         {
             const int WM_MOUSEWHEEL = 0x020A;
+            const int WM_KEYDOWN = 0x0100;
             frmLD f = this.ActiveMdiChild as frmLD;
             if (m.Msg == WM_MOUSEWHEEL && f != null && f.panel != null)
             {
                 f.FormScroll((short)((long)m.WParam >> 16));
                 return Control.ModifierKeys == Keys.Control;
+            }
+            Keys key = (Keys)(int)(long)m.WParam;
+            if (m.Msg == WM_KEYDOWN && f != null && f.ContainsFocus && key >= Keys.Left && key <= Keys.Down)
+            {
+                f.frmLD_KeyDown(f, new KeyEventArgs(key | Control.ModifierKeys));
+                return true;
             }
             return false;
         }

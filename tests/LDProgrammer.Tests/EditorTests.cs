@@ -27,10 +27,50 @@ namespace LDProgrammer.Tests
 
         static void Information_OK(frmInformation f, string name)
         {
-            DataGridView grid = Ui.Get<DataGridView>(f, "dataGrid_Info");
-            grid[1, 0].Value = name;
-            grid[1, 1].Value = "tester";
+            Type(f, 1, "tester");
+            Rename(f, name);
+        }
+
+        /// <summary>
+        /// The name alone typed, then OK, as when an import or a load renames a logic.
+        /// </summary>
+        internal static void Rename(frmInformation f, string name)
+        {
+            Type(f, 0, name);
             Ui.Click(f, "button_ok_Click");
+        }
+
+        /// <summary>
+        /// Text typed into a value cell of frmInformation's grid through its editing control.
+        /// </summary>
+        static void Type(frmInformation f, int row, string text)
+        {
+            DataGridView grid = Ui.Get<DataGridView>(f, "dataGrid_Info");
+            grid.CurrentCell = grid[1, row];
+            if (!grid.BeginEdit(true))
+            {
+                // The cell takes no typing: the dialog is cancelled, and the test fails on its
+                // result instead of waiting for it.
+                Ui.Click(f, "button_cancel_Click");
+                return;
+            }
+            grid.EditingControl.Text = text;
+            grid.EndEdit();
+        }
+
+        /// <summary>
+        /// A key pressed through the X server as a user presses it on the focused editor, the
+        /// modifier (xdotool's "ctrl", "shift") held first, then the wait until the editor moved
+        /// its selection.
+        /// </summary>
+        internal static void Press(frmLD f, string key, string modifier = null)
+        {
+            Func<string> where = () => string.Join("/", new[] { "now_select_block", "shift_select_block" }.Select(n => Ui.Get<CBlock>(f, n)).Select(b => b == null ? "" : b.Row + "," + b.Colum));
+            string before = Ui.Run(where);
+            Ui.X(modifier == null ? "key " + key : "keydown " + modifier + " sleep 0.1 key " + key + " keyup " + modifier);
+            Assert.True(Ui.Wait(() => where() != before), key + " from " + before);
+            // The editor drops keys that come within 20 ms of the previous one.
+            System.Threading.Thread.Sleep(40);
         }
 
         /// <summary>
@@ -88,16 +128,27 @@ namespace LDProgrammer.Tests
             while (Selected(f).Colum < 9)
             {
                 Ui.Key(f, Keys.F11);
-                Ui.Key(f, Keys.Right);
             }
         }
 
-        internal static void Home(frmLD f)
+        /// <summary>
+        /// A click on a cell that is not selected, through the X server, as a user picks the cell
+        /// to work on; it also gives the ladder the keyboard focus, which Mono leaves nowhere after
+        /// a dialog.
+        /// </summary>
+        internal static void Click_Cell(frmLD f, int row, int col)
         {
-            while (Selected(f).Colum > 0)
+            CBlock b = Cell(f, row, col);
+            System.Drawing.Point p = Ui.Run(() =>
             {
-                Ui.Key(f, Keys.Left);
-            }
+                // scrolled to, as the user would with the scroll bars
+                f.panel.ScrollControlIntoView(b);
+                return b.PointToScreen(new System.Drawing.Point(b.Width / 2, b.Height / 2));
+            });
+            // apart from the last click by more than the double-click time, which opens the cell
+            System.Threading.Thread.Sleep(600);
+            Ui.X("mousemove " + p.X + " " + p.Y + " click 1");
+            Assert.True(Ui.Wait(() => Ui.Get<CBlock>(f, "now_select_block") == b && f.ContainsFocus), "click on " + row + "," + col);
         }
 
         /// <summary>
@@ -143,6 +194,8 @@ namespace LDProgrammer.Tests
             {
                 DataGridView grid = Ui.Get<DataGridView>(i, "dataGrid_Info");
                 shown = grid[1, 0].Value + "/" + grid[1, 1].Value + "/" + grid[1, 4].Value;
+                grid.CurrentCell = grid[1, 0];
+                Assert.False(grid.BeginEdit(true));
                 Ui.Click(i, "button_cancel_Click");
             });
             Ui.Run(() => Ui.Click(Ui.App, "propertiesToolStripMenuItem_Click"));
@@ -153,40 +206,68 @@ namespace LDProgrammer.Tests
         public void Draw_And_Build()
         {
             frmLD f = New_Logic("MAIN");
-            // Row 0: LD X0, LDI X1, LDP X2, LDF X3 -> OUT Y0; row 1: an OR branch M0 under X0.
+            // An arrow moves the selected cell; the logic tree, once clicked, takes the arrows.
+            Press(f, "Right");
+            TreeView tree = Ui.Get<TreeView>(Ui.App, "treeView1");
+            System.Drawing.Point p = Ui.Run(() => tree.PointToScreen(tree.Nodes[0].Bounds.Location + new System.Drawing.Size(5, 5)));
+            Ui.X("mousemove " + p.X + " " + p.Y + " click 1");
+            Assert.True(Ui.Wait(() => tree.Focused));
+            Ui.X("key Down");
+            Assert.True(Ui.Wait(() => tree.SelectedNode.Text == "MAIN"));
+            Assert.Same(Cell(f, 0, 1), Selected(f));
+            Click_Cell(f, 0, 0);
+
+            // Row 0: LD X0, LDI X1, LDP X2, LDF X3 and a line drawn with Ctrl+Right -> OUT Y0;
+            // row 1: an OR branch M0 under X0. Arrows and clicks go through the X server.
             Ui.Key(f, Keys.F5); Input(f, null, "X0");
             Ui.Key(f, Keys.F6); Input(f, null, "X1");
             Ui.Key(f, Keys.F7); Input(f, null, "X2");
             Ui.Key(f, Keys.F8); Input(f, null, "X3");
-            Line_To_Out(f);
+            Click_Cell(f, 0, 3);
+            Press(f, "Right");
+            while (Selected(f).Colum < 9)
+            {
+                Press(f, "Right", "ctrl");
+            }
             Ui.Key(f, Keys.F9); Input(f, null, "Y0");
-            Ui.Key(f, Keys.Down); Home(f);
+            Click_Cell(f, 1, 0);
             Ui.Key(f, Keys.F5 | Keys.Shift); Input(f, null, "M0");
             // Row 2: an FB compare and an FB action.
-            Ui.Key(f, Keys.Down); Home(f);
+            Click_Cell(f, 2, 0);
             Ui.Key(f, Keys.F10); Input(f, "GT (>)", "D10", "K5");
             Line_To_Out(f);
             Ui.Key(f, Keys.F10); Input(f, "MOV", "K1", "D20");
             // Row 3 through advanced mode (F12).
             Ui.Key(f, Keys.F12);
-            Ui.Key(f, Keys.Down); Home(f);
+            Click_Cell(f, 3, 0);
             Advanced(f, "LD X4");
             Line_To_Out(f);
             Advanced(f, "OUT Y1");
             Ui.Key(f, Keys.F12);
+            // Row 4: X5 linked under X4 by Ctrl+Down from the cell right of X4.
+            Click_Cell(f, 4, 0);
+            Ui.Key(f, Keys.F5); Input(f, null, "X5");
+            Click_Cell(f, 3, 1);
+            Press(f, "Down", "ctrl");
+            // Row 5: a line drawn and erased again.
+            Press(f, "Down");
+            Press(f, "Left");
+            Press(f, "Right", "ctrl");
+            Press(f, "Left", "ctrl");
+            Assert.Equal(clsItemList.Func.Non, Cell(f, 5, 0).mode);
 
             Ui.Key(f, Keys.F4);
-            Assert.Equal(new[] { "LD X0", "OR M0", "ANDI X1", "ANDP X2", "ANDF X3", "OUT Y0", "END_LINE", "GT (>) D10 K5", "MOV K1 D20", "END_LINE", "LD X4", "OUT Y1", "END_LINE", "END" },
+            Assert.Equal(new[] { "LD X0", "OR M0", "ANDI X1", "ANDP X2", "ANDF X3", "OUT Y0", "END_LINE", "GT (>) D10 K5", "MOV K1 D20", "END_LINE", "LD X4", "OR X5", "OUT Y1", "END_LINE", "END" },
                 File.ReadAllLines(Path.Combine(Logic_Dir(), "temp")).Select(l => l.Trim()).ToArray());
 
             byte[] bin = File.ReadAllBytes(Path.Combine(Logic_Dir(), "MAIN.bin"));
-            Assert.Equal(32 + 14 * 6, bin.Length);
+            Assert.Equal(32 + 15 * 6, bin.Length);
             Assert.Equal(50, bin[4]);
             Assert.Equal((byte)bin.Skip(32).Sum(b => b), bin[5]);
-            Assert.Equal(14, (bin[6] << 8) + bin[7]);
+            Assert.Equal(15, (bin[6] << 8) + bin[7]);
             Assert.Equal("MAIN", System.Text.Encoding.ASCII.GetString(bin, 8, 24).Trim());
             Assert.Equal(new byte[] { 0x01, 0x00, 0x00, 0x00, 0x00, 0x00 }, bin.Skip(32).Take(6).ToArray());
-            Assert.Equal(32 + 14 * 6, Ui.Run(() => Ui.App.share.ld_list["MAIN"].logic_size));
+            Assert.Equal(32 + 15 * 6, Ui.Run(() => Ui.App.share.ld_list["MAIN"].logic_size));
 
             // The backup zip holds the serialized logic.
             string zip = Path.Combine(Logic_Dir(), "backup", "MAIN");
@@ -205,9 +286,9 @@ namespace LDProgrammer.Tests
             frmLD f = New_Logic("MAIN");
             Simple_Rung(f);
             // A contact with no device on row 1.
-            Ui.Key(f, Keys.Down); Home(f);
+            Click_Cell(f, 1, 0);
             Ui.Key(f, Keys.F5);
-            Ui.Key(f, Keys.Up);
+            Press(f, "Up");
             Ui.Key(f, Keys.F4);
             Assert.False(File.Exists(Path.Combine(Logic_Dir(), "MAIN.bin")));
             frmBuildResult result = Ui.Run(() => Ui.Get<frmBuildResult>(f, "frmbuild"));
@@ -256,12 +337,17 @@ namespace LDProgrammer.Tests
         public void Rows_Cells_And_Undo()
         {
             frmLD f = New_Logic("MAIN");
+            // X0 and X1 selected with Shift+Right, copied and pasted on row 1.
             Ui.Key(f, Keys.F5); Input(f, null, "X0");
-            Ui.Key(f, Keys.Left);
+            Ui.Key(f, Keys.F5); Input(f, null, "X1");
+            Click_Cell(f, 0, 0);
+            Press(f, "Right", "shift");
             Ui.Key(f, Keys.C | Keys.Control);
-            Ui.Key(f, Keys.Down);
+            Press(f, "Down");
+            Press(f, "Left");
             Ui.Key(f, Keys.V | Keys.Control);
             Assert.Equal("X0", Cell(f, 1, 0).label);
+            Assert.Equal("X1", Cell(f, 1, 1).label);
             Ui.Key(f, Keys.Delete);
             Assert.Equal(clsItemList.Func.Non, Cell(f, 1, 0).mode);
             Ui.Run(() => Ui.Click(Ui.App, "UndotoolStripButton_Click"));
@@ -273,11 +359,11 @@ namespace LDProgrammer.Tests
 
             // A row inserted above row 0 moves it down; deleting the new row moves it back.
             int rows = Ui.Run(() => f.project.Count);
-            Ui.Key(f, Keys.Up);
+            Press(f, "Up");
             Ui.Key(f, Keys.Insert | Keys.Shift);
             Assert.Equal(rows + 1, Ui.Run(() => f.project.Count));
             Assert.Equal("X0", Cell(f, 1, 0).label);
-            Ui.Key(f, Keys.Up);
+            Press(f, "Up");
             Ui.Key(f, Keys.Delete | Keys.Shift);
             Assert.Equal(rows, Ui.Run(() => f.project.Count));
             Assert.Equal("X0", Cell(f, 0, 0).label);
@@ -288,7 +374,7 @@ namespace LDProgrammer.Tests
         {
             frmLD f = New_Logic("MAIN");
             Simple_Rung(f);
-            Ui.Key(f, Keys.Left);
+            Click_Cell(f, 0, 8);
             Ui.Key(f, Keys.F | Keys.Control);
             frmsearch s = Ui.Run(() => Ui.App.frm_serach);
             Assert.True(frmsearch.show_flag);
@@ -342,7 +428,7 @@ namespace LDProgrammer.Tests
             Assert.Equal("lamp", Ui.Run(() => Ui.App.share.ld_list["MAIN"].Comment_Y[0]));
 
             // Import of the built binary: the name is taken, so it is renamed.
-            Ui.Answer<frmInformation>(i => Information_OK(i, "IMPORTED"));
+            Ui.Answer<frmInformation>(i => Rename(i, "IMPORTED"));
             Ui.Run(() => Ui.App.Import_Binary(Path.Combine(folder, "Logic", "MAIN.bin")));
             block_parm[] row = Ui.Run(() => Ui.App.share.ld_list["IMPORTED"].Logic_param[0].lien_parm);
             Assert.Equal("X0", row[0].label);

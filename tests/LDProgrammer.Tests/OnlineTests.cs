@@ -29,7 +29,7 @@ namespace LDProgrammer.Tests
             Ui.Key(f, Keys.F6); EditorTests.Input(f, null, "X1");
             EditorTests.Line_To_Out(f);
             Ui.Key(f, Keys.F9); EditorTests.Input(f, null, "Y0");
-            Ui.Key(f, Keys.Down); EditorTests.Home(f);
+            EditorTests.Click_Cell(f, 1, 0);
             Ui.Key(f, Keys.F10); EditorTests.Input(f, "GT (>)", "D10", "K5");
             EditorTests.Line_To_Out(f);
             Ui.Key(f, Keys.F9); EditorTests.Input(f, null, "M0");

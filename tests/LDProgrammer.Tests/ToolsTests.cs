@@ -176,11 +176,7 @@ namespace LDProgrammer.Tests
 
             Ui.Reply(DialogResult.OK);   // load "MAIN"?
             Ui.Reply(DialogResult.No);   // the name exists: replace? No = rename
-            Ui.Answer<frmInformation>(i =>
-            {
-                Ui.Get<DataGridView>(i, "dataGrid_Info")[1, 0].Value = "MAIN2";
-                Ui.Click(i, "button_ok_Click");
-            });
+            Ui.Answer<frmInformation>(i => EditorTests.Rename(i, "MAIN2"));
             Ui.Messages.Clear();
             Ui.Run(() => Ui.Click(f, "loadLogicToolStripMenuItem_Click"));
 
