@@ -485,8 +485,9 @@ namespace LDProgrammer
                 Function_Click(contextmenu_strip.SourceControl, e);
             }
 
-            // Online, editing items are hidden. Force items are offered only for labels beginning
-            // with "X", and item 10 (Device List) is always visible.
+            // Online, editing items are hidden and item 6 (Change Monitor Node) is shown. Force
+            // items are offered only for labels beginning with "X", and item 10 (Device List) is
+            // always visible.
             if (frmMain.online_flag)
             {
                 if (!ctr.label.StartsWith("X"))
@@ -498,7 +499,7 @@ namespace LDProgrammer
                     contextmenu_strip.Items[3].Visible = false;
                     contextmenu_strip.Items[4].Visible = false;
                     contextmenu_strip.Items[5].Visible = false;
-                    contextmenu_strip.Items[6].Visible = false;
+                    contextmenu_strip.Items[6].Visible = true;
 
                     contextmenu_strip.Items[7].Visible = false;
                     contextmenu_strip.Items[8].Visible = false;
@@ -512,7 +513,7 @@ namespace LDProgrammer
                     contextmenu_strip.Items[3].Visible = false;
                     contextmenu_strip.Items[4].Visible = false;
                     contextmenu_strip.Items[5].Visible = false;
-                    contextmenu_strip.Items[6].Visible = false;
+                    contextmenu_strip.Items[6].Visible = true;
                     
                     contextmenu_strip.Items[7].Visible = true;
                     contextmenu_strip.Items[8].Visible = true;

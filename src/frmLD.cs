@@ -240,6 +240,9 @@ namespace LDProgrammer
                     foreach (CBlock block in line.block_list)
                     {
                         block.online_flag = false;
+                        // The next session's ticks compare against blank values, as at the first.
+                        block.old_status = false;
+                        block.old_data = new uint[2];
                         block.Invalidate();
                         block.Update();
                     }

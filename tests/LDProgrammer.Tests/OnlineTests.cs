@@ -69,7 +69,9 @@ namespace LDProgrammer.Tests
                 ContextMenuStrip menu = block.ContextMenuStrip;
                 Ui.Call(menu, "SetSourceControl", block);
                 menu.Show(block, new System.Drawing.Point(5, 5));
-                menu.Items.Cast<ToolStripItem>().First(i => i.Text == item).PerformClick();
+                ToolStripItem shown = menu.Items.Cast<ToolStripItem>().First(i => i.Text == item);
+                Assert.True(shown.Visible && shown.Enabled, item + " is not offered");
+                shown.PerformClick();
             });
         }
 
@@ -87,9 +89,13 @@ namespace LDProgrammer.Tests
 
             Start_Monitor(f);
             Assert.True(NodeStubHost.Node(Node).Monitoring);
-            CBlock x0 = Cell(f, 0, 0), gt = Cell(f, 1, 0);
+            CBlock x0 = Cell(f, 0, 0), x1 = Cell(f, 0, 1), gt = Cell(f, 1, 0);
             Assert.True(Ui.Wait(() => Monitorclass.data3.ContainsKey(Node) && Monitorclass.data4.ContainsKey(Node)));
             Assert.False(Ui.Run(() => x0.now_status || gt.now_status));
+            // LDI X1 conducts; whether its last painting showed it online and on.
+            bool x1_drawn_on = false;
+            Ui.Run(() => x1.Paint += (s, e) => x1_drawn_on = x1.online_flag && x1.now_status);
+            Assert.True(Ui.Wait(() => x1.now_status));
 
             // A frame shorter than its length field is dropped; whole frames are kept under the
             // sender's address.
@@ -139,7 +145,8 @@ namespace LDProgrammer.Tests
             Assert.Equal(3, NodeStubHost.Node(Node).D(10));
             Assert.True(Ui.Wait(() => !gt.now_status && gt.now_data[0] == 3));
 
-            // Change Monitor Node: the editor follows the other node of the logic.
+            // Change Monitor Node: the editor follows the other node of the logic, and draws X1 on
+            // again.
             Ui.Answer<frmSelectIP>(s =>
             {
                 Ui.Get<ListBox>(s, "listBox_IP").SelectedItem = "127.0.0.3";
@@ -149,6 +156,13 @@ namespace LDProgrammer.Tests
             Assert.Equal("127.0.0.3", Ui.Run(() => f.Call_Node));
             Assert.True(NodeStubHost.Node("127.0.0.3").Monitoring);
             Assert.True(Ui.Wait(() => Monitorclass.data3.ContainsKey("127.0.0.3")));
+            Assert.True(Ui.Wait(() => x1_drawn_on));
+
+            // Stop, then a second session draws X1 on as the first did.
+            Ui.Run(() => Ui.App.stopToolStripMenuItem1_Click(null, null));
+            Assert.True(Ui.Wait(() => !x1_drawn_on));
+            Start_Monitor(f);
+            Assert.True(Ui.Wait(() => x1_drawn_on));
 
             Ui.Run(() => Ui.App.stopToolStripMenuItem1_Click(null, null));
             Assert.False(frmMain.online_flag);
