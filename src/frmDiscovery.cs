@@ -348,8 +348,10 @@ namespace LDProgrammer
                 uctlr_gateway.Set_Read_Only(i, true);
             }
 
-            // The fourth field of the new address is fixed, because each device keeps its own node
-            // number. The first field of the new mask is also fixed.
+            // The fourth field of the new address is fixed ("xx"), because each device keeps its own
+            // node number. The first field of the new mask is also fixed (255).
+            uctIP_After.Set_IP_Address("...xx");
+            uctMask_After.Set_IP_Address("255...");
             uctIP_After.Set_Read_Only(4, true);
             uctMask_After.Set_Read_Only(1, true);
         }

@@ -644,22 +644,34 @@ namespace LDProgrammer
 
         private void nodeListToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            new frmNodeList(share).ShowDialog(this);
+            using (frmNodeList f = new frmNodeList(share))
+            {
+                f.ShowDialog(this);
+            }
         }
 
         private void discoveryToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            new frmDiscovery().ShowDialog(this);
+            using (frmDiscovery f = new frmDiscovery())
+            {
+                f.ShowDialog(this);
+            }
         }
 
         private void firmwareUpdateToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            new frmFirmwareUpdate().ShowDialog(this);
+            using (frmFirmwareUpdate f = new frmFirmwareUpdate())
+            {
+                f.ShowDialog(this);
+            }
         }
 
         private void informationToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            new frmLifeTime(share).ShowDialog(this);
+            using (frmLifeTime f = new frmLifeTime(share))
+            {
+                f.ShowDialog(this);
+            }
         }
 
         /// <summary>
@@ -667,12 +679,18 @@ namespace LDProgrammer
         /// </summary>
         private void errorInformationToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            new frmHostClear(share, udp, PC_Address()).ShowDialog(this);
+            using (frmHostClear f = new frmHostClear(share, udp, PC_Address()))
+            {
+                f.ShowDialog(this);
+            }
         }
 
         private void mechanicalTestToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            new frmMechanicalTest(share).ShowDialog(this);
+            using (frmMechanicalTest f = new frmMechanicalTest(share))
+            {
+                f.ShowDialog(this);
+            }
         }
 
         private void jogToolStripMenuItem_Click(object sender, EventArgs e)
@@ -680,13 +698,19 @@ namespace LDProgrammer
             string[] ips = share.Get_Node_List().Keys.ToArray();
             if (ips.Length > 0)
             {
-                new frmJog_Control(ips).ShowDialog(this);
+                using (frmJog_Control f = new frmJog_Control(ips))
+                {
+                    f.ShowDialog(this);
+                }
             }
         }
 
         private void autoDownloadToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            new frmAutoDownload(share).ShowDialog(this);
+            using (frmAutoDownload f = new frmAutoDownload(share))
+            {
+                f.ShowDialog(this);
+            }
         }
 
         private void UndotoolStripButton_Click(object sender, EventArgs e)

@@ -714,7 +714,7 @@ namespace LDProgrammer
                 {
                     StringBuilder stringBuilder = new StringBuilder();
                     // Each data row ends with a comma, so it has one more field than this header.
-                    stringBuilder.AppendLine("MA,MB,IP Address, Result(MA), Result(MB),Resul Value(MA),Result Value(MB)");
+                    stringBuilder.AppendLine("MA,MB,IP Address,Status, Result(MA), Result(MB),Resul Value(MA),Result Value(MB)");
                     for (int j = 0; j < this.dataGridView1.Rows.Count; j++)
                     {
                         string temp = "";

@@ -88,6 +88,20 @@ namespace LDProgrammer.Tests
         }
 
         /// <summary>
+        /// The address typed into the fields of the box that a user can type into ("-" stands
+        /// for a fixed field); the fixed fields keep what the form shows.
+        /// </summary>
+        static void Type(Form f, string name, string address)
+        {
+            TextBox[] fields = Ip(f, name).Controls.OfType<TextBox>().ToArray();
+            string[] parts = address.Split('.');
+            for (int i = 0; i < 4; i++)
+            {
+                if (!fields[i].ReadOnly) fields[i].Text = parts[i];
+            }
+        }
+
+        /// <summary>
         /// Clicks a file button and answers its open-file dialog with the path.
         /// </summary>
         static void Choose_File(Form f, string handler, string path)
@@ -141,9 +155,9 @@ namespace LDProgrammer.Tests
             Ui.Run(() => Ui.Call(f, "label225_Click", five, EventArgs.Empty));
             Ui.Run(() =>
             {
-                Ip(f, "uctIP_After").Set_IP_Address("127.0.1.xx");
-                Ip(f, "uctMask_After").Set_IP_Address("255.255.0.0");
-                Ip(f, "uctGateway_After").Set_IP_Address("127.0.1.1");
+                Type(f, "uctIP_After", "127.0.1.-");
+                Type(f, "uctMask_After", "-.255.0.0");
+                Type(f, "uctGateway_After", "127.0.1.1");
             });
             int said = Ui.Messages.Count;
             Ui.Reply(DialogResult.Yes);
@@ -173,9 +187,9 @@ namespace LDProgrammer.Tests
             Search(f, "comboBox_Network", "127.0.0.xx", 3);
             Ui.Run(() =>
             {
-                Ip(f, "uctIP_After").Set_IP_Address("127.0.1.xx");
-                Ip(f, "uctMask_After").Set_IP_Address("255.0.255.0");
-                Ip(f, "uctGateway_After").Set_IP_Address("127.0.1.1");
+                Type(f, "uctIP_After", "127.0.1.-");
+                Type(f, "uctMask_After", "-.0.255.0");
+                Type(f, "uctGateway_After", "127.0.1.1");
             });
             int said = Ui.Messages.Count;
             Ui.Run(() => Ui.Click(f, "button_Write_Click"));

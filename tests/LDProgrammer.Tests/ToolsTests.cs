@@ -251,6 +251,12 @@ namespace LDProgrammer.Tests
             Ui.Run(() => Ui.Click(f, "errorHistoryToolStripMenuItem_Click"));
             Assert.Empty(history);
             Ui.Run(() => f.Close());
+
+            // Closed, it ticks no more.
+            int ticks = 0;
+            Ui.Run(() => Ui.Get<System.Windows.Forms.Timer>(f, "timer1").Tick += (s, e) => ticks++);
+            System.Threading.Thread.Sleep(2500);
+            Assert.Equal(0, ticks);
         }
 
         //-------------------------------------------
@@ -291,7 +297,12 @@ namespace LDProgrammer.Tests
             string csv = Path.Combine(Ui.NewFolder(), "msm.csv");
             Ui.File(csv);
             Ui.Run(() => Ui.Click(f, "saveToolStripMenuItem_Click"));
-            Assert.Equal("*,*,127.0.0.2,100,Normal,Warning,0.0% 0.0% 4.2% 12.5% 6.7% ,0.0% 4.2% 12.5% 25.0% 58.3% ,", File.ReadAllLines(csv)[1]);
+            string[] lines = File.ReadAllLines(csv);
+            Assert.Equal("*,*,127.0.0.2,100,Normal,Warning,0.0% 0.0% 4.2% 12.5% 6.7% ,0.0% 4.2% 12.5% 25.0% 58.3% ,", lines[1]);
+            // each value under its column's name
+            string[] header = lines[0].Split(',').Select(h => h.Trim()).ToArray();
+            Assert.Equal(lines[1].TrimEnd(',').Split(',').Length, header.Length);
+            Assert.Equal("100", lines[1].Split(',')[Array.IndexOf(header, "Status")]);
             Ui.Run(() => f.Close());
         }
 
