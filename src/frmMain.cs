@@ -589,10 +589,7 @@ namespace LDProgrammer
                 return;
             }
             clsLDData ld = share.ld_list[name];
-            using (frmInformation f = new frmInformation(ld.Name, ld.created_date, ld.build_date, ld.logic_size, ld.writer_name))
-            {
-                f.ShowDialog(this);
-            }
+            Show_Tool(new frmInformation(ld.Name, ld.created_date, ld.build_date, ld.logic_size, ld.writer_name));
         }
 
         private void importToolStripMenuItem_Click(object sender, EventArgs e)
@@ -642,36 +639,35 @@ namespace LDProgrammer
             this.Close();
         }
 
-        private void nodeListToolStripMenuItem_Click(object sender, EventArgs e)
+        /// <summary>
+        /// ツールを開く。Disposed once closed: a closed dialog is not, and its timers would tick on.
+        /// </summary>
+        private void Show_Tool(Form f)
         {
-            using (frmNodeList f = new frmNodeList(share))
+            using (f)
             {
                 f.ShowDialog(this);
             }
+        }
+
+        private void nodeListToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            Show_Tool(new frmNodeList(share));
         }
 
         private void discoveryToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            using (frmDiscovery f = new frmDiscovery())
-            {
-                f.ShowDialog(this);
-            }
+            Show_Tool(new frmDiscovery());
         }
 
         private void firmwareUpdateToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            using (frmFirmwareUpdate f = new frmFirmwareUpdate())
-            {
-                f.ShowDialog(this);
-            }
+            Show_Tool(new frmFirmwareUpdate());
         }
 
         private void informationToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            using (frmLifeTime f = new frmLifeTime(share))
-            {
-                f.ShowDialog(this);
-            }
+            Show_Tool(new frmLifeTime(share));
         }
 
         /// <summary>
@@ -679,18 +675,12 @@ namespace LDProgrammer
         /// </summary>
         private void errorInformationToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            using (frmHostClear f = new frmHostClear(share, udp, PC_Address()))
-            {
-                f.ShowDialog(this);
-            }
+            Show_Tool(new frmHostClear(share, udp, PC_Address()));
         }
 
         private void mechanicalTestToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            using (frmMechanicalTest f = new frmMechanicalTest(share))
-            {
-                f.ShowDialog(this);
-            }
+            Show_Tool(new frmMechanicalTest(share));
         }
 
         private void jogToolStripMenuItem_Click(object sender, EventArgs e)
@@ -698,19 +688,13 @@ namespace LDProgrammer
             string[] ips = share.Get_Node_List().Keys.ToArray();
             if (ips.Length > 0)
             {
-                using (frmJog_Control f = new frmJog_Control(ips))
-                {
-                    f.ShowDialog(this);
-                }
+                Show_Tool(new frmJog_Control(ips));
             }
         }
 
         private void autoDownloadToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            using (frmAutoDownload f = new frmAutoDownload(share))
-            {
-                f.ShowDialog(this);
-            }
+            Show_Tool(new frmAutoDownload(share));
         }
 
         private void UndotoolStripButton_Click(object sender, EventArgs e)
