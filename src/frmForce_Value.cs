@@ -25,14 +25,34 @@ namespace LDProgrammer
                 address = Convert.ToInt32(m.Groups[1].Value);
             }
             InitializeComponent();
+            // selected, so a typed number replaces the 0 shown, as on .NET
+            numericUpDown_Value.Select(0, numericUpDown_Value.Text.Length);
             this.Text = "Force " + label;
         }
 
         private void button_OK_Click(object sender, EventArgs e)
         {
-            force_value = (int)numericUpDown_Value.Value;
+            // The typed text is read, since Mono does not take it into Value; text that is not a
+            // number within the box's range leaves -1, so nothing is sent.
+            int value;
+            if (int.TryParse(numericUpDown_Value.Text, out value) && value >= numericUpDown_Value.Minimum && value <= numericUpDown_Value.Maximum)
+            {
+                force_value = value;
+            }
             this.DialogResult = DialogResult.OK;
             this.Close();
+        }
+
+        protected override bool ProcessDialogKey(Keys keyData)
+        {
+            // Return takes the text as typed. Mono's AcceptButton first moves the focus, and the
+            // box then turns what it refuses into its limit or its last value.
+            if (keyData == Keys.Enter)
+            {
+                button_OK_Click(this, EventArgs.Empty);
+                return true;
+            }
+            return base.ProcessDialogKey(keyData);
         }
 
         private void InitializeComponent()

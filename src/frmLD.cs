@@ -240,8 +240,10 @@ namespace LDProgrammer
                     foreach (CBlock block in line.block_list)
                     {
                         block.online_flag = false;
-                        // The next session's ticks compare against blank values, as at the first.
-                        block.old_status = false;
+                        // The next session starts from blank values, as at the first, so the blocks
+                        // the start repaints at once show nothing of this session.
+                        block.now_status = block.old_status = false;
+                        block.now_data = new uint[2];
                         block.old_data = new uint[2];
                         block.Invalidate();
                         block.Update();

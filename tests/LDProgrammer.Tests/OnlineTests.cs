@@ -34,6 +34,8 @@ namespace LDProgrammer.Tests
             EditorTests.Line_To_Out(f);
             Ui.Key(f, Keys.F9); EditorTests.Input(f, null, "M0");
             Ui.Key(f, Keys.F4);
+            // closed, as it covers the cells the tests click
+            Ui.Run(() => Application.OpenForms.OfType<frmBuildResult>().Single().Close());
             Ui.Run(() => Ui.App.share.network_list["127.0.0"] = new SortedDictionary<int, clsNodeProperty>
             {
                 { 2, new clsNodeProperty { IP_Address = Node, LogicName = "MAIN" } },
@@ -73,6 +75,25 @@ namespace LDProgrammer.Tests
                 Assert.True(shown.Visible && shown.Enabled, item + " is not offered");
                 shown.PerformClick();
             });
+        }
+
+        /// <summary>
+        /// A double click on the middle of the FB, the text typed into the box of the dialog it
+        /// opens, then a click on OK or the key given, all through the X server.
+        /// </summary>
+        static void Force(CBlock fb, string text, string ok)
+        {
+            frmForce_Value v = null;
+            Ui.Answer<frmForce_Value>(d => v = d);
+            System.Drawing.Point p = Ui.Run(() => fb.PointToScreen(new System.Drawing.Point(fb.Width / 2, fb.Height / 2)));
+            Thread.Sleep(600);
+            Ui.X("mousemove " + p.X + " " + p.Y + " click --repeat 2 --delay 100 1");
+            Assert.True(Ui.Wait(() => v != null && v.ContainsFocus), "Force dialog");
+            Ui.X("type " + text);
+            Button button = Ui.Get<Button>(v, "button_OK");
+            p = Ui.Run(() => button.PointToScreen(new System.Drawing.Point(button.Width / 2, button.Height / 2)));
+            Ui.X(ok == "OK" ? "mousemove " + p.X + " " + p.Y + " click 1" : "key " + ok);
+            Assert.True(Ui.Wait(() => !v.Visible), "Force dialog closed");
         }
 
         [Fact]
@@ -131,22 +152,24 @@ namespace LDProgrammer.Tests
             Assert.True(Ui.Wait(() => gt.now_status && gt.now_data[0] == 7));
             Ui.Run(() => io.Close());
 
-            // A double click on the middle of the compare forces a value on its first operand.
-            Ui.Answer<frmForce_Value>(v =>
-            {
-                Ui.Get<NumericUpDown>(v, "numericUpDown_Value").Value = 3;
-                Ui.Click(v, "button_OK_Click");
-            });
-            Ui.Run(() =>
-            {
-                Cursor.Position = gt.PointToScreen(new System.Drawing.Point(gt.Width / 2, gt.Height / 2));
-                Ui.Call(f.project[1], "Function_DoubleClick", gt, EventArgs.Empty);
-            });
-            Assert.Equal(3, NodeStubHost.Node(Node).D(10));
-            Assert.True(Ui.Wait(() => !gt.now_status && gt.now_data[0] == 3));
+            // A double click on the middle of the compare opens "Force D10"; the number typed into
+            // its box is forced on the node, by OK or by Return. A number the box refuses is not sent.
+            Force(gt, "9", "OK");
+            Assert.Equal(9, NodeStubHost.Node(Node).D(10));
+            Assert.True(Ui.Wait(() => gt.now_status && gt.now_data[0] == 9));
+            Force(gt, "42", "Return");
+            Assert.Equal(42, NodeStubHost.Node(Node).D(10));
+            Force(gt, "300", "Return");
+            Force(gt, "-", "OK");
+            Thread.Sleep(500);
+            Assert.Equal(42, NodeStubHost.Node(Node).D(10));
 
             // Change Monitor Node: the editor follows the other node of the logic, and draws X1 on
-            // again.
+            // again; X0, forced on at this node only, is drawn off there from the first tick.
+            bool x0_drawn_on = false;
+            Ui.Run(() => x0.Paint += (s, e) => x0_drawn_on = x0.online_flag && x0.now_status);
+            Menu(x0, "Force ON");
+            Assert.True(Ui.Wait(() => x0_drawn_on));
             Ui.Answer<frmSelectIP>(s =>
             {
                 Ui.Get<ListBox>(s, "listBox_IP").SelectedItem = "127.0.0.3";
@@ -157,6 +180,7 @@ namespace LDProgrammer.Tests
             Assert.True(NodeStubHost.Node("127.0.0.3").Monitoring);
             Assert.True(Ui.Wait(() => Monitorclass.data3.ContainsKey("127.0.0.3")));
             Assert.True(Ui.Wait(() => x1_drawn_on));
+            Assert.False(x0_drawn_on);
 
             // Stop, then a second session draws X1 on as the first did.
             Ui.Run(() => Ui.App.stopToolStripMenuItem1_Click(null, null));
