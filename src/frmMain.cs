@@ -758,7 +758,9 @@ namespace LDProgrammer
                 return Control.ModifierKeys == Keys.Control;
             }
             Keys key = (Keys)(int)(long)m.WParam;
-            if (m.Msg == WM_KEYDOWN && f != null && f.ContainsFocus && key >= Keys.Left && key <= Keys.Down)
+            // An open or selected menu, the main menu's or a cell's, keeps its arrows.
+            if (m.Msg == WM_KEYDOWN && f != null && f.ContainsFocus && key >= Keys.Left && key <= Keys.Down
+                && !menuStrip1.Items.Cast<ToolStripItem>().Any(i => i.Selected) && !f.project.Any(l => l.block_list[0].ContextMenuStrip.Visible))
             {
                 f.frmLD_KeyDown(f, new KeyEventArgs(key | Control.ModifierKeys));
                 return true;

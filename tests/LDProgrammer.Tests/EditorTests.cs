@@ -74,6 +74,21 @@ namespace LDProgrammer.Tests
         }
 
         /// <summary>
+        /// Down through the X server once the menu is open; the item lit, the selected cell kept,
+        /// then Escape until the menu is gone.
+        /// </summary>
+        static void Menu_Down(frmLD f, Func<bool> open, Func<bool> lit)
+        {
+            Assert.True(Ui.Wait(open), "menu open");
+            CBlock before = Selected(f);
+            Ui.X("key Down");
+            Assert.True(Ui.Wait(lit), "item lit");
+            Assert.Same(before, Selected(f));
+            Ui.X("key Escape sleep 0.2 key Escape");
+            Assert.True(Ui.Wait(() => !open()));
+        }
+
+        /// <summary>
         /// Enter on the selected cell, then the operands typed into frmCommandInput.
         /// </summary>
         internal static void Input(frmLD f, string func, string arg1, string arg2 = "", string comment = null)
@@ -215,6 +230,16 @@ namespace LDProgrammer.Tests
             Ui.X("key Down");
             Assert.True(Ui.Wait(() => tree.SelectedNode.Text == "MAIN"));
             Assert.Same(Cell(f, 0, 1), Selected(f));
+            Click_Cell(f, 0, 0);
+            // An open menu, the main menu opened by Alt+F or a cell's by a right click, takes
+            // the arrows: Down lights its next item, and the selected cell stays.
+            ToolStripMenuItem file = Ui.Get<ToolStripMenuItem>(Ui.App, "fileToolStripMenuItem");
+            Ui.X("key alt+f");
+            Menu_Down(f, () => file.DropDown.Visible, () => file.DropDownItems[1].Selected);
+            CBlock cell = Cell(f, 0, 2);
+            p = Ui.Run(() => cell.PointToScreen(new System.Drawing.Point(cell.Width / 2, cell.Height / 2)));
+            Ui.X("mousemove " + p.X + " " + p.Y + " click 3");
+            Menu_Down(f, () => cell.ContextMenuStrip.Visible, () => cell.ContextMenuStrip.Items[0].Selected);
             Click_Cell(f, 0, 0);
 
             // Row 0: LD X0, LDI X1, LDP X2, LDF X3 and a line drawn with Ctrl+Right -> OUT Y0;
