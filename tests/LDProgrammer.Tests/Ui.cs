@@ -228,7 +228,8 @@ namespace LDProgrammer.Tests
         /// </summary>
         public static void X(string args)
         {
-            System.Diagnostics.Process.Start("xdotool", args).WaitForExit();
+            // bounded: once in a while Mono misses the exit of a child and would wait for ever
+            System.Diagnostics.Process.Start("xdotool", args).WaitForExit(5000);
         }
 
         /// <summary>
