@@ -154,15 +154,11 @@ namespace LDProgrammer.Tests
         internal static void Click_Cell(frmLD f, int row, int col)
         {
             CBlock b = Cell(f, row, col);
-            System.Drawing.Point p = Ui.Run(() =>
-            {
-                // scrolled to, as the user would with the scroll bars
-                f.panel.ScrollControlIntoView(b);
-                return b.PointToScreen(new System.Drawing.Point(b.Width / 2, b.Height / 2));
-            });
+            // scrolled to, as the user would with the scroll bars
+            Ui.Run(() => f.panel.ScrollControlIntoView(b));
             // apart from the last click by more than the double-click time, which opens the cell
             System.Threading.Thread.Sleep(600);
-            Ui.X("mousemove " + p.X + " " + p.Y + " click 1");
+            Ui.Click_Middle(b);
             Assert.True(Ui.Wait(() => Ui.Get<CBlock>(f, "now_select_block") == b && f.ContainsFocus), "click on " + row + "," + col);
         }
 
@@ -237,8 +233,7 @@ namespace LDProgrammer.Tests
             Ui.X("key alt+f");
             Menu_Down(f, () => file.DropDown.Visible, () => file.DropDownItems[1].Selected);
             CBlock cell = Cell(f, 0, 2);
-            p = Ui.Run(() => cell.PointToScreen(new System.Drawing.Point(cell.Width / 2, cell.Height / 2)));
-            Ui.X("mousemove " + p.X + " " + p.Y + " click 3");
+            Ui.Click_Middle(cell, "click 3");
             Menu_Down(f, () => cell.ContextMenuStrip.Visible, () => cell.ContextMenuStrip.Items[0].Selected);
             Click_Cell(f, 0, 0);
 

@@ -85,14 +85,18 @@ namespace LDProgrammer.Tests
         {
             frmForce_Value v = null;
             Ui.Answer<frmForce_Value>(d => v = d);
-            System.Drawing.Point p = Ui.Run(() => fb.PointToScreen(new System.Drawing.Point(fb.Width / 2, fb.Height / 2)));
             Thread.Sleep(600);
-            Ui.X("mousemove " + p.X + " " + p.Y + " click --repeat 2 --delay 100 1");
+            Ui.Click_Middle(fb, "click --repeat 2 --delay 100 1");
             Assert.True(Ui.Wait(() => v != null && v.ContainsFocus), "Force dialog");
             Ui.X("type " + text);
-            Button button = Ui.Get<Button>(v, "button_OK");
-            p = Ui.Run(() => button.PointToScreen(new System.Drawing.Point(button.Width / 2, button.Height / 2)));
-            Ui.X(ok == "OK" ? "mousemove " + p.X + " " + p.Y + " click 1" : "key " + ok);
+            if (ok == "OK")
+            {
+                Ui.Click_Middle(Ui.Get<Button>(v, "button_OK"));
+            }
+            else
+            {
+                Ui.X("key " + ok);
+            }
             Assert.True(Ui.Wait(() => !v.Visible), "Force dialog closed");
         }
 

@@ -233,6 +233,15 @@ namespace LDProgrammer.Tests
         }
 
         /// <summary>
+        /// The mouse moved to the middle of the control, then the click given (xdotool's words).
+        /// </summary>
+        public static void Click_Middle(Control c, string click = "click 1")
+        {
+            System.Drawing.Point p = Run(() => c.PointToScreen(new System.Drawing.Point(c.Width / 2, c.Height / 2)));
+            X("mousemove " + p.X + " " + p.Y + " " + click);
+        }
+
+        /// <summary>
         /// Waits until the condition holds, checking it on the UI thread.
         /// </summary>
         public static bool Wait(Func<bool> cond, int ms = 5000)
