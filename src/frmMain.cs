@@ -758,9 +758,10 @@ namespace LDProgrammer
                 return Control.ModifierKeys == Keys.Control;
             }
             Keys key = (Keys)(int)(long)m.WParam;
-            // An open or selected menu, the main menu's or a cell's, keeps its arrows.
+            // An open menu, the main menu's, a cell's or the row numbers', keeps its arrows.
             if (m.Msg == WM_KEYDOWN && f != null && f.ContainsFocus && key >= Keys.Left && key <= Keys.Down
-                && !menuStrip1.Items.Cast<ToolStripItem>().Any(i => i.Selected) && !f.project.Any(l => l.block_list[0].ContextMenuStrip.Visible))
+                && !menuStrip1.Items.OfType<ToolStripDropDownItem>().Any(i => i.DropDown.Visible)
+                && !f.project.Any(l => l.block_list[0].ContextMenuStrip.Visible || l.textbox_line.ContextMenuStrip?.Visible == true))
             {
                 f.frmLD_KeyDown(f, new KeyEventArgs(key | Control.ModifierKeys));
                 return true;

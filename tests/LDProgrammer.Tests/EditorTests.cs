@@ -235,6 +235,18 @@ namespace LDProgrammer.Tests
             CBlock cell = Cell(f, 0, 2);
             Ui.Click_Middle(cell, "click 3");
             Menu_Down(f, () => cell.ContextMenuStrip.Visible, () => cell.ContextMenuStrip.Items[0].Selected);
+            // So do the row-number menu, and File opened by a click with the pointer then on the editor.
+            Label row = Ui.Run(() => f.project[1].textbox_line);
+            Ui.Click_Middle(row, "click 3");
+            Menu_Down(f, () => row.ContextMenuStrip.Visible, () => row.ContextMenuStrip.Items[0].Selected);
+            System.Drawing.Point h = Ui.Run(() => file.Owner.PointToScreen(file.Bounds.Location + new System.Drawing.Size(5, 5)));
+            Ui.X("mousemove " + h.X + " " + h.Y + " click 1");
+            Ui.Click_Middle(cell, "");
+            Menu_Down(f, () => file.DropDown.Visible, () => file.DropDownItems[0].Selected);
+            // A header left lit by Alt+F, Right and Escape keeps no arrows.
+            Ui.X("key alt+f sleep 0.3 key Right sleep 0.3 key Escape");
+            Click_Cell(f, 0, 0);
+            Press(f, "Right");
             Click_Cell(f, 0, 0);
 
             // Row 0: LD X0, LDI X1, LDP X2, LDF X3 and a line drawn with Ctrl+Right -> OUT Y0;
