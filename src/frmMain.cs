@@ -276,7 +276,8 @@ namespace LDProgrammer
             f.Name = name;
             f.Text = name;
             f.MdiParent = this;
-            f.KeyDown += f.frmLD_KeyDown;
+            // Ctrl's own key press is not handed on: it would clear the marks before Ctrl+C or Ctrl+X.
+            f.KeyDown += (s, e) => { if (e.KeyCode != Keys.ControlKey) f.frmLD_KeyDown(s, e); };
             if (ld.Logic_param.Count > 0)
             {
                 foreach (lien_parmeter p in ld.Logic_param.ToList())

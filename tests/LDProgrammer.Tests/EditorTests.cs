@@ -374,7 +374,8 @@ namespace LDProgrammer.Tests
             Ui.Key(f, Keys.F5); Input(f, null, "X1");
             Click_Cell(f, 0, 0);
             Press(f, "Right", "shift");
-            Ui.Key(f, Keys.C | Keys.Control);
+            // Ctrl's own key press, as the X server gives it, keeps the marks.
+            Ui.X("keydown Control_L sleep 0.1 key c keyup Control_L");
             Press(f, "Down");
             Press(f, "Left");
             Ui.Key(f, Keys.V | Keys.Control);
