@@ -374,8 +374,12 @@ namespace LDProgrammer.Tests
             Ui.Key(f, Keys.F5); Input(f, null, "X1");
             Click_Cell(f, 0, 0);
             Press(f, "Right", "shift");
-            // Ctrl's own key press, as the X server gives it, keeps the marks.
+            // Ctrl's own key press, as the X server gives it, keeps the marks. Waited for, as Press
+            // waits, since the editor drops a key that comes within 20 ms of the previous one.
+            var copied = frmLD.copy_block;
             Ui.X("keydown Control_L sleep 0.1 key c keyup Control_L");
+            Assert.True(Ui.Wait(() => frmLD.copy_block != copied), "Ctrl+C");
+            System.Threading.Thread.Sleep(40);
             Press(f, "Down");
             Press(f, "Left");
             Ui.Key(f, Keys.V | Keys.Control);
