@@ -504,7 +504,7 @@ namespace LDProgrammer
         /// <summary>
         /// Runs once after all selected nodes are processed. The reset is broadcast whenever the
         /// host has an IPv4 address, whatever the per-node results were, and also when no row was
-        /// checked.
+        /// checked. Work that threw part-way broadcasts no reset and is reported as failed.
         /// </summary>
         private void backgroundWorker1_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
@@ -512,12 +512,19 @@ namespace LDProgrammer
             IPAddress[] ip_list = clsNetConfig.LocalIPv4();
             // IPv4のみ抽出
             IEnumerable<IPAddress> ipV4_list = ip_list.Where(ip => ip.AddressFamily == System.Net.Sockets.AddressFamily.InterNetwork);
-            if (ipV4_list.Any())
+            if (e.Error == null && ipV4_list.Any())
             {
                 CUdpComm.Send_Network_Message(CUdpComm.NMT.Reset, IPAddress.Broadcast);
             }
 
-            MessageBox.Show("Download Completed");
+            if (e.Error != null)
+            {
+                MessageBox.Show("Download Failed.\n" + e.Error.Message, "Error");
+            }
+            else
+            {
+                MessageBox.Show("Download Completed");
+            }
             this.button_Close.Enabled = true;
             this.button1.Enabled = true;
             this.checkBox1.Enabled = true;

@@ -67,6 +67,25 @@ namespace LDProgrammer {
         /// <param name="mb">Erro Motor B</param>
         void Error_Update(string ip,byte ma,byte mb)
         {
+            // Identical repeat packets leave the rows untouched. The first packet for an IP
+            // always counts as a change because it has no stored entry yet. It is judged once
+            // per packet, so every row of the IP gets the same answer.
+            bool change = true;
+            if (Error_Info.ContainsKey(ip))
+            {
+                if (!Error_Info[ip].SequenceEqual(new byte[] { ma, mb }))
+                {
+                    Error_Info[ip] = new byte[] { ma, mb };
+                }
+                else
+                {
+                    change = false;
+                }
+            }
+            else
+            {
+               Error_Info.Add(ip,new byte[]{ma,mb});
+            }
             for (int i = 0; i < listView1.Items.Count;i++ )
             {
                 // The loop does not stop at the first match, so every row holding this IP is
@@ -74,24 +93,6 @@ namespace LDProgrammer {
                 string ip_l = listView1.Items[i].SubItems[0].Text;
                 if (ip == ip_l)
                 {
-                    // Identical repeat packets leave the row untouched. The first packet for an IP
-                    // always counts as a change because it has no stored entry yet.
-                    bool change = true;
-                    if (Error_Info.ContainsKey(ip))
-                    {
-                        if (!Error_Info[ip].SequenceEqual(new byte[] { ma, mb }))
-                        {
-                            Error_Info[ip] = new byte[] { ma, mb };
-                        }
-                        else
-                        {
-                            change = false;
-                        }
-                    }
-                    else
-                    {
-                       Error_Info.Add(ip,new byte[]{ma,mb});
-                    }
                     if (change)
                     {
                         // Sub-item ForeColor is ignored while the item style applies to the whole
@@ -144,26 +145,25 @@ namespace LDProgrammer {
                     clstcp_com client = new clstcp_com(ip);
                     try
                     {
-                        client.Connect();
+                        bool ok = client.Connect();
                         if (radioButton_All.Checked)
                         {
                             // The second argument picks the motor, 1 for MA and 2 for MB, as the
                             // radio branches show. ALL writes both.
-                            client.Write_Parameter_Single(25, 1, 1, 1);
-                            client.Write_Parameter_Single(25, 2, 1, 1);
+                            ok &= client.Write_Parameter_Single(25, 1, 1, 1);
+                            ok &= client.Write_Parameter_Single(25, 2, 1, 1);
                         }
                         else if (radioButton_MA.Checked)
                         {
-                            client.Write_Parameter_Single(25, 1, 1, 1);
+                            ok &= client.Write_Parameter_Single(25, 1, 1, 1);
                         }
                         else
                         {
-                            client.Write_Parameter_Single(25, 2, 1, 1);
+                            ok &= client.Write_Parameter_Single(25, 2, 1, 1);
                         }
-                        // This is reached only when Connect and every write return normally. An
-                        // exception leaves error true, so the finally block shows "Error" and the
-                        // exception then propagates.
-                        error = false;
+                        // A failed connect or write (they return false) leaves error true, so the
+                        // finally block shows "Error".
+                        error = !ok;
                     }
                     finally
                     {

@@ -400,22 +400,25 @@ namespace LDProgrammer
                     {
                         // A failed mode read leaves the form disabled for the device. This early
                         // return, like the others, re-enables the form, which was greyed at the
-                        // top.
+                        // top, and resumes its layout.
                         if (jog_mode_chk() == false)
                         {
                             this.Enabled = true;
+                            this.ResumeLayout();
                             return;
                         }                            
                     }
                     else 
                     {
                         this.Enabled = true;
+                        this.ResumeLayout();
                         return;
                     }
                 }
                 else
                 {
                     this.Enabled = true;
+                    this.ResumeLayout();
                     return;
                 }
             }
@@ -428,12 +431,12 @@ namespace LDProgrammer
             checkBox_BV.Checked = false;
             checkBox_BW.Checked = false;
 
-            // Each jog handler flips on its own button text, so one call moves every channel from
-            // its current state to the opposite one. button_enable.Text is not changed until
-            // afterwards.
-            button_MAJog_Click(button_MA_Enable, null);
-            button_MBJog_Click(button_MB_Enable, null);
-            button_RoutJog_Click(button_Rout_Enable, null);
+            // Each jog handler flips on its own button text, so only the channels whose text is
+            // still the same as button_enable.Text are flipped, and every channel ends in the new
+            // state. button_enable.Text is not changed until afterwards.
+            if (button_MA_Enable.Text == button_enable.Text) button_MAJog_Click(button_MA_Enable, null);
+            if (button_MB_Enable.Text == button_enable.Text) button_MBJog_Click(button_MB_Enable, null);
+            if (button_Rout_Enable.Text == button_enable.Text) button_RoutJog_Click(button_Rout_Enable, null);
 
             if (button_enable.Text == "Enable")
             {

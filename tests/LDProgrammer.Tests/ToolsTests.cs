@@ -211,14 +211,17 @@ namespace LDProgrammer.Tests
         [Fact]
         public void Error_Information_Shows_Clears_And_Reads_History()
         {
-            // Node .2 has a motor A thermal error (4); node .3 does not answer.
+            // Node .2 has a motor A thermal error (4) and is listed in a second network too; node
+            // .3 answers a ping but not the discovery nor TCP.
             NodeStubHost.Start(new[] { "127.0.0.2" }, new NodeStubSettings { MotorErrorA = 4 });
             Project(Node("127.0.0.2"), Node("127.0.0.3"));
+            Ui.Run(() => Ui.App.share.network_list["second"] = new SortedDictionary<int, clsNodeProperty> { { 2, Node("127.0.0.2") } });
             frmHostClear f = Ui.Menu<frmHostClear>("errorInformationToolStripMenuItem_Click");
             ListView list = Ui.Get<ListView>(f, "listView1");
             Assert.True(Ui.Wait(() => list.Items[0].SubItems[1].Text == "Error"));
             Assert.Equal(new[] { "127.0.0.2", "Error", "No Error" }, Row(list, 0));
             Assert.Equal(new[] { "127.0.0.3", "-", "-" }, Row(list, 1));
+            Assert.Equal(new[] { "127.0.0.2", "Error", "No Error" }, Row(list, 2));
             Ui.Run(() => list.Items[0].Selected = true);
             Assert.Equal(Color.Red, Ui.Run(() => Ui.Get<Label>(f, "lbl_MThermal_A").BackColor));
 
@@ -227,7 +230,15 @@ namespace LDProgrammer.Tests
             Ui.Messages.Clear();
             Ui.Run(() => Ui.Click(f, "button_host_clear_Click"));
             Assert.Contains(Ui.Messages, m => m.Contains("Completed"));
-            Assert.True(Ui.Wait(() => list.Items[0].SubItems[1].Text == "No Error", 4000));
+            Assert.True(Ui.Wait(() => list.Items[0].SubItems[1].Text == "No Error" && list.Items[2].SubItems[1].Text == "No Error", 4000));
+
+            // Clearing .3, which answers the ping only, is an error.
+            Ui.Run(() => { list.Items[0].Selected = false; list.Items[1].Selected = true; });
+            Ui.Messages.Clear();
+            Ui.Run(() => Ui.Click(f, "button_host_clear_Click"));
+            Assert.Contains(Ui.Messages, m => m.TrimEnd().EndsWith(" Error"));
+            Assert.DoesNotContain(Ui.Messages, m => m.Contains("Completed"));
+            Ui.Run(() => { list.Items[1].Selected = false; list.Items[0].Selected = true; });
 
             // Error history, then Clear History (1 Node)
             List<string[]> history = null;
@@ -352,6 +363,15 @@ namespace LDProgrammer.Tests
             Assert.Equal("STOP", Ui.Run(() => run.Text));
             Ui.Run(() => Ui.Call(f, "button_MA_Click", run, EventArgs.Empty));
             Assert.Equal(0UL, node.Parameter(21, 3));
+
+            // MA disabled by its own button, then Disable for all: every channel ends disabled,
+            // and Enable for all enables every one again.
+            Ui.Run(() => Ui.Call(f, "button_MAJog_Click", Ui.Get(f, "button_MA_Enable"), EventArgs.Empty));
+            Assert.Equal(0UL, node.Parameter(21, 1));
+            Ui.Run(() => Ui.Click(f, "button_enable_Click"));
+            Assert.Equal(new ulong?[] { 0, 0, 0 }, new[] { node.Parameter(21, 1), node.Parameter(21, 2), node.Parameter(21, 6) });
+            Ui.Run(() => Ui.Click(f, "button_enable_Click"));
+            Assert.Equal(new ulong?[] { 1, 1, 1 }, new[] { node.Parameter(21, 1), node.Parameter(21, 2), node.Parameter(21, 6) });
 
             // Closing while enabled disables the outputs again.
             Ui.Run(() => f.Close());
