@@ -7,6 +7,7 @@ using System.Net.NetworkInformation;
 using System.Drawing;
 using LDProgrammer;
 using System.Globalization;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 namespace LDProgrammer
 {
@@ -48,20 +49,28 @@ namespace LDProgrammer
 
         private void backgroundWorker1_DoWork(object sender, System.ComponentModel.DoWorkEventArgs e)
         {
+            // The list belongs to the UI thread: the worker reads and writes it through Invoke.
+            Action<Action> ui = a => this.Invoke(a);
+            int count = 0;
+            ui(() => count = this.listView1.Items.Count);
             using (Ping pingSender = new Ping())
             {
-                for (int i = 0;i < this.listView1.Items.Count;i++ )
+                for (int i = 0;i < count;i++ )
                 {
-                    string to_ip = this.listView1.Items[i].SubItems[1].Text;
-                    for(int j = 2;j < this.listView1.Items[i].SubItems.Count;j ++)
+                    string to_ip = "";
+                    ui(() =>
                     {
-                        this.listView1.Items[i].SubItems[j].Text = "-";
-                    }
+                        to_ip = this.listView1.Items[i].SubItems[1].Text;
+                        for(int j = 2;j < this.listView1.Items[i].SubItems.Count;j ++)
+                        {
+                            this.listView1.Items[i].SubItems[j].Text = "-";
+                        }
+                    });
                     PingReply reply = pingSender.Send(to_ip, 500);
                     if (IPStatus.Success == reply.Status)
                     {
-                        this.listView1.Items[i].SubItems[0].Text = "Connected";
-                        this.listView1.Items[i].SubItems[0].ForeColor = Color.Black;
+                        ui(() => { this.listView1.Items[i].SubItems[0].Text = "Connected";
+                        this.listView1.Items[i].SubItems[0].ForeColor = Color.Black; });
                         //通信する
                         clstcp_com tcp = new clstcp_com(to_ip);
                         if (tcp.Connect())
@@ -70,51 +79,52 @@ namespace LDProgrammer
                             DateTime build_time;
                             if( tcp.Read_Heder_Information(out logic_name,out build_time)&&logic_name != "")
                             {
-                                this.listView1.Items[i].SubItems[2].Text = logic_name;
-                                this.listView1.Items[i].SubItems[3].Text = build_time.ToString();                                
+                                ui(() => { this.listView1.Items[i].SubItems[2].Text = logic_name;
+                                this.listView1.Items[i].SubItems[3].Text = build_time.ToString(); });
                             }
                             ulong dat;
                             if (tcp.Read_Parameter_Single(20, 2, 2, out dat))
                             {                                
-                                this.listView1.Items[i].SubItems[4].Text = (dat / (25 * 3 * 2)).ToString("000") + "%";
+                                ui(() => this.listView1.Items[i].SubItems[4].Text = (dat / (25 * 3 * 2)).ToString("000") + "%");
                             }
                             this.backgroundWorker1.ReportProgress(i);
                             if (tcp.Read_Parameter_Single(20, 22, 2, out dat))
                             {
-                                this.listView1.Items[i].SubItems[5].Text = (dat / (25 * 3 * 2)).ToString("000") + "%";
+                                ui(() => this.listView1.Items[i].SubItems[5].Text = (dat / (25 * 3 * 2)).ToString("000") + "%");
                             }
                             this.backgroundWorker1.ReportProgress(i);
                             if (tcp.Read_Parameter_Single(23, 8, 4, out dat))
                             {
-                                this.listView1.Items[i].SubItems[6].Text = dat.ToString("X8");
+                                ui(() => this.listView1.Items[i].SubItems[6].Text = dat.ToString("X8"));
                             }
                             this.backgroundWorker1.ReportProgress(i);
                             if (tcp.Read_Parameter_Single(24, 1, 2, out dat))
                             {
-                                this.listView1.Items[i].SubItems[7].Text = dat.ToString("X4");
+                                ui(() => this.listView1.Items[i].SubItems[7].Text = dat.ToString("X4"));
                             }
                             this.backgroundWorker1.ReportProgress(i);
                             if (tcp.Read_Parameter_Single(24, 2, 2, out dat))
                             {
-                                this.listView1.Items[i].SubItems[8].Text = dat.ToString("X4");
+                                ui(() => this.listView1.Items[i].SubItems[8].Text = dat.ToString("X4"));
                             }
                             this.backgroundWorker1.ReportProgress(i);
                             if (tcp.Read_Parameter_Single(24, 3, 1, out dat))
                             {
                                 dat = dat & 0x1F;
-                                this.listView1.Items[i].SubItems[9].Text = dat.ToString("X2");
+                                ui(() => this.listView1.Items[i].SubItems[9].Text = dat.ToString("X2"));
                             }
                             this.backgroundWorker1.ReportProgress(i);
                             if (tcp.Read_Parameter_Single(24, 4, 1, out dat))
                             {
                                 dat = dat & 0x1F;
-                                this.listView1.Items[i].SubItems[9].Text += dat.ToString("X2");
+                                ui(() => this.listView1.Items[i].SubItems[9].Text += dat.ToString("X2"));
                             }
                             this.backgroundWorker1.ReportProgress(i);
 
 
                             byte[] mac_address;
                             if (tcp.Read_MAC_Address(out mac_address))
+                            ui(() =>
                             {
                                 this.listView1.Items[i].SubItems[10].Text = "";
                                 if (mac_address.Length == 6)
@@ -128,7 +138,7 @@ namespace LDProgrammer
                                         }
                                     }
                                 }
-                            }
+                            });
                             this.backgroundWorker1.ReportProgress(i);
 
                             tcp.Closed();
@@ -136,8 +146,8 @@ namespace LDProgrammer
                     }
                     else
                     {
-                        this.listView1.Items[i].SubItems[0].Text = "Disconnected";
-                        this.listView1.Items[i].SubItems[0].ForeColor = Color.Red;                        
+                        ui(() => { this.listView1.Items[i].SubItems[0].Text = "Disconnected";
+                        this.listView1.Items[i].SubItems[0].ForeColor = Color.Red; });
                         this.backgroundWorker1.ReportProgress(i); this.backgroundWorker1.ReportProgress(i);
                         this.backgroundWorker1.ReportProgress(i); this.backgroundWorker1.ReportProgress(i);
                         this.backgroundWorker1.ReportProgress(i); this.backgroundWorker1.ReportProgress(i);
@@ -407,6 +417,9 @@ namespace LDProgrammer
             {
                 //ファイルストリームを作成
                 BinaryFormatter bf = new BinaryFormatter();
+                // The backup comes from the node: the binder admits only the types a logic holds,
+                // and any other type throws and is reported as "Faild.".
+                bf.Binder = new clsLDDataBinder();
                 try
                 {
                     FileStream fs = new FileStream(Logic_name_back + "_tmp", System.IO.FileMode.Open);
@@ -501,6 +514,24 @@ namespace LDProgrammer
             {
                 MessageBox.Show("Faild.");
             }
+        }
+    }
+
+    class clsLDDataBinder : SerializationBinder
+    {
+        static readonly Type[] types = { typeof(clsLDData), typeof(lien_parmeter), typeof(lien_parmeter[]), typeof(block_parm), typeof(block_parm[]), typeof(clsItemList.Func), typeof(string[]), typeof(string) };
+
+        public override Type BindToType(string assemblyName, string typeName)
+        {
+            foreach (Type t in types)
+            {
+                if (typeName == t.FullName)
+                    return t;
+            }
+            // The list's name carries the version of the program that wrote the backup.
+            if (typeName.StartsWith("System.Collections.Generic.List`1[[LDProgrammer.lien_parmeter,"))
+                return typeof(List<lien_parmeter>);
+            throw new SerializationException("Unsupported type in logic backup.");
         }
     }
 }

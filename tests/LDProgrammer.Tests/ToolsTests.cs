@@ -171,6 +171,7 @@ namespace LDProgrammer.Tests
         {
             clsLDData node_ld = new clsLDData("MAIN") { writer_name = "node" };
             node_ld.Comment_X[0] = "from the node";
+            node_ld.Logic_param.Add(new lien_parmeter { comment = "rung" });
             frmLifeTime f = Information_Of_Node_With_Backup(Backup(node_ld));
             Ui.Run(() => Ui.App.share.ld_list.Add("MAIN", new clsLDData("MAIN")));
 
@@ -184,6 +185,7 @@ namespace LDProgrammer.Tests
             clsLDData ld = Ui.Run(() => Ui.App.share.ld_list["MAIN2"]);
             Assert.Equal("MAIN2", ld.Name);
             Assert.Equal("from the node", ld.Comment_X[0]);
+            Assert.Equal("rung", ld.Logic_param[0].comment);
             Assert.Null(Ui.App.share.ld_list["MAIN"].Comment_X[0]);
             Assert.Contains("MAIN2", Ui.Run(() => Ui.Get<TreeView>(Ui.App, "treeView1").Nodes[0].Nodes.Cast<TreeNode>().Select(n => n.Text).ToList()));
             Ui.Run(() => f.Close());
