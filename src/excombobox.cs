@@ -78,9 +78,8 @@ namespace LDProgrammer
                 if (str != "")
                 {  
                     this.Text = str;
-                    // old_value normally holds an item index, but here it is set to the parameter
-                    // value. The two agree only when the values equal the item positions.
-                    this.old_value = value;
+                    // old_value holds the item's index, as Enter keeps it.
+                    this.old_value = Items.IndexOf(str);
                     return true;
                 }
                 else
@@ -140,7 +139,10 @@ namespace LDProgrammer
         {
             // In editable mode all keys pass through unchanged.
             if (!_ReadOnly)
+            {
+                base.OnKeyDown(e);
                 return;
+            }
 
             Keys keyCode = e.KeyCode;
             switch (keyCode)
@@ -167,12 +169,16 @@ namespace LDProgrammer
                     keyPressHandled = false;
                     break;
             }
+            // A blocked key is kept from the KeyDown handlers too, since under Mono the combo box
+            // itself moves the selection in one of them.
+            if (!e.Handled) base.OnKeyDown(e);
         }
         protected override void OnKeyPress(KeyPressEventArgs e)
         {
             if (!_ReadOnly)
             {
                 keyPressHandled = false;
+                base.OnKeyPress(e);
                 return;
             }
             if (keyPressHandled)
@@ -190,6 +196,7 @@ namespace LDProgrammer
                 e.Handled = true;
             }
             keyPressHandled = false;
+            if (!e.Handled) base.OnKeyPress(e);
             return;
         }
     }

@@ -133,54 +133,67 @@ namespace LDProgrammer
                     if (parm.mode == clsItemList.Func.FB)//ファンク命令
                     {
                         // MOV marks parm.length consecutive D words from label2, so D10 with
-                        // length 3 marks D10 to D12.
+                        // length 3 marks D10 to D12. In MOV, FMOV and ZRST a bad label or count,
+                        // or a range past the array's end, stops only that block's marks.
                         if (parm.command_No == "MOV")//ファンク命令のMOVのみ特別
                         {
-                            for (int i = 0; i < parm.length; i++)
+                            try
                             {
-                                if (parm.label2.StartsWith("D"))
+                                for (int i = 0; i < parm.length; i++)
                                 {
-                                    flag_d[Convert.ToInt16(parm.label2.Remove(0, 1)) + i] = true;
+                                    if (parm.label2.StartsWith("D"))
+                                    {
+                                        flag_d[Convert.ToInt16(parm.label2.Remove(0, 1)) + i] = true;
+                                    }
                                 }
                             }
+                            catch { }
                         }
                         else if (parm.command_No == "FMOV")//FMOV命令はdn以外不可
                         {
                             // The word count is label3 past its first character, so a D20
                             // destination with a count of 4 marks D20 to D23.
-                            for (int i = 0; i < Convert.ToInt16(parm.label3.Remove(0, 1)); i++)
+                            try
                             {
-                                if (parm.label2.StartsWith("D"))
+                                for (int i = 0; i < Convert.ToInt16(parm.label3.Remove(0, 1)); i++)
                                 {
-                                    flag_d[Convert.ToInt16(parm.label2.Remove(0, 1)) + i] = true;
+                                    if (parm.label2.StartsWith("D"))
+                                    {
+                                        flag_d[Convert.ToInt16(parm.label2.Remove(0, 1)) + i] = true;
+                                    }
                                 }
                             }
+                            catch { }
                         }
                         else if (parm.command_No == "ZRST")
                         {
                             // Here label is the first address and label2, past its first
                             // character, is the count. Only M, D and Y ranges are marked.
-                            if (parm.label.StartsWith("M"))
+                            try
                             {
-                                for (int i = 0; i < Convert.ToInt16(parm.label2.Remove(0, 1)); i++)
+                                if (parm.label.StartsWith("M"))
                                 {
-                                    flag_m[Convert.ToInt16(parm.label.Remove(0, 1)) + i] = true;
+                                    for (int i = 0; i < Convert.ToInt16(parm.label2.Remove(0, 1)); i++)
+                                    {
+                                        flag_m[Convert.ToInt16(parm.label.Remove(0, 1)) + i] = true;
+                                    }
+                                }
+                                else if (parm.label.StartsWith("D"))
+                                {
+                                    for (int i = 0; i < Convert.ToInt16(parm.label2.Remove(0, 1)); i++)
+                                    {
+                                        flag_d[Convert.ToInt16(parm.label.Remove(0, 1)) + i] = true;
+                                    }
+                                }
+                                else if (parm.label.StartsWith("Y"))
+                                {
+                                    for (int i = 0; i < Convert.ToInt16(parm.label2.Remove(0, 1)); i++)
+                                    {
+                                         flag_y[Convert.ToInt16(parm.label.Remove(0, 1)) + i] = true;
+                                    }
                                 }
                             }
-                            else if (parm.label.StartsWith("D"))
-                            {
-                                for (int i = 0; i < Convert.ToInt16(parm.label2.Remove(0, 1)); i++)
-                                {
-                                    flag_d[Convert.ToInt16(parm.label.Remove(0, 1)) + i] = true;
-                                }
-                            }
-                            else if (parm.label.StartsWith("Y"))
-                            {
-                                for (int i = 0; i < Convert.ToInt16(parm.label2.Remove(0, 1)); i++)
-                                {
-                                     flag_y[Convert.ToInt16(parm.label.Remove(0, 1)) + i] = true;
-                                }
-                            }
+                            catch { }
                         }
                         else//それ以外のファンク命令はXYMDTTSSと通常
                         {
@@ -227,9 +240,9 @@ namespace LDProgrammer
                                     {
                                         flag_s[System.Convert.ToInt16(o.Remove(0, 1))] = true;
                                     }
-                                    else if (parm.label.StartsWith("PC"))
+                                    else if (o.StartsWith("PC"))
                                     {
-                                        flag_p[System.Convert.ToInt16(parm.label.Remove(0, 2))] = true;
+                                        flag_p[System.Convert.ToInt16(o.Remove(0, 2))] = true;
                                     }
                                 }
                                 catch { }

@@ -413,10 +413,11 @@ namespace LDProgrammer
                         command = Com_Condition_change[n];
                         length = 1;
                     }
-                    else if (Com_Condition.Contains(command.Substring(0, 2)))
+                    else if (command.Length > 2 && Com_Condition.Contains(command.Substring(0, 2)) && Char.IsDigit(command[2]))
                     {
                         // Only the third character is read as the length, so "GT4" gives length 4
-                        // and the command "GT (>)".
+                        // and the command "GT (>)". Other text goes on to the check, which refuses
+                        // it with a message.
                         length = Convert.ToByte(command.Substring(2, 1));
 
                         int n = Array.IndexOf(Com_Condition, command.Substring(0, 2));
@@ -562,12 +563,14 @@ namespace LDProgrammer
         {
             // Opens the full input dialog for the same block without an initial key. If it returns
             // OK, its update_param is taken over and this dialog also closes with OK.
-            var form_start = new frmCommandInput(block ,' ', lddata);
-            if (DialogResult.OK == form_start.ShowDialog())
+            using (var form_start = new frmCommandInput(block ,' ', lddata))
             {
-                update_param = form_start.update_param;
-                this.DialogResult = DialogResult.OK;
-                this.Close();
+                if (DialogResult.OK == form_start.ShowDialog())
+                {
+                    update_param = form_start.update_param;
+                    this.DialogResult = DialogResult.OK;
+                    this.Close();
+                }
             }
         }
 
@@ -809,10 +812,12 @@ namespace LDProgrammer
                 _s[_s.Length - 1] = s;
 
                 //文字列を再構築
+                s = "";
                 foreach (String _ss in _s)
                 {
                     s += _ss + " ";
                 }
+                textBox1.Text = s.TrimEnd();
             }
         }
 

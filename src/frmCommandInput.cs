@@ -583,6 +583,7 @@ namespace LDProgrammer
 		private void comboBox_Format_SelectedIndexChanged(object sender, EventArgs e)
 		{
 			// The case numbers follow the comboBox_Format item order: X, Y, M, D, T, C, PC, S, SD.
+			// A Used_ array is null until Used_Check has made it, and its rows show no mark.
 			switch (this.comboBox_Format.SelectedIndex)
 			{
 				//xで名称をから探して表示
@@ -590,7 +591,7 @@ namespace LDProgrammer
 					dataGridView1.Rows.Clear();
 					for (int index = 0; index < LD_data.Comment_X.Length; index++)
 					{
-						if (Used_X[index])
+						if (Used_X != null && Used_X[index])
 						{
 							dataGridView1.Rows.Add("*", index, LD_data.Comment_X[index]);
 						}
@@ -605,7 +606,7 @@ namespace LDProgrammer
 					dataGridView1.Rows.Clear();
 					for (int index = 0; index < LD_data.Comment_Y.Length; index++)
 					{
-						if (Used_Y[index])
+						if (Used_Y != null && Used_Y[index])
 						{
 							dataGridView1.Rows.Add("*", index, LD_data.Comment_Y[index]);
 						}
@@ -620,7 +621,7 @@ namespace LDProgrammer
 					dataGridView1.Rows.Clear();
 					for (int index = 0; index < LD_data.Comment_M.Length; index++)
 					{
-						if (Used_M[index])
+						if (Used_M != null && Used_M[index])
 						{
 							dataGridView1.Rows.Add("*", index, LD_data.Comment_M[index]);
 						}
@@ -635,7 +636,7 @@ namespace LDProgrammer
 					dataGridView1.Rows.Clear();
 					for (int index = 0; index < LD_data.Comment_D.Length; index++)
 					{
-						if (Used_D[index])
+						if (Used_D != null && Used_D[index])
 						{
 							dataGridView1.Rows.Add("*", index, LD_data.Comment_D[index]);
 						}
@@ -650,7 +651,7 @@ namespace LDProgrammer
 					dataGridView1.Rows.Clear();
 					for (int index = 0; index < LD_data.Comment_T.Length; index++)
 					{
-						if (Used_T[index])
+						if (Used_T != null && Used_T[index])
 						{
 							dataGridView1.Rows.Add("*", index, LD_data.Comment_T[index]);
 						}
@@ -665,7 +666,7 @@ namespace LDProgrammer
 					dataGridView1.Rows.Clear();
 					for (int index = 0; index < LD_data.Comment_C.Length; index++)
 					{
-						if (Used_C[index])
+						if (Used_C != null && Used_C[index])
 						{
 							dataGridView1.Rows.Add("*", index, LD_data.Comment_C[index]);
 						}
@@ -680,7 +681,7 @@ namespace LDProgrammer
 					dataGridView1.Rows.Clear();
 					for (int index = 0; index < LD_data.Comment_PC.Length; index++)
 					{
-						if (Used_PC[index])
+						if (Used_PC != null && Used_PC[index])
 						{
 							dataGridView1.Rows.Add("*", index, LD_data.Comment_PC[index]);
 						}
@@ -995,54 +996,68 @@ namespace LDProgrammer
 						if (blk.command_No == "MOV")
 						{
 							// MOV marks blk.length consecutive D words starting at label2. D100
-							// with length 2 marks D100 and D101.
-							for (int i = 0; i < blk.length; i++)
+							// with length 2 marks D100 and D101. In MOV, FMOV and ZRST an empty
+							// or bad argument, or a range past the array's end, stops only that
+							// block's marks.
+							try
 							{
-								if (blk.label2.StartsWith("D"))
+								for (int i = 0; i < blk.length; i++)
 								{
-									Used_D[Convert.ToInt16(blk.label2.Remove(0, 1)) + i] = true;
+									if (blk.label2.StartsWith("D"))
+									{
+										Used_D[Convert.ToInt16(blk.label2.Remove(0, 1)) + i] = true;
+									}
 								}
 							}
+							catch { }
 						}
 						//FMOV　範囲拡大
 						else if (blk.command_No == "FMOV")
 						{
 							// For FMOV the count is label3 without its first character. Label3
 							// "K5" with label2 "D10" marks D10 to D14.
-							for (int i = 0; i < Convert.ToInt16(blk.label3.Remove(0, 1)); i++)
+							try
 							{
-								if (blk.label2.StartsWith("D"))
+								for (int i = 0; i < Convert.ToInt16(blk.label3.Remove(0, 1)); i++)
 								{
-									Used_D[Convert.ToInt16(blk.label2.Remove(0, 1)) + i] = true;
+									if (blk.label2.StartsWith("D"))
+									{
+										Used_D[Convert.ToInt16(blk.label2.Remove(0, 1)) + i] = true;
+									}
 								}
 							}
+							catch { }
 						}
 						else if (blk.command_No == "ZRST")
 						{
 							//Mで開始の際、設定個数をM付けしているため
-							if (blk.label.StartsWith("M"))
+							try
 							{
-								// The count is label2 without its first character. Label M10 with
-								// label2 M5 marks M10 to M14.
-								for (int i = 0; i < Convert.ToInt16(blk.label2.Remove(0, 1)); i++)
+								if (blk.label.StartsWith("M"))
 								{
-									Used_M[Convert.ToInt16(blk.label.Remove(0, 1)) + i] = true;
+									// The count is label2 without its first character. Label M10 with
+									// label2 M5 marks M10 to M14.
+									for (int i = 0; i < Convert.ToInt16(blk.label2.Remove(0, 1)); i++)
+									{
+										Used_M[Convert.ToInt16(blk.label.Remove(0, 1)) + i] = true;
+									}
+								}
+								else if (blk.label.StartsWith("D"))
+								{
+									for (int i = 0; i < Convert.ToInt16(blk.label2.Remove(0, 1)); i++)
+									{
+										Used_D[Convert.ToInt16(blk.label.Remove(0, 1)) + i] = true;
+									}
+								}
+								else if (blk.label.StartsWith("Y"))
+								{
+									for (int i = 0; i < Convert.ToInt16(blk.label2.Remove(0, 1)); i++)
+									{
+										Used_Y[Convert.ToInt16(blk.label.Remove(0, 1)) + i] = true;
+									}
 								}
 							}
-							else if (blk.label.StartsWith("D"))
-							{
-								for (int i = 0; i < Convert.ToInt16(blk.label2.Remove(0, 1)); i++)
-								{
-									Used_D[Convert.ToInt16(blk.label.Remove(0, 1)) + i] = true;
-								}
-							}
-							else if (blk.label.StartsWith("Y"))
-							{
-								for (int i = 0; i < Convert.ToInt16(blk.label2.Remove(0, 1)); i++)
-								{
-									Used_Y[Convert.ToInt16(blk.label.Remove(0, 1)) + i] = true;
-								}
-							}
+							catch { }
 						}
 						else
 						{
@@ -1084,9 +1099,9 @@ namespace LDProgrammer
 									else if (!str.StartsWith("SD"))
 									{
 										if (str.StartsWith("S")) { Used_S[Convert.ToInt16(str.Remove(0, 1))] = true; }
-										else if (blk.label.StartsWith("PC")) //PC以外の復号を行うと、共用体に被せている特殊処理が上書きされてしまう
+										else if (str.StartsWith("PC")) //PC以外の復号を行うと、共用体に被せている特殊処理が上書きされてしまう
 										{
-											Used_PC[Convert.ToInt16(blk.label.Remove(0, 2))] = true;
+											Used_PC[Convert.ToInt16(str.Remove(0, 2))] = true;
 										}
 									}
 								}

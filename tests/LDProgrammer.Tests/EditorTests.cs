@@ -448,6 +448,15 @@ namespace LDProgrammer.Tests
         {
             frmLD f = New_Logic("MAIN");
             Simple_Rung(f);
+            // Row 1: X1 -> ZRST M10 K5, row 2: X2 -> Y2.
+            Click_Cell(f, 1, 0);
+            Ui.Key(f, Keys.F5); Input(f, null, "X1");
+            Line_To_Out(f);
+            Ui.Key(f, Keys.F10); Input(f, "ZRST", "M10", "K5");
+            Click_Cell(f, 2, 0);
+            Ui.Key(f, Keys.F5); Input(f, null, "X2");
+            Line_To_Out(f);
+            Ui.Key(f, Keys.F9); Input(f, null, "Y2");
             Ui.Run(() => Ui.App.share.ld_list["MAIN"].Comment_Y[0] = "lamp");
             Ui.Run(() => f.project[0].lbl_Line_Comment.Text = "first rung");
             Ui.Key(f, Keys.F4);
@@ -472,6 +481,33 @@ namespace LDProgrammer.Tests
             Assert.Equal(clsItemList.Func.LD, row[0].mode);
             Assert.Equal("Y0", row[9].label);
             Assert.Equal(clsItemList.Func.OUT, row[9].mode);
+
+            // The imported ZRST comes back without its count. The instruction dialog's and the
+            // advanced mode list's scans of the used devices go past it: Y2 below is marked.
+            frmLD h = Ui.Run(() => Ui.App.Open_Logic("IMPORTED"));
+            Click_Cell(h, 2, 9);
+            frmCommandInput input = null;
+            Ui.Answer<frmCommandInput>(c => input = c);
+            Ui.Key(h, Keys.Return);
+            Assert.True(Ui.Wait(() => input != null));
+            ComboBox format = Ui.Get<ComboBox>(input, "comboBox_Format");
+            DataGridView grid = Ui.Get<DataGridView>(input, "dataGridView1");
+            Assert.True(Ui.Wait(() => { format.Text = "X"; format.Text = "Y"; return "*".Equals(grid[0, 2].Value); }), "Y2 marked in the dialog");
+            Ui.Run(() => Ui.Click(input, "button2_Click"));
+            Ui.Key(h, Keys.F12);
+            Click_Cell(h, 1, 9);
+            Press(h, "Down");
+            frmAdvanceMode advanced = null;
+            Ui.Answer<frmAdvanceMode>(a => advanced = a);
+            Ui.Key(h, Keys.Return);
+            Assert.True(Ui.Wait(() => advanced != null && advanced.ContainsFocus));
+            // "OUT Y2" shown; Y2 erased and typed again lists the Y devices and selects Y2.
+            Ui.X("key BackSpace sleep 0.1 key BackSpace sleep 0.1 type Y2");
+            ListBox list = Ui.Get<ListBox>(Ui.Get(advanced, "frmcomment"), "listBox1");
+            Assert.True(Ui.Wait(() => list.SelectedItem != null && list.SelectedItem.ToString().StartsWith("*Y2")), "Y2 marked in the list");
+            Ui.X("key Escape");
+            Assert.True(Ui.Wait(() => !Application.OpenForms.OfType<frmAdvanceMode>().Any()));
+            Ui.Key(h, Keys.F12);
         }
 
         /// <summary>
