@@ -309,7 +309,7 @@ namespace LDProgrammer
 
                     // Operand form is prefix + number, with an optional ".bit" suffix; more than
                     // one dot is rejected below.
-                    string[] args = arg[n].Split('.');
+                    string[] args = arg[n].ToUpper().Split('.');
 
                     try
 

@@ -208,7 +208,7 @@ namespace LDProgrammer
             // それ以外で無効なブロックがないかどうか
             foreach (var item in Get_Enable_Block().Where(b => b.label == "??" && b.mode > clsItemList.Func.ST))
             {
-                if (item.command_No != "INV" || item.command_No == "MEP")
+                if (item.command_No != "INV" && item.command_No != "MEP")
                   item.error_flag = true;
             }
 
@@ -379,11 +379,14 @@ namespace LDProgrammer
                 if (SetReset.Contains(block.label))
                     block.error_flag = true;
 
-            // Only flagged blocks are redrawn here. Blocks cleared at the start were redrawn back
-            // then.
+            // Only flagged blocks are redrawn here, and any flagged block fails the compile. Blocks
+            // cleared at the start were redrawn back then.
             foreach (clsLine row in project)
                 foreach (CBlock block in row.block_list.Where(b => b.error_flag))
+                {
                     block.Refresh();
+                    ok_flag = false;
+                }
 
             #endregion
 
@@ -1271,7 +1274,8 @@ namespace LDProgrammer
                 }
 
             }
-            catch { }
+            // A walk cut short leaves the rest of the rung uncompiled: its first block is flagged.
+            catch { project[Row].block_list[start_Colmn].error_flag = true; }
         }
 
         

@@ -276,7 +276,7 @@ namespace LDProgrammer
                             }
                             current = new Point(9, current.Y);
                         }
-                        else if (lien_param_temp[current.Y].lien_parm[9].command_No != "")
+                        if (lien_param_temp[current.Y].lien_parm[9].command_No != "")
                         {
                             current = new Point(9, current.Y + 1);
                             if (lien_param_temp.Count <= current.Y)

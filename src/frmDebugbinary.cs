@@ -87,7 +87,7 @@ namespace LDProgrammer
                     temp += letter;
                     count++;
 
-                    // Text reaches the box only when a line has three words. For example, 6 bytes
+                    // Text reaches the box when a line has three words. For example, 6 bytes
                     // give "    LD_main( 0x0102, 0x0304, 0x0506 );".
                     if (count == 3)
                     {
@@ -95,6 +95,11 @@ namespace LDProgrammer
                         richTextBox1.AppendText(temp);
                         count = 0;
                     }
+                }
+                // The last line may hold one or two words.
+                if (count != 0)
+                {
+                    richTextBox1.AppendText(temp + " );\r\n");
                 }
             }
             else

@@ -1271,8 +1271,8 @@ namespace LDProgrammer
         public frmLD(string Name, clsshare _share)
         {
             share = _share;
-            this.Name = Name;
             InitializeComponent();
+            this.Name = Name;
         }
 
         /// <summary>
@@ -3972,7 +3972,6 @@ namespace LDProgrammer
                         catch { }
 
                     }
-                    undo.Do_Undo(project, undolist);
                     FB_Reflesh();
                 }
 

@@ -300,6 +300,12 @@ namespace LDProgrammer.Tests
             Assert.Equal("MAIN", System.Text.Encoding.ASCII.GetString(bin, 8, 24).Trim());
             Assert.Equal(new byte[] { 0x01, 0x00, 0x00, 0x00, 0x00, 0x00 }, bin.Skip(32).Take(6).ToArray());
             Assert.Equal(32 + 15 * 6, Ui.Run(() => Ui.App.share.ld_list["MAIN"].logic_size));
+            // View Binary lists it three words a line, the last word too.
+            frmDebugbinary view = Ui.Menu<frmDebugbinary>("binaryToolStripMenuItem_Click");
+            string[] lines = Ui.Run(() => Ui.Get<RichTextBox>(view, "richTextBox1").Lines.Where(l => l != "").ToArray());
+            Ui.Run(() => view.Close());
+            Assert.Equal(21, lines.Length);
+            Assert.Equal("    LD_main( 0x" + bin[120].ToString("X2") + bin[121].ToString("X2") + " );", lines.Last());
 
             // The backup zip holds the serialized logic.
             string zip = Path.Combine(Logic_Dir(), "backup", "MAIN");
@@ -323,6 +329,7 @@ namespace LDProgrammer.Tests
             Press(f, "Up");
             Ui.Key(f, Keys.F4);
             Assert.False(File.Exists(Path.Combine(Logic_Dir(), "MAIN.bin")));
+            Assert.Equal(0, Ui.Run(() => Ui.App.share.ld_list["MAIN"].logic_size));
             frmBuildResult result = Ui.Run(() => Ui.Get<frmBuildResult>(f, "frmbuild"));
             ListView list = Ui.Get<ListView>(result, "listView1");
             // The contact's cell and the rest of its unfinished rung are listed.
@@ -404,6 +411,16 @@ namespace LDProgrammer.Tests
             Ui.Key(f, Keys.Delete | Keys.Shift);
             Assert.Equal(rows, Ui.Run(() => f.project.Count));
             Assert.Equal("X0", Cell(f, 0, 0).label);
+
+            // A build removes the empty rows; Ctrl+Z puts them back and keeps the entry before.
+            Click_Cell(f, 0, 2);
+            CBlock cell = Selected(f);
+            Ui.Key(f, Keys.F5); Input(f, null, "X2");
+            Ui.Key(f, Keys.F4);
+            Assert.True(Ui.Run(() => f.project.Count) < rows);
+            Ui.Key(f, Keys.Z | Keys.Control);
+            Assert.Equal(rows, Ui.Run(() => f.project.Count));
+            Assert.Equal("X2", cell.label);
         }
 
         [Fact]
