@@ -109,10 +109,9 @@ namespace LDProgrammer
             // All cells in a row take their y from frmLD.Last_Location, so it has to be set to the
             // row's position before the cells are created.
             int _y = frmLD.Last_Location.Y;
-            // A line comment above the row pushes the cells down 19 pixels, and the comment band
-            // adds comment_Hight more.
+            // A line comment above the row pushes the cells down 19 pixels; the comment band is
+            // inside the cell, as in ReLocation.
             if (LineComment) _y += 19;
-            if(frmMain.comment_flag)_y += frmMain.comment_Hight;
             Location = new Point(_x, _y);
             if (frmMain.comment_flag)
             {
@@ -1366,6 +1365,7 @@ namespace LDProgrammer
                                 else
                                     g.DrawString(s[1], fnt, clsColorInfor.Comment, new Point((int)Math.Round(5 * frmMain.倍率), (int)Math.Round(5 * frmMain.倍率)+((int)fnt.Size+4)));
                             }
+                            fnt.Dispose();
                         }
                     }
                     catch

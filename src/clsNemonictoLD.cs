@@ -509,16 +509,18 @@ namespace LDProgrammer
         {
             if (FilePass != "")
             {
-                System.IO.FileStream fs = new System.IO.FileStream(FilePass, System.IO.FileMode.Open);
-                int fileLen = (int)fs.Length;
-                // The first 32 bytes are the header, which holds the program name and a date.
-                // Everything after them is the instruction body.
                 byte[] head = new byte[32];
-                fs.Read(head, 0, 32);
-                byte[] body = new byte[fileLen - 32];
+                byte[] body;
+                using (System.IO.FileStream fs = new System.IO.FileStream(FilePass, System.IO.FileMode.Open))
+                {
+                    int fileLen = (int)fs.Length;
+                    // The first 32 bytes are the header, which holds the program name and a date.
+                    // Everything after them is the instruction body.
+                    fs.Read(head, 0, 32);
+                    body = new byte[fileLen - 32];
 
-                fs.Read(body, 0, body.Length);
-                fs.Close();
+                    fs.Read(body, 0, body.Length);
+                }
                 DateTime dt;
                 string name = CConvertBinary.BinaryHeaderToNemonics(head,out dt);              
                 clsLDData sqc = new clsLDData(name);

@@ -4048,6 +4048,7 @@ namespace LDProgrammer
                     ページ行数リスト.Add(1);
                 }
             }
+            bitmap.Dispose();
             Last_Row_No = 0;
             // Max_Page and Now_Page feed the "Page n of m" header.
             Max_Page = ページ行数リスト.Count();
