@@ -364,6 +364,7 @@ namespace LDProgrammer
             if (cmbox_GatewayIpAddress.Text == "") {
                 MessageBox.Show("GatewayTest IP Address is not inputted.");
                 this.DialogResult = System.Windows.Forms.DialogResult.None;
+                btn_Discovery.Enabled = true;
                 return;
             }
 

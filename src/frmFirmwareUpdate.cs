@@ -389,6 +389,7 @@ namespace LDProgrammer
 
                 if (bRead[0] == bCmp[0])
                 {
+                    int nHit = nSeek;
                     nSeek += ms.Read(srcText, 0, nCompLength - 1);
                     ms.Seek(nSeek, SeekOrigin.Begin);
 
@@ -405,7 +406,7 @@ namespace LDProgrammer
                     {
                         // On a mismatch, step back to the byte right after the first-byte hit, so
                         // a match that starts inside the bytes just read is still found.
-                        nSeek = nSeek - (nCompLength - 1);
+                        nSeek = nHit;
                         ms.Seek(nSeek, SeekOrigin.Begin);
 
                         if (nSeek >= ms.Length)
@@ -582,11 +583,13 @@ namespace LDProgrammer
             {
                 MessageBox.Show("IP Address is not inputted.");
                 this.DialogResult = DialogResult.None;
+                this.btn_Discovery.Enabled = true;
                 return;
             }
 
             // Results from earlier discoveries are dropped before the new broadcast is sent.
             CNetworkState.node_list = new SortedList<String, List<int>>();
+            comboBox_iplist.Items.Clear();
 
             // The receive handler is attached only when the UDP object is first created. Later
             // discoveries reuse that object and only send, so the handler is never attached twice.
@@ -927,7 +930,8 @@ namespace LDProgrammer
                                     b = tcp.Remove_Firmware_Data(Mode);
                                     if (b)
                                     {
-                                        if (tcp.Send_Binary_Info(Mode, FwUpdateData))
+                                        b = tcp.Send_Binary_Info(Mode, FwUpdateData);
+                                        if (b)
                                         {
                                             for (int i = 0; i < send_count_max; i++)
                                             {

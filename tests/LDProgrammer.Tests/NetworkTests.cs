@@ -254,6 +254,11 @@ namespace LDProgrammer.Tests
             // blocks 1 to 3, then full, for each node
             Assert.Equal(new[] { 100, 200, 300, 300, 100, 200, 300, 300 }, bar);
             Assert.Equal("Update", Ui.Run(() => Ui.Get<Button>(f, "button_nxp_uppdate").Text));
+
+            // a new search lists only the segment that answers now
+            NodeStubHost.Start(new[] { "127.0.1.3" }, "127.0.0.1");
+            Search(f, "comboBox_iplist", "127.0.1.xx", 1);
+            Assert.Equal(new object[] { "127.0.1.xx" }, Ui.Run(() => Ui.Get<ComboBox>(f, "comboBox_iplist").Items.Cast<object>().ToArray()));
             Close(f);
         }
 
@@ -356,6 +361,14 @@ namespace LDProgrammer.Tests
             data[91] = 0xFF;
             string path = Image(data);
             Choose_File(f, "button_r8_file_Click", path);
+            Assert.Equal(path, Ui.Run(() => Ui.Get<TextBox>(f, "textBox_r8").Text));
+
+            // a first byte (52) too near the end for the rest is not a match
+            data = Image_With(new byte[0], 600);
+            data[597] = 0x52;
+            said = Ui.Messages.Count;
+            Choose_File(f, "button_r8_file_Click", Image(data));
+            Assert.True(Ui.Wait(() => Said(said, "The selected file is not supported.")));
             Assert.Equal(path, Ui.Run(() => Ui.Get<TextBox>(f, "textBox_r8").Text));
             Close(f);
         }
