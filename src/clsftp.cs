@@ -15,6 +15,7 @@ namespace LDProgrammer
         TcpClient tcpClient_Ctrl;
         //読み書き用
         NetworkStream netStream_Ctrl;
+        StreamReader reader_Ctrl;
 
         //パス名
         String LocalPath = "";
@@ -62,7 +63,9 @@ namespace LDProgrammer
             }
 
             //読み書き用と関連付けする
+            tcpClient_Ctrl.ReceiveTimeout = 20000;
             netStream_Ctrl = tcpClient_Ctrl.GetStream();
+            reader_Ctrl = new StreamReader(netStream_Ctrl, Encoding.ASCII);
 
             //要求メッセージを受信
             if (GetMessage() != 220)
@@ -174,21 +177,10 @@ namespace LDProgrammer
             int NextSor = 0;
             String recv_data = "";
             String all_data = "";
-            // The fixed 800 ms pause is the only wait for a reply; a server slower than that makes
-            // the DataAvailable check below return 0 as if no reply came.
-            Thread.Sleep(800);
 
-            //読み取り用
-            StreamReader reader = new StreamReader(netStream_Ctrl, Encoding.ASCII);
-            if (netStream_Ctrl.DataAvailable == true)
-            {
-            }
-            else
-            {
-                // Zero stands for "no reply" and never equals any expected code, so callers that
-                // compare against 220, 230, 200 or 150 treat it as failure.
-                return 0;
-            }
+            //読み取り用: the connection's one reader, so a reply it already buffered is not lost.
+            // ReadLine waits for the reply up to the control connection's 20 s receive timeout.
+            StreamReader reader = reader_Ctrl;
 
             //返答が読み取れるまで読み取る
             try
@@ -233,8 +225,9 @@ namespace LDProgrammer
             }
             catch
             {
-                // A read failure or a reply shorter than three characters lands here and is
-                // reported as code 0.
+                // No reply within the timeout, a read failure or a reply shorter than three
+                // characters lands here and is reported as code 0, which never equals an
+                // expected code, so callers treat it as failure.
                 Console.Write("受信できないか、中断されました!\r\n");
                 Code = 0;
             }
@@ -251,13 +244,11 @@ namespace LDProgrammer
             IPAddress ret;
             IPAddress[] localIP = clsNetConfig.LocalIPv4();
 
-            // Index 1 of the host's address list is used when present, index 0 otherwise; which
-            // adapter that is depends on the order the resolver returns.
+            // The control connection's own local address is the one the server can reach; the
+            // first address of the host's list is used only when there is no connection.
             try
             {
-                //2番目のアドレスを使う
-                //取れてなかったら先頭のアドレスを入れとく
-                ret = localIP[1];
+                ret = ((IPEndPoint)tcpClient_Ctrl.Client.LocalEndPoint).Address;
             }
             catch
             {
@@ -318,7 +309,7 @@ namespace LDProgrammer
             //要求メッセージを受信
             if (GetMessage() != 200)
             {
-                // On this early return the listener started above is left running.
+                tcpListener.Stop();
                 return false;
             }
 
@@ -330,13 +321,13 @@ namespace LDProgrammer
 
             //返事を待って受付け
             Socket soc;
-            // AcceptSocket blocks until the server opens the data connection, and it is called
-            // before the STOR reply is checked, so a refused STOR can wait here.
-            soc = tcpListener.AcceptSocket();
 
             //送信...150来る?
             if (message == 125 || message == 150)
             {
+                // AcceptSocket blocks until the server opens the data connection, so it waits
+                // only after the server accepted STOR.
+                soc = tcpListener.AcceptSocket();
                 //送る
                 SendFromLocal(ref soc);
                 // The listener is stopped only after the whole file was sent and the data socket
@@ -349,8 +340,6 @@ namespace LDProgrammer
             else
             {
                 //失敗していたら通信を切る
-                soc.Shutdown(System.Net.Sockets.SocketShutdown.Both);
-                soc.Close();
                 tcpListener.Stop();
                 return false;
             }
@@ -441,6 +430,7 @@ namespace LDProgrammer
             //要求メッセージを受信
             if (GetMessage() != 200)
             {
+                tcpListener.Stop();
                 return false;
             }
 
@@ -450,6 +440,7 @@ namespace LDProgrammer
             //要求メッセージを受信
             if (GetMessage() != 150)
             {
+                tcpListener.Stop();
                 return false;
             }
 
