@@ -163,10 +163,10 @@ namespace LDProgrammer
             nData_buf = ms_temp.ToArray();
             if (length > 1)
             {
-                nData_buf = ReturnBigEndian(nData_buf, offset, length);
+                nData_buf = ReturnBigEndian(nData_buf, 0, length);
             }
             // Returns the whole stream contents so far, not just the appended bytes.
-            ms.Write(nData_buf, offset, length);
+            ms.Write(nData_buf, 0, length);
             nData_buf = ms.ToArray();
             return (nData_buf);
         }
@@ -180,9 +180,9 @@ namespace LDProgrammer
             nData_buf = ms_temp.ToArray();
             if (length > 1)
             {
-                nData_buf = ReturnBigEndian(nData_buf, offset, length);
+                nData_buf = ReturnBigEndian(nData_buf, 0, length);
             }
-            ms.Write(nData_buf, offset, length);
+            ms.Write(nData_buf, 0, length);
             nData_buf = ms.ToArray();
             return (nData_buf);
         }
@@ -196,9 +196,9 @@ namespace LDProgrammer
             nData_buf = ms_temp.ToArray();
             if (length > 1)
             {
-                nData_buf = ReturnBigEndian(nData_buf, offset, length);
+                nData_buf = ReturnBigEndian(nData_buf, 0, length);
             }
-            ms.Write(nData_buf, offset, length);
+            ms.Write(nData_buf, 0, length);
             nData_buf = ms.ToArray();
             ms_temp.Close();
             ms_temp.Dispose();
@@ -342,10 +342,10 @@ namespace LDProgrammer
             // Turns the decimal digits into packed BCD, one nibble per digit. Example: 45 becomes
             // 0x45; 123 gives 0x123, which is more than 0xFF, so the input byte is returned
             // unchanged.
-            for (int i = 10; i > 0; i /= 10)
+            for (int i = 100; i > 0; i /= 10)
             {
                 dec0 += tmpSrc / i;
-                tmpSrc -= (dec0 * i);
+                tmpSrc %= i;
                 dec0 <<= 4;
             }
             dec0 >>= 4;
@@ -653,9 +653,11 @@ namespace LDProgrammer
             try
             {
                 IPEndPoint ep = new IPEndPoint(IPAddress.Parse(IPAddr), nPort);
+                Close();
                 UdpClient udpclient = new UdpClient(ep);
                 // The new client is bound to the configured destination address and port, and
-                // receiving starts on it before the send. It replaces any udpclient already held.
+                // receiving starts on it before the send. It replaces the udpclient held before,
+                // which is closed first so that its port is free.
                 Boolean blRet = Start(IPAddr, nPort,udpclient);
                 if(blRet) udpclient.Send(bSend, bSend.Length, remoteEP);
             }
@@ -725,8 +727,8 @@ namespace LDProgrammer
                 if (udpclient != null) //socketが生きてるかチェックする
                 {
                     // EndReceive writes the sender into so.ep, replacing the broadcast endpoint
-                    // set in Start.
-                    byte[] data = udpclient.EndReceive(ar, ref so.ep);
+                    // set in Start. It ends on the client that began the receive.
+                    byte[] data = so.socket.EndReceive(ar, ref so.ep);
 
 
                     if (!m_blDiscovery)
