@@ -711,9 +711,9 @@ namespace LDProgrammer
             }
             finally
             {
-                // The finally block closes the socket whenever it is connected, including after a
-                // successful connect, so this method always ends with the connection closed.
-                if (_tcpClient.Client.Connected)
+                // The finally block closes the client when the connect failed; a connected client
+                // stays open for the update.
+                if (!_tcpClient.Client.Connected)
                 {
                     disconnectTCP();
                 }
@@ -741,7 +741,9 @@ namespace LDProgrammer
                 {
                     MessageBox.Show(ex.Source, "error", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 }
-
+                // A closed client has no socket left, so it is dropped and a second call does
+                // nothing.
+                _tcpClient = null;
             }
 
         }
@@ -781,8 +783,8 @@ namespace LDProgrammer
 
                     if (ni.NetworkInterfaceType == NetworkInterfaceType.Ethernet)
                     {
-                        // Only adapters that report IPv4 support are passed to nicInfo, whose
-                        // constructor needs an IPv4 unicast address.
+                        // Only adapters that report IPv4 support are passed to nicInfo, which reads
+                        // their IPv4 unicast address when they have one.
                         if (ni.Supports(NetworkInterfaceComponent.IPv4))
 
                         {
@@ -832,14 +834,13 @@ namespace LDProgrammer
                 // always match.
                 ic.DhcpServerAddresses.CopyTo(DhcpServer, 0);
 
-                // The gateway lookup scans every interface on the machine, not only ni, so each
-                // nicInfo gets the same machine-wide result.
-                GetGatewayAddress();
+                // The gateway is looked up on this adapter, ni, alone.
+                GetGatewayAddress(ni);
 
                 foreach (UnicastIPAddressInformation item in ic.UnicastAddresses)
                 {
                     // Takes the first IPv4 unicast address only; if the adapter has none, unicast
-                    // stays null and the access below throws.
+                    // stays null and the IPv4 fields stay unset.
                     if (item.Address.AddressFamily == AddressFamily.InterNetwork)
                     {
                         unicast = item;
@@ -867,7 +868,7 @@ namespace LDProgrammer
 
                 // IPv4 -----------------------*
 
-                if (unicast.Address.GetAddressBytes().Length == 4)
+                if (unicast != null && unicast.Address.GetAddressBytes().Length == 4)
                 { /*'IP(v4)-Protocol Version 4*/
                     IPv4Address = unicast.Address;
 
@@ -958,22 +959,19 @@ namespace LDProgrammer
                 return new IPAddress(net_bytes);
             }
 
-            public IPAddress[] GetGatewayAddress()
+            public IPAddress[] GetGatewayAddress(NetworkInterface ni)
             {
                 List<IPAddress> gateway_list = new List<IPAddress>(); //Gateway設定を Lt型 の「List<IPAddress>」に保持する
 
                 Gateway = new IPAddress[0];
 
-                foreach (NetworkInterface ni in NetworkInterface.GetAllNetworkInterfaces())
-                { // 複数のIF情報があるかもしれず...foreach分
-                    foreach (GatewayIPAddressInformation gate in ni.GetIPProperties().GatewayAddresses)
-                    {   // Gatewayは1つの設定しか保持できないだろうが...foreach分
-                        // Each IPv4 gateway found replaces the array, so only the last one across
-                        // all interfaces is kept and gateway_list is never filled.
-                        if (gate.Address.AddressFamily == AddressFamily.InterNetwork)
-                        {   // IPv4 な Dhcp サーバー  / IPv4 用のルータ など 確認
-                            Gateway = new IPAddress[] { gate.Address }; //ゲートウェイアドレスを確認できたら 配列に追加
-                        }
+                foreach (GatewayIPAddressInformation gate in ni.GetIPProperties().GatewayAddresses)
+                {   // Gatewayは1つの設定しか保持できないだろうが...foreach分
+                    // Each IPv4 gateway found replaces the array, so only the adapter's last one
+                    // is kept and gateway_list is never filled.
+                    if (gate.Address.AddressFamily == AddressFamily.InterNetwork)
+                    {   // IPv4 な Dhcp サーバー  / IPv4 用のルータ など 確認
+                        Gateway = new IPAddress[] { gate.Address }; //ゲートウェイアドレスを確認できたら 配列に追加
                     }
                 }
                 return Gateway;
@@ -1106,8 +1104,7 @@ namespace LDProgrammer
 
             int ret;
 
-            // -1 is the failure result; RunWorkerCompleted treats only 0 as success, so any other
-            // value shows the failure message.
+            // -1 is the failure result (no reply); 1 means a reply was read.
             ret = -1;
 
             if (_tcpClient != null)
@@ -1144,19 +1141,17 @@ namespace LDProgrammer
                             send_data[i] = Convert.ToByte(data.Substring(i * 2, 2), 16);
                         }
 
-                        // The bytes go through an ASCII string and a StreamWriter; bytes above
-                        // 0x7f, such as 0x90 and 0xff here, do not survive ASCII decoding as the
-                        // same values.
-                        tmp_str = System.Text.Encoding.ASCII.GetString(send_data, 0, length);
-                        sw.Write(tmp_str);
+                        // The bytes are written as they are: 0x90 and 0xff here would not survive
+                        // a text encoding.
+                        sw.BaseStream.Write(send_data, 0, length);
                         sw.Flush();
 
                         repeat = true;
                         do
                         {
-                            // If no reply bytes are waiting at the moment of the check, the loop
-                            // ends at once and the method returns -1.
-                            if (_tcpClient.Client.Available > 0)
+                            // The reply is waited for up to the client's 2 s receive timeout; if
+                            // none comes, the loop ends and the method returns -1.
+                            if (_tcpClient.Client.Poll(_tcpClient.ReceiveTimeout * 1000, SelectMode.SelectRead))
                             {
                                 //受信ポインタクリア
                                 Array.Clear(recv_data, 0, recv_data.Length);
@@ -1171,6 +1166,8 @@ namespace LDProgrammer
                                     // pass, so at most one pass reads a reply.
                                     repeat = false;
                                 }
+
+                                ret = _tcpClient.Client.Receive(recv_data);
 
                                 //ターミネート
                                 if (ret > 0)
