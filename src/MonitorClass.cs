@@ -164,7 +164,7 @@ namespace LDProgrammer
                             }
                             else if (block.label.Contains("T"))
                             {
-                                tcp.Force_Monitor_Setting(false, clstcp_com.DeviceCode.C, block.address[0], 0, false);
+                                tcp.Force_Monitor_Setting(false, clstcp_com.DeviceCode.T, block.address[0], 0, false);
                             }
 
                             foreach (var remap_block in forceItems.Where(item => item.label == block.label && item.source == block.source))
