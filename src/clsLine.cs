@@ -717,15 +717,19 @@ namespace LDProgrammer
 
                 //*******強制ON
                 case "Force ON":
-                    // Communication errors are swallowed. The on-screen force state below is
-                    // updated even if the write failed.
+                    // A failed connect or write is reported, and the on-screen force state below is
+                    // left as it was.
                     try
                     {
                         string Node = ld_frm.Call_Node;
                         clstcp_com udp = new clstcp_com(Node);
-                        udp.Connect();
-                        udp.Force_Monitor_Setting(true, label_kind, label_no, label_remode_mode, true);
+                        bool sent = udp.Connect() && udp.Force_Monitor_Setting(true, label_kind, label_no, label_remode_mode, true);
                         udp.Closed();
+                        if (!sent)
+                        {
+                            MessageBox.Show("Force Failed.", "Error");
+                            break;
+                        }
                     }
                     catch
                     {
@@ -750,9 +754,13 @@ namespace LDProgrammer
                     {
                         string Node = ld_frm.Call_Node;
                         clstcp_com udp = new clstcp_com(Node);
-                        udp.Connect();
-                        udp.Force_Monitor_Setting(true, label_kind, label_no, label_remode_mode, false);
+                        bool sent = udp.Connect() && udp.Force_Monitor_Setting(true, label_kind, label_no, label_remode_mode, false);
                         udp.Closed();
+                        if (!sent)
+                        {
+                            MessageBox.Show("Force Failed.", "Error");
+                            break;
+                        }
                     }
                     catch
                     {
@@ -779,9 +787,13 @@ namespace LDProgrammer
                         
                         string Node = ld_frm.Call_Node;
                         clstcp_com udp = new clstcp_com(Node);
-                        udp.Connect();
-                        udp.Force_Monitor_Setting(false, label_kind, label_no, label_remode_mode, false);
+                        bool sent = udp.Connect() && udp.Force_Monitor_Setting(false, label_kind, label_no, label_remode_mode, false);
                         udp.Closed();
+                        if (!sent)
+                        {
+                            MessageBox.Show("Force Failed.", "Error");
+                            break;
+                        }
                     }
                     catch
                     {

@@ -271,11 +271,21 @@ namespace LDProgrammer.Tests
             Assert.True(File.ReadAllLines("/proc/net/dev").Skip(2).All(l => l.Trim().StartsWith("lo:")), "run the tests in a network namespace of their own, as the README does");
             frmLD f = Built_Logic();
             Start_Monitor(f);
+            CBlock x0 = Cell(f, 0, 0), x1 = Cell(f, 0, 1);
+            Menu(x0, "Force ON");
             Ui.Messages.Clear();
             NodeStubHost.Stop();
-            File.WriteAllText("/proc/sys/net/ipv4/icmp_echo_ignore_all", "1");
             try
             {
+                // Forcing a node that is gone fails: each try is reported and changes no contact.
+                Menu(x1, "Force ON");
+                Menu(x0, "Force OFF");
+                Menu(x0, "Force Remove");
+                Assert.Equal(3, Ui.Messages.Count(m => m.Contains("Force Failed.")));
+                Assert.False(Ui.Run(() => x1.force_flag));
+                Assert.True(Ui.Run(() => x0.force_flag && x0.forece_value));
+
+                File.WriteAllText("/proc/sys/net/ipv4/icmp_echo_ignore_all", "1");
                 Assert.True(Ui.Wait(() => Ui.Messages.Any(m => m.Contains("Connection Error")), 10000));
                 Assert.False(Ui.Run(() => f.Get_Online_Mode()) || frmMain.online_flag);
             }
