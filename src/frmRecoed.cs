@@ -258,14 +258,14 @@ namespace LDProgrammer
         public byte[] Get_Next()
         {
             // The frame array is built from the live buffer on first use or when it is empty. A
-            // loaded file already supplies it.
+            // loaded file already supplies it, and has no live buffer.
             if (log.log == null)
             {
                 log.log = log.logdate.ToArray();
             }
             else
             {
-                if(log.log.Count() == 0)
+                if(log.log.Count() == 0 && log.logdate != null)
                 {
                     log.log = log.logdate.ToArray();
                 }

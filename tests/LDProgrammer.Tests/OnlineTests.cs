@@ -248,6 +248,26 @@ namespace LDProgrammer.Tests
             Assert.True(Ui.Wait(() => gt.now_status));
             Ui.Run(() => rec.Close());
             Assert.False(Ui.Run(() => f.Get_Online_Mode()) || frmMain.online_flag);
+
+            // A log of no frames, recorded after the monitor stopped: its replay ends at once.
+            log = Path.Combine(Ui.NewFolder(), "empty.ldlg");
+            Start_Monitor(f);
+            Ui.Run(() => Ui.Click(Ui.App, "recordToolStripMenuItem_Click"));
+            rec = Ui.Run(() => frmMain.frmrecored);
+            Ui.Run(() => Ui.App.stopToolStripMenuItem1_Click(null, null));
+            Thread.Sleep(300);
+            Ui.Run(() => Ui.Click(rec, "checkBox_Recored_CheckedChanged"));
+            Ui.Run(() => Ui.Click(rec, "cbox_録画停止_CheckedChanged"));
+            Ui.File(log);
+            Ui.Run(() => Ui.Click(rec, "cbox保存_CheckedChanged"));
+            Ui.Run(() => rec.Close());
+            Ui.Run(() => Ui.Click(Ui.App, "recordToolStripMenuItem_Click"));
+            rec = Ui.Run(() => frmMain.frmrecored);
+            Ui.File(log);
+            Ui.Run(() => Ui.Click(rec, "cbox開く_CheckedChanged"));
+            Ui.Run(() => Ui.Click(rec, "checkBox_play_CheckedChanged"));
+            Assert.True(Ui.Wait(() => !frmMain.play_auto));
+            Ui.Run(() => rec.Close());
         }
 
         [Fact]
