@@ -975,6 +975,7 @@ namespace LDProgrammer{
             this.Column_Add.Frozen = true;
             this.Column_Add.HeaderText = "Address";
             this.Column_Add.Name = "Column_Add";
+            this.Column_Add.SortMode = System.Windows.Forms.DataGridViewColumnSortMode.NotSortable;
             this.Column_Add.ReadOnly = true;
             // 
             // Column_Comment
@@ -983,6 +984,7 @@ namespace LDProgrammer{
             this.Column_Comment.HeaderText = "Comment";
             this.Column_Comment.MaxInputLength = 20;
             this.Column_Comment.Name = "Column_Comment";
+            this.Column_Comment.SortMode = System.Windows.Forms.DataGridViewColumnSortMode.NotSortable;
             this.Column_Comment.Width = 200;
             // 
             // Column_Value
@@ -991,6 +993,7 @@ namespace LDProgrammer{
             this.Column_Value.HeaderText = "Value";
             this.Column_Value.MaxInputLength = 3;
             this.Column_Value.Name = "Column_Value";
+            this.Column_Value.SortMode = System.Windows.Forms.DataGridViewColumnSortMode.NotSortable;
             this.Column_Value.ReadOnly = true;
             // 
             // Column1
@@ -998,6 +1001,7 @@ namespace LDProgrammer{
             this.Column1.Frozen = true;
             this.Column1.HeaderText = "-| |-";
             this.Column1.Name = "Column1";
+            this.Column1.SortMode = System.Windows.Forms.DataGridViewColumnSortMode.NotSortable;
             this.Column1.ReadOnly = true;
             this.Column1.Width = 55;
             // 
@@ -1006,6 +1010,7 @@ namespace LDProgrammer{
             this.Column2.Frozen = true;
             this.Column2.HeaderText = "-( )-";
             this.Column2.Name = "Column2";
+            this.Column2.SortMode = System.Windows.Forms.DataGridViewColumnSortMode.NotSortable;
             this.Column2.ReadOnly = true;
             this.Column2.Width = 55;
             // 

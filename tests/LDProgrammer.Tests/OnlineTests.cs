@@ -142,15 +142,23 @@ namespace LDProgrammer.Tests
             Assert.False(Ui.Run(() => x0.force_flag));
             Assert.True(Ui.Wait(() => !x0.now_status));
 
-            // D10 written from the device list reaches the node and the compare shows it.
+            // D10 written from the device list reaches the node and the compare shows it, also
+            // after two clicks on the Address header.
             Menu(gt, "Device List");
             frmIOMonitor io = Ui.Run(() => Ui.App.MdiChildren.OfType<frmIOMonitor>().Single());
+            DataGridView grid = Ui.Get<DataGridView>(io, "dataGridView1");
+            Ui.Run(() => Ui.Get<ToolStripComboBox>(io, "toolStripComboBox1").Text = "D");
+            for (int i = 0; i < 2; i++)
+            {
+                System.Drawing.Rectangle h = Ui.Run(() => grid.RectangleToScreen(grid.GetCellDisplayRectangle(0, -1, false)));
+                Ui.X("mousemove " + (h.X + h.Width / 2) + " " + (h.Y + h.Height / 2) + " click 1");
+                Thread.Sleep(600);
+            }
             Ui.Run(() =>
             {
-                Ui.Get<ToolStripComboBox>(io, "toolStripComboBox1").Text = "D";
-                DataGridView grid = Ui.Get<DataGridView>(io, "dataGridView1");
-                grid[2, 10].Value = "7";
-                Ui.Call(io, "dataGridView1_CellEndEdit", grid, new DataGridViewCellEventArgs(2, 10));
+                int row = grid.Rows.Cast<DataGridViewRow>().First(r => (int)r.Cells[0].Value == 10).Index;
+                grid[2, row].Value = "7";
+                Ui.Call(io, "dataGridView1_CellEndEdit", grid, new DataGridViewCellEventArgs(2, row));
             });
             Assert.Equal(7, NodeStubHost.Node(Node).D(10));
             Assert.True(Ui.Wait(() => gt.now_status && gt.now_data[0] == 7));
