@@ -176,7 +176,7 @@ namespace LDProgrammer{
                                             else if (tmp2.StartsWith("C"))Used_C_OUT[Convert.ToInt16(tmp2.Remove(0, 1))] = true;
                                             else if (tmp2.StartsWith("SD")){
                                             }else if (tmp2.StartsWith("S"))Used_S_OUT[Convert.ToInt16(tmp2.Remove(0, 1))] = true;
-                                            else if (parameter.label.StartsWith("PC"))Used_PC_OUT[Convert.ToInt16(parameter.label.Remove(0, 2))] = true;
+                                            else if (tmp2.StartsWith("PC"))Used_PC_OUT[Convert.ToInt16(tmp2.Remove(0, 2))] = true;
                                         }catch{
                                         }
                                     }
@@ -206,7 +206,7 @@ namespace LDProgrammer{
                                         else if (tmp2.StartsWith("C"))Used_C[Convert.ToInt16(tmp2.Remove(0, 1))] = true;
                                         else if (tmp2.StartsWith("SD")){
                                         }else if (tmp2.StartsWith("S"))Used_S[Convert.ToInt16(tmp2.Remove(0, 1))] = true;
-                                        else if (parameter.label.StartsWith("PC"))Used_PC[Convert.ToInt16(parameter.label.Remove(0, 2))] = true;
+                                        else if (tmp2.StartsWith("PC"))Used_PC[Convert.ToInt16(tmp2.Remove(0, 2))] = true;
                                     }catch{
                                     }
                                 }
