@@ -103,55 +103,64 @@ namespace LDProgrammer{
 
                                 //---MOV命令の場合---
                                 if (parameter.command_No == "MOV"){
-                                    for (int i = 0; i < parameter.length; i++){
-                                        if (parameter.label.StartsWith("D")){
-                                            // MOV marks label as read only when it is a D
-                                            // register; any other source marks nothing. The
-                                            // destination in label2 is always marked written. For
-                                            // length words, MOV D10 D20 with length 3 reads
-                                            // D10..D12 and writes D20..D22.
-                                            Used_D[(Convert.ToInt16(parameter.label.Remove(0, 1)) + i)] = true;
-                                        }
+                                    try{
+                                        for (int i = 0; i < parameter.length; i++){
+                                            if (parameter.label.StartsWith("D")){
+                                                // MOV marks label as read only when it is a D
+                                                // register; any other source marks nothing. The
+                                                // destination in label2 is always marked written. For
+                                                // length words, MOV D10 D20 with length 3 reads
+                                                // D10..D12 and writes D20..D22.
+                                                Used_D[(Convert.ToInt16(parameter.label.Remove(0, 1)) + i)] = true;
+                                            }
 
-                                        // Nothing here catches an exception. label2 must be a
-                                        // D-style address whose range fits Used_D_OUT, or the
-                                        // exception leaves Init.
-                                        Used_D_OUT[(Convert.ToInt16(parameter.label2.Remove(0, 1)) + i)] = true;
+                                            // In MOV, FMOV and ZRST a bad label or count, or a
+                                            // range past the array's end, stops only that block's
+                                            // marks.
+                                            Used_D_OUT[(Convert.ToInt16(parameter.label2.Remove(0, 1)) + i)] = true;
+                                        }
+                                    }catch{
                                     }
                                 }
 
                                 //-------------
                                 else if (parameter.command_No == "FMOV"){
-                                    // The word count is label3 with its first character dropped. A
-                                    // count of 5 marks five consecutive words from each start
-                                    // address.
-                                    for (int i = 0; i < Convert.ToInt16(parameter.label3.Remove(0, 1)); i++){
-                                        if (parameter.label.StartsWith("D")){
-                                            Used_D[(Convert.ToInt16(parameter.label.Remove(0, 1)) + i)] = true;
-                                        }
+                                    try{
+                                        // The word count is label3 with its first character dropped. A
+                                        // count of 5 marks five consecutive words from each start
+                                        // address.
+                                        for (int i = 0; i < Convert.ToInt16(parameter.label3.Remove(0, 1)); i++){
+                                            if (parameter.label.StartsWith("D")){
+                                                Used_D[(Convert.ToInt16(parameter.label.Remove(0, 1)) + i)] = true;
+                                            }
 
-                                        Used_D_OUT[(Convert.ToInt16(parameter.label2.Remove(0, 1)) + i)] = true;
+                                            Used_D_OUT[(Convert.ToInt16(parameter.label2.Remove(0, 1)) + i)] = true;
+                                        }
+                                    }catch{
                                     }
                                 }
 
                                  //---ZRST命令の場合---
                                 else if (parameter.command_No == "ZRST"){
+                                    try{
 
-                                    if (parameter.label.StartsWith("M")){
-                                        // The number in label2 is a count from the start device in
-                                        // label, not an end address. M10 with a label2 count of 5
-                                        // marks M10..M14 as written.
-                                        for (int i = 0; i < Convert.ToInt16(parameter.label2.Remove(0, 1)); i++){
-                                            Used_M_OUT[(Convert.ToInt16(parameter.label.Remove(0, 1)) + i)] = true;
+                                        if (parameter.label.StartsWith("M")){
+                                            // The number in label2 is a count from the start device in
+                                            // label, not an end address. M10 with a label2 count of 5
+                                            // marks M10..M14 as written.
+                                            for (int i = 0; i < Convert.ToInt16(parameter.label2.Remove(0, 1)); i++){
+                                                Used_M_OUT[(Convert.ToInt16(parameter.label.Remove(0, 1)) + i)] = true;
+                                            }
+                                        }else if (parameter.label.StartsWith("D")){
+                                            for (int i = 0; i < Convert.ToInt16(parameter.label2.Remove(0, 1)); i++){
+                                                Used_D_OUT[(Convert.ToInt16(parameter.label.Remove(0, 1)) + i)] = true;
+                                            }
+                                        }else if (parameter.label.StartsWith("Y")){
+                                            for (int i = 0; i < Convert.ToInt16(parameter.label2.Remove(0, 1)); i++){
+                                                Used_Y_OUT[(Convert.ToInt16(parameter.label.Remove(0, 1)) + i)] = true;
+                                            }
                                         }
-                                    }else if (parameter.label.StartsWith("D")){
-                                        for (int i = 0; i < Convert.ToInt16(parameter.label2.Remove(0, 1)); i++){
-                                            Used_D_OUT[(Convert.ToInt16(parameter.label.Remove(0, 1)) + i)] = true;
-                                        }
-                                    }else if (parameter.label.StartsWith("Y")){
-                                        for (int i = 0; i < Convert.ToInt16(parameter.label2.Remove(0, 1)); i++){
-                                            Used_Y_OUT[(Convert.ToInt16(parameter.label.Remove(0, 1)) + i)] = true;
-                                        }
+                                    }catch{
                                     }
                                 }
 

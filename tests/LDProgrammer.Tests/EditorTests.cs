@@ -525,6 +525,11 @@ namespace LDProgrammer.Tests
             Ui.X("key Escape");
             Assert.True(Ui.Wait(() => !Application.OpenForms.OfType<frmAdvanceMode>().Any()));
             Ui.Key(h, Keys.F12);
+            // The device list's scan goes past it too: Y2 is listed as written.
+            frmIOMonitor io = Ui.Menu<frmIOMonitor>("deviceListToolStripMenuItem_Click");
+            Ui.Run(() => Ui.Get<ToolStripComboBox>(io, "toolStripComboBox1").Text = "Y");
+            Assert.Equal("*", Ui.Run(() => Ui.Get<DataGridView>(io, "dataGridView1")[4, 2].Value));
+            Ui.Run(() => io.Close());
         }
 
         /// <summary>
