@@ -38,7 +38,8 @@ namespace LDProgrammer
         /// <summary>
         /// Reads (3, 7) for motor A and (3, 27) for motor B. Zero selects normal CW/CCW jog and
         /// nonzero selects motor-port phase control. The matching controls are shown and the mode
-        /// flags are set. Any communication exception returns false before the UI changes.
+        /// flags are set. A failed connect or any communication exception returns false before the
+        /// UI changes.
         /// </summary>
         private bool jog_mode_chk()
         {
@@ -49,7 +50,7 @@ namespace LDProgrammer
             {
                 clstcp_com ts = new clstcp_com(ip);
 
-                ts.Connect();
+                if (!ts.Connect()) return false;
 
                 ts.Read_Parameter_Single(3, 7, 1, out R_Para);
 

@@ -351,9 +351,16 @@ namespace LDProgrammer.Tests
         public void Jog_Enables_Runs_CW_And_Stops()
         {
             NodeStubHost.Start(new[] { "127.0.0.2", "127.0.0.3" }, new NodeStubSettings());
-            Project(Node("127.0.0.2"), Node("127.0.0.3"));
+            Project(Node("127.0.0.2"), Node("127.0.0.3"), Node("127.0.0.4"));
             frmJog_Control f = Ui.Menu<frmJog_Control>("jogToolStripMenuItem_Click");
             StubNode node = Stub("127.0.0.2");
+
+            // 127.0.0.4 answers the ping but has no node behind it: it is not shown as enabled.
+            ComboBox ip = Ui.Get<ComboBox>(f, "comboBox_ip");
+            Ui.Run(() => ip.SelectedIndex = 2);
+            Ui.Run(() => Ui.Click(f, "button_enable_Click"));
+            Assert.Equal("Enable", Ui.Run(() => Ui.Get<Button>(f, "button_enable").Text));
+            Ui.Run(() => ip.SelectedIndex = 0);
 
             Ui.Run(() => Ui.Click(f, "button_enable_Click"));
             Assert.Equal(new ulong?[] { 1, 1, 1 }, new[] { node.Parameter(21, 1), node.Parameter(21, 2), node.Parameter(21, 6) });
