@@ -1104,7 +1104,8 @@ namespace LDProgrammer
 
             int ret;
 
-            // -1 is the failure result (no reply); 1 means a reply was read.
+            // -1 is the failure result (no reply); 0 means the node closed the connection, and
+            // 1 that a reply was read.
             ret = -1;
 
             if (_tcpClient != null)
