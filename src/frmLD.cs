@@ -1387,11 +1387,11 @@ namespace LDProgrammer
             {
                 // Finds the row that owns this label; if none matches, Select_Line keeps its
                 // previous value.
-                foreach (clsLine temp in project)
+                foreach (clsLine line in project)
                 {
-                    if (temp.lbl_Line_Comment == tb)
+                    if (line.lbl_Line_Comment == tb)
                     {
-                        Select_Line = temp.block_list[0].Row;
+                        Select_Line = line.block_list[0].Row;
                         break;
                     }
                 }
@@ -1642,8 +1642,8 @@ namespace LDProgrammer
             // clsLine receives the parameter value.
             if (Select_Line != 65535)
             {
-                // Colum keeps the starting row for the final re-layout.
-                int Colum = Select_Line;
+                // start_row keeps the starting row for the final re-layout.
+                int start_row = Select_Line;
                 Point Loc = GetLocation();
                 for (int i = 0; i < count; i++)
                 {
@@ -1687,7 +1687,7 @@ namespace LDProgrammer
                     // above the originally selected row.
                     Select_Line++;
                 }
-                FB_Reflesh(Loc, Colum);
+                FB_Reflesh(Loc, start_row);
             }
         }
 
@@ -2647,18 +2647,18 @@ namespace LDProgrammer
                             case Keys.F11:
 
                                 SortedList<string, CBlock> FB_List = this.Get_Next_FB(click_temp);
-                                List<CBlock> X_List = new List<CBlock>();
-                                X_List.Add(this.click_temp);
+                                List<CBlock> undo_blocks = new List<CBlock>();
+                                undo_blocks.Add(this.click_temp);
                                 if (FB_List.ContainsKey("Down"))
                                 {
-                                    X_List.Add(FB_List["Down"]);
+                                    undo_blocks.Add(FB_List["Down"]);
                                 }
                                 if (FB_List.ContainsKey("UP"))
                                 {
-                                    X_List.Add(FB_List["UP"]);
+                                    undo_blocks.Add(FB_List["UP"]);
                                 }
 
-                                undo.Add_undo(X_List, undolist);
+                                undo.Add_undo(undo_blocks, undolist);
                                 if (click_temp.Colum == 9)
                                 {
                                     break;
@@ -3216,18 +3216,18 @@ namespace LDProgrammer
                 frmC.Owner = this;
                 frmC.Location = select_block.Parent.PointToScreen(select_block.Bounds.Location);
                 // 親フォームからはみ出した分を戻す
-                int FormWidth = Screen.GetBounds(this).X + Screen.GetWorkingArea(this).Width;
-                // FormWidth and FormHeight are the right and bottom edges of the working area on
-                // the screen that shows this form, and the dialogs are pushed back inside them. A
-                // screen at X 1920 with a working width of 1920 gives 3840.
-                int FormHeight = Screen.GetBounds(this).Y + Screen.GetWorkingArea(this).Height;
-                if (frmC.Location.X + frmC.Size.Width > FormWidth)
+                int Screen_Right = Screen.GetBounds(this).X + Screen.GetWorkingArea(this).Width;
+                // Screen_Right and Screen_Bottom are the right and bottom edges of the working
+                // area on the screen that shows this form, and the dialogs are pushed back inside
+                // them. A screen at X 1920 with a working width of 1920 gives 3840.
+                int Screen_Bottom = Screen.GetBounds(this).Y + Screen.GetWorkingArea(this).Height;
+                if (frmC.Location.X + frmC.Size.Width > Screen_Right)
                 {
-                    frmC.Location = new Point(FormWidth - frmC.Size.Width, frmC.Location.Y);
+                    frmC.Location = new Point(Screen_Right - frmC.Size.Width, frmC.Location.Y);
                 }
-                if (frmC.Location.Y + frmC.Size.Height > FormHeight)
+                if (frmC.Location.Y + frmC.Size.Height > Screen_Bottom)
                 {
-                    frmC.Location = new Point(frmC.Location.X, FormHeight - frmC.Size.Height);
+                    frmC.Location = new Point(frmC.Location.X, Screen_Bottom - frmC.Size.Height);
                 }
                 frmC.StartPosition = FormStartPosition.Manual;
 
@@ -3250,13 +3250,13 @@ namespace LDProgrammer
                     F = new frmAdvanceMode(c, select_block, share.ld_list[this.Name]);
                     F.Location = select_block.Parent.PointToScreen(select_block.Bounds.Location);
                     // 親フォームからはみ出した分を戻す
-                    if (F.Location.X + F.Size.Width > FormWidth)
+                    if (F.Location.X + F.Size.Width > Screen_Right)
                     {
-                        F.Location = new Point(FormWidth - F.Size.Width, F.Location.Y);
+                        F.Location = new Point(Screen_Right - F.Size.Width, F.Location.Y);
                     }
-                    if (F.Location.Y + F.Size.Height > FormHeight)
+                    if (F.Location.Y + F.Size.Height > Screen_Bottom)
                     {
-                        F.Location = new Point(F.Location.X, FormHeight - F.Size.Height);
+                        F.Location = new Point(F.Location.X, Screen_Bottom - F.Size.Height);
                     }
                     if (DialogResult.OK == F.ShowDialog())//画面表示
                     {
@@ -3417,29 +3417,29 @@ namespace LDProgrammer
             //選択中のアイテム保存用リストを初期化
             copy_block = new List<CBlock>();
 
-            block_parm temp;
-            CBlock cut;
+            block_parm param;
+            CBlock copy;
 
             // 選択中のアイテムを保存しておく(プロパティの処理なのでdataclass渡してない。)
             foreach (CBlock item in select_blocks)
             {
                 if (item.Row < project.Count - 1)
                 {
-                    temp = new block_parm();
-                    cut = new CBlock(item.Colum, item.Row, new Point(0, 0), ref temp
+                    param = new block_parm();
+                    copy = new CBlock(item.Colum, item.Row, new Point(0, 0), ref param
                     , false);
-                    cut.mode = item.mode;
-                    cut.source = item.source;
-                    cut.source2 = item.source2;
-                    cut.Up_flag = item.Up_flag;
-                    cut.Down_flag = item.Down_flag;
-                    cut.command_No = item.command_No;
-                    cut.label = item.label;
-                    cut.label2 = item.label2;
-                    cut.label3 = item.label3;
-                    cut.length = item.length;
-                    cut.subcmd = item.subcmd;
-                    copy_block.Add(cut);
+                    copy.mode = item.mode;
+                    copy.source = item.source;
+                    copy.source2 = item.source2;
+                    copy.Up_flag = item.Up_flag;
+                    copy.Down_flag = item.Down_flag;
+                    copy.command_No = item.command_No;
+                    copy.label = item.label;
+                    copy.label2 = item.label2;
+                    copy.label3 = item.label3;
+                    copy.length = item.length;
+                    copy.subcmd = item.subcmd;
+                    copy_block.Add(copy);
                 }
             }
         }
@@ -3450,29 +3450,29 @@ namespace LDProgrammer
                 //貼り付ける時に、アイテムを挿入するかどうか(ctrlCVキーとショートカットの動作を無くす為に追加)
                 if (貼付け挿入フラグ)
                 {
-                    int col = 0;
+                    int row_count = 0;
                     //貼付け行を選択しボタン押すと行上に行挿入
-                    col = copy_block.Last().Row - copy_block.First().Row + 1;
+                    row_count = copy_block.Last().Row - copy_block.First().Row + 1;
                     // The paste is refused when the total would reach 800 rows.
-                    if (col + project.Count >= 800)
+                    if (row_count + project.Count >= 800)
                     {
                         return;
                     }
-                    for (int i = 0; i < col; i++)
+                    for (int i = 0; i < row_count; i++)
                     {
                         // Each insert goes at ctr's current row and pushes ctr down one row.
                         Select_Line = ctr.Row;
                         this.Insert_Line();
                     }
-                    // After col inserts, ctr has moved down col rows, so ctr.Row - col is the
-                    // first inserted row and pasting starts there.
-                    ctr = project[ctr.Row - col].block_list[ctr.Colum];
-                    undo.Add_undo_Line(clsUndo.Type.Insert_Line, null, ctr.Row, col, undolist);
+                    // After row_count inserts, ctr has moved down row_count rows, so
+                    // ctr.Row - row_count is the first inserted row and pasting starts there.
+                    ctr = project[ctr.Row - row_count].block_list[ctr.Colum];
+                    undo.Add_undo_Line(clsUndo.Type.Insert_Line, null, ctr.Row, row_count, undolist);
                 }
 
                 //コピー元アイテムの行カテゴリを記憶。
                 int prev_row = -1;
-                CBlock temp = null;
+                CBlock target = null;
 
                 bool Over_flag = false;
                 if (!貼付け挿入フラグ)
@@ -3513,20 +3513,20 @@ namespace LDProgrammer
                     // pasting stops before the last row.
                     if (prev_row == -1)//最初の初期化時
                     {
-                        temp = ctr;
+                        target = ctr;
                     }
                     else if (prev_row != block.Row)//最初の値以外で前配列と違う時
                     {
-                        if (temp.Row + 1 >= project.Count - 1)
+                        if (target.Row + 1 >= project.Count - 1)
                         {
                             break;
                         }
-                        temp = project[temp.Row + 1].block_list[ctr.Colum];
+                        target = project[target.Row + 1].block_list[ctr.Colum];
                         Over_flag = false;
                     }
-                    else if (temp.Colum + 1 <= 9)//前配列の時且つ最終列以外
+                    else if (target.Colum + 1 <= 9)//前配列の時且つ最終列以外
                     {
-                        temp = project[temp.Row].block_list[temp.Colum + 1];
+                        target = project[target.Row].block_list[target.Colum + 1];
                         Over_flag = false;
                     }
                     else
@@ -3538,20 +3538,20 @@ namespace LDProgrammer
                     {
                         fun = block.mode;
                         lab = block.label;
-                        temp.mode = fun;
-                        temp.label = lab;
-                        temp.label2 = block.label2;
-                        temp.label3 = block.label3;
-                        temp.command_No = block.command_No;
-                        temp.length = block.length;
-                        temp.length2 = block.length2;
-                        temp.source = block.source;
-                        temp.source2 = block.source2;
-                        temp.Up_flag = block.Up_flag;
-                        temp.Down_flag = block.Down_flag;
-                        temp.subcmd = block.subcmd;
+                        target.mode = fun;
+                        target.label = lab;
+                        target.label2 = block.label2;
+                        target.label3 = block.label3;
+                        target.command_No = block.command_No;
+                        target.length = block.length;
+                        target.length2 = block.length2;
+                        target.source = block.source;
+                        target.source2 = block.source2;
+                        target.Up_flag = block.Up_flag;
+                        target.Down_flag = block.Down_flag;
+                        target.subcmd = block.subcmd;
 
-                        temp.Refresh();
+                        target.Refresh();
                     }
                     // prev_row is updated even for dropped blocks, so the next row break is still
                     // detected after an overflow.
@@ -3810,9 +3810,9 @@ namespace LDProgrammer
                 erroe_block_list.AddRange(blocks);
             }
 
-            List<CBlock> List = Get_Enable_Block();
+            List<CBlock> enable_list = Get_Enable_Block();
 
-            foreach (CBlock block in List)
+            foreach (CBlock block in enable_list)
             {
                 // END blocks are not checked.
                 if (block.mode != clsItemList.Func.END)
@@ -4084,8 +4084,8 @@ namespace LDProgrammer
             // removes that entry. HasMorePages stays true while entries remain.
             int FontSiz_wd = (int)Math.Round(Convert.ToDouble(9) * frmMain.倍率);
             int FontSiz_d = (int)Math.Round(Convert.ToDouble(8) * frmMain.倍率);
-            Font Fobj = new Font("MS UI Gothic", FontSiz_wd);
-            Font Fobj2 = new Font("MS UI Gothic", FontSiz_d);
+            Font device_font = new Font("MS UI Gothic", FontSiz_wd);
+            Font comment_font = new Font("MS UI Gothic", FontSiz_d);
             Graphics gra = e.Graphics;
             if (ページ行数リスト.Any())
             {
@@ -4126,11 +4126,11 @@ namespace LDProgrammer
                 // + 10 * Width_next.
                 int Width_next = Convert.ToInt32(Convert.ToDouble(104) * frmMain.倍率);
 
-                for (int i1 = 0; i1 < ページ行数リスト.First(); i1++)
+                for (int row = 0; row < ページ行数リスト.First(); row++)
                 {
-                    if (project[Last_Row_No + i1].Line_Comment_Flag)
+                    if (project[Last_Row_No + row].Line_Comment_Flag)
                     {
-                        string s = project[Last_Row_No + i1].lbl_Line_Comment.Text;
+                        string s = project[Last_Row_No + row].lbl_Line_Comment.Text;
                         if (s != "")
                         {
                             // A shown comment adds 10 units above its text and 10 below.
@@ -4141,8 +4141,8 @@ namespace LDProgrammer
                     }
                     for (int i = 0; i <= 9; i++)
                     {
-                        CBlock block = project[Last_Row_No + i1].block_list[i];
-                        block.write(new Point(Width_H, Line_H), gra, Fobj, Fobj2);
+                        CBlock block = project[Last_Row_No + row].block_list[i];
+                        block.write(new Point(Width_H, Line_H), gra, device_font, comment_font);
                         Width_H += Width_next;
                     }
                     Width_H = 10;
@@ -4231,8 +4231,8 @@ namespace LDProgrammer
             try
             {
                 // Non-numeric text is ignored and keeps the current colour.
-                int temp = Convert.ToInt32(toolStripLabel_Size.Text);
-                if (temp > 12000)
+                int size = Convert.ToInt32(toolStripLabel_Size.Text);
+                if (size > 12000)
                 {
                     toolStripLabel_Size.ForeColor = Color.Red;
                 }
