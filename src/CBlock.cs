@@ -1822,10 +1822,10 @@ namespace LDProgrammer
         public static bool isHankaku(string str)
         {
             //半角、全角混在文字列を指定して文字数をカウント
-            int cnt1 = System.Text.Encoding.GetEncoding("Shift_JIS").GetByteCount(str);
+            int byte_count = System.Text.Encoding.GetEncoding("Shift_JIS").GetByteCount(str);
 
             //文字数と返した値が同じなら半角文字のみ
-            return cnt1 == str.Length;
+            return byte_count == str.Length;
         }
 
     }

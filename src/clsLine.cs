@@ -121,15 +121,15 @@ namespace LDProgrammer
                             {
                                 // 強制出力
                                 string Node = share.ld_list[this.frmLD_Name].frmld.Call_Node;
-                                clstcp_com udp = new clstcp_com(Node);
+                                clstcp_com tcp = new clstcp_com(Node);
 
                                 // A connection or write failure is swallowed, so the user gets no
                                 // message and the display is unchanged.
                                 try
                                 {
-                                    udp.Connect();
-                                    udp.Force_Write_Value(frmfoce.address, (byte)frmfoce.force_value);
-                                    udp.Closed();
+                                    tcp.Connect();
+                                    tcp.Force_Write_Value(frmfoce.address, (byte)frmfoce.force_value);
+                                    tcp.Closed();
                                 }
                                 catch
                                 {
@@ -212,12 +212,12 @@ namespace LDProgrammer
 
             //==========================
             // クリック状態のCBlockをリストでまとめる
-            List<CBlock> alist = new List<CBlock>();
+            List<CBlock> clicked_blocks = new List<CBlock>();
             // Collects the blocks that were selected before this click, across every rung, so the
             // ones outside the new range can be cleared.
             foreach (clsLine cls in frmld.project)
             {
-                alist.AddRange(cls.block_list.Where(b => b.click_flag == true).AsEnumerable());
+                clicked_blocks.AddRange(cls.block_list.Where(b => b.click_flag == true).AsEnumerable());
             }
             //==========================
 
@@ -228,7 +228,7 @@ namespace LDProgrammer
             {
                 // A range needs an anchor. Without now_select_block, a shift-click only falls
                 // through to the update of Select_Line and paste mode done above.
-                if (alist.Any() && frmld.now_select_block != null)
+                if (clicked_blocks.Any() && frmld.now_select_block != null)
                 {
                     // 座標同士を比較
                     if ((frmld.shift_select_block.Colum >= frmld.now_select_block.Colum))
@@ -267,7 +267,7 @@ namespace LDProgrammer
                     }
 
                     // 範囲外のクリック状態のCBlockを解除する
-                    foreach (CBlock cr in alist)
+                    foreach (CBlock cr in clicked_blocks)
                     {
                         // The clicked block is skipped. It is inside the range by construction.
                         if (block == cr) continue;
@@ -312,7 +312,7 @@ namespace LDProgrammer
             else
             {
                 // シフトを押されていない場合
-                foreach (CBlock cr in alist)
+                foreach (CBlock cr in clicked_blocks)
                 {
                     // 2本目（クリック状態の時）はスルー
                     if (block == cr) continue;
@@ -722,9 +722,9 @@ namespace LDProgrammer
                     try
                     {
                         string Node = ld_frm.Call_Node;
-                        clstcp_com udp = new clstcp_com(Node);
-                        bool sent = udp.Connect() && udp.Force_Monitor_Setting(true, label_kind, label_no, label_remode_mode, true);
-                        udp.Closed();
+                        clstcp_com tcp = new clstcp_com(Node);
+                        bool sent = tcp.Connect() && tcp.Force_Monitor_Setting(true, label_kind, label_no, label_remode_mode, true);
+                        tcp.Closed();
                         if (!sent)
                         {
                             MessageBox.Show("Force Failed.", "Error");
@@ -753,9 +753,9 @@ namespace LDProgrammer
                     try
                     {
                         string Node = ld_frm.Call_Node;
-                        clstcp_com udp = new clstcp_com(Node);
-                        bool sent = udp.Connect() && udp.Force_Monitor_Setting(true, label_kind, label_no, label_remode_mode, false);
-                        udp.Closed();
+                        clstcp_com tcp = new clstcp_com(Node);
+                        bool sent = tcp.Connect() && tcp.Force_Monitor_Setting(true, label_kind, label_no, label_remode_mode, false);
+                        tcp.Closed();
                         if (!sent)
                         {
                             MessageBox.Show("Force Failed.", "Error");
@@ -786,9 +786,9 @@ namespace LDProgrammer
                     {
                         
                         string Node = ld_frm.Call_Node;
-                        clstcp_com udp = new clstcp_com(Node);
-                        bool sent = udp.Connect() && udp.Force_Monitor_Setting(false, label_kind, label_no, label_remode_mode, false);
-                        udp.Closed();
+                        clstcp_com tcp = new clstcp_com(Node);
+                        bool sent = tcp.Connect() && tcp.Force_Monitor_Setting(false, label_kind, label_no, label_remode_mode, false);
+                        tcp.Closed();
                         if (!sent)
                         {
                             MessageBox.Show("Force Failed.", "Error");

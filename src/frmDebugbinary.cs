@@ -61,18 +61,18 @@ namespace LDProgrammer
             {
 
                 int count = 0;
-                string temp = "";
+                string line = "";
                 // Bytes are read in pairs; stopping at Length - 1 keeps data[i + 1] inside the
                 // array.
                 for (int i = 0; i < data.Length - 1; i += 2)
                 {
                     if (count == 0)
                     {
-                        temp = "    LD_main( 0x";
+                        line = "    LD_main( 0x";
                     }
                     else
                     {
-                        temp += ", 0x";    
+                        line += ", 0x";    
                     }
 
                     string letter = "";
@@ -84,22 +84,22 @@ namespace LDProgrammer
                         letter += (data[i + j].ToString("X2"));
                     }
 
-                    temp += letter;
+                    line += letter;
                     count++;
 
                     // Text reaches the box when a line has three words. For example, 6 bytes
                     // give "    LD_main( 0x0102, 0x0304, 0x0506 );".
                     if (count == 3)
                     {
-                        temp += " );\r\n";
-                        richTextBox1.AppendText(temp);
+                        line += " );\r\n";
+                        richTextBox1.AppendText(line);
                         count = 0;
                     }
                 }
                 // The last line may hold one or two words.
                 if (count != 0)
                 {
-                    richTextBox1.AppendText(temp + " );\r\n");
+                    richTextBox1.AppendText(line + " );\r\n");
                 }
             }
             else

@@ -113,20 +113,20 @@ namespace LDProgrammer
                 {
                     int r = blk.Row;
                     int c = blk.Colum;
-                    CBlock new_block = project[r].block_list[c];
-                    new_block.mode = blk.mode;
-                    new_block.source = blk.source;
-                    new_block.source2 = blk.source2;
-                    new_block.Up_flag = blk.Up_flag;
-                    new_block.Down_flag = blk.Down_flag;
-                    new_block.command_No = blk.command_No;
-                    new_block.label = blk.label;
-                    new_block.label2 = blk.label2;
-                    new_block.label3 = blk.label3;
-                    new_block.subcmd = blk.subcmd;
-                    new_block.length = blk.length;
-                    new_block.Update();
-                    new_block.Invalidate();
+                    CBlock live_block = project[r].block_list[c];
+                    live_block.mode = blk.mode;
+                    live_block.source = blk.source;
+                    live_block.source2 = blk.source2;
+                    live_block.Up_flag = blk.Up_flag;
+                    live_block.Down_flag = blk.Down_flag;
+                    live_block.command_No = blk.command_No;
+                    live_block.label = blk.label;
+                    live_block.label2 = blk.label2;
+                    live_block.label3 = blk.label3;
+                    live_block.subcmd = blk.subcmd;
+                    live_block.length = blk.length;
+                    live_block.Update();
+                    live_block.Invalidate();
                 }
                 undolist.RemoveLast();
             }
