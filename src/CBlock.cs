@@ -50,7 +50,7 @@ namespace LDProgrammer
         /// Shared by every block. FontSize_Change and ReLocation replace it, so all cells pick up a
         /// new main font size on their next paint.
         /// </summary>
-        private static Font fnt = new Font("MS UI Gothic", (float)frmMain.FontSize_Main);
+        private static Font fnt = new Font("MS UI Gothic", frmMain.FontSize_Main);
 
         private static Pen p_Lime_B = new Pen(Color.Lime, 3);
 
@@ -136,7 +136,7 @@ namespace LDProgrammer
         /// </summary>
         public void ReLocation(int x, int y, Point Init, bool LineComment)
         {
-            fnt = new Font("MS UI Gothic", (float)frmMain.FontSize_Main);
+            fnt = new Font("MS UI Gothic", frmMain.FontSize_Main);
             Row = y;
             Colum = x;
             int _x = (int)Math.Round(x * 104 * frmMain.倍率) + 30 + Init.X;
@@ -306,7 +306,7 @@ namespace LDProgrammer
         /// </summary>
         public static void FontSize_Change()
         {
-            fnt = new Font("MS UI Gothic", (float)frmMain.FontSize_Main);
+            fnt = new Font("MS UI Gothic", frmMain.FontSize_Main);
         }
 
         /// <summary>
@@ -1205,9 +1205,9 @@ namespace LDProgrammer
             {
                 // Columns 0 and 9 are the outer grid columns, and they get the thick lime bar for
                 // the powered rails while online.
-                if ((int)Colum == 0)
+                if (Colum == 0)
                     g.DrawLine(p_Lime_B, new Point(1, 0), new Point(1, this.Height));
-                if ((int)Colum == 9)
+                if (Colum == 9)
                     g.DrawLine(p_Lime_B, new Point(this.Width - 2, 0), new Point(this.Width - 2, this.Height));
             }
 
@@ -1325,7 +1325,7 @@ namespace LDProgrammer
                             // This local font shadows the static fnt for the rest of this block.
                             // Comments use the comment font size, while device names keep the main
                             // font size.
-                            var fnt = new Font("MS UI Gothic", (float)frmMain.FontSize_Comment);
+                            var fnt = new Font("MS UI Gothic", frmMain.FontSize_Comment);
                             int count = 10;
 
                             if (s[0] != null && s[1] != null)

@@ -1052,7 +1052,7 @@ namespace LDProgrammer
                 // Relies on clsItemList.Func declaring every instruction at or after LD; values
                 // that sort below LD are left out. The query is lazy and is enumerated twice, once
                 // by AddRange and once by the loop, and both passes see the same block objects.
-                IEnumerable<CBlock> block_list = line.block_list.Where(b => (int)b.mode >= (int)clsItemList.Func.LD);
+                IEnumerable<CBlock> block_list = line.block_list.Where(b => b.mode >= clsItemList.Func.LD);
                 blocks.AddRange(block_list);
 
                 foreach (CBlock block in block_list)
@@ -1444,9 +1444,8 @@ namespace LDProgrammer
         {
             // Used while loading: the row is built from the stored parameters instead of blank
             // ones.
-            lien_parmeter L_param = param;
             Point Loc = GetLocation();
-            clsLine line = new clsLine(this.Name, count, Loc, share, L_param);
+            clsLine line = new clsLine(this.Name, count, Loc, share, param);
             line.textbox_line.Click += textbox_line_Click;
             line.textbox_line.ContextMenuStrip = contextMenuStrip_labelCom;
             line.lbl_Line_Comment.DoubleClick += lbl_Line_Comment_DoubleClick;
@@ -1460,7 +1459,7 @@ namespace LDProgrammer
             count++;
 
             panel.Controls.Add(line.lbl_Line_Comment);
-            Logic_param.Add(L_param);
+            Logic_param.Add(param);
         }
 
         /// <summary>
@@ -3501,10 +3500,6 @@ namespace LDProgrammer
 
                 }
 
-                //エディット用の変数クラス
-                clsItemList.Func fun;
-                string lab;
-
                 foreach (CBlock block in copy_block)
                 {
                     // Placement. The first block lands on ctr, each new source row starts one row
@@ -3536,10 +3531,8 @@ namespace LDProgrammer
 
                     if (!Over_flag)
                     {
-                        fun = block.mode;
-                        lab = block.label;
-                        target.mode = fun;
-                        target.label = lab;
+                        target.mode = block.mode;
+                        target.label = block.label;
                         target.label2 = block.label2;
                         target.label3 = block.label3;
                         target.command_No = block.command_No;
@@ -4016,7 +4009,7 @@ namespace LDProgrammer
             int margin = (int)Math.Round((printDocument1.DefaultPageSettings.Margins.Top + printDocument1.DefaultPageSettings.Margins.Bottom) * 0.1);
             // Scale so that 1090 units fill the page width less side. An A4 portrait page 827 wide
             // with side 20 gives (827 - 20) / 1090 ≈ 0.740.
-            frmMain.倍率 = Convert.ToDouble(bitmap.Width - side) / Convert.ToDouble(1090);
+            frmMain.倍率 = Convert.ToDouble(bitmap.Width - side) / 1090.0;
             ページ行数リスト = new List<int>();
             // The list is seeded with 0 for the first page.
             ページ行数リスト.Add(0);
@@ -4082,8 +4075,8 @@ namespace LDProgrammer
         {
             // Each call prints the rows of the first list entry, starting at Last_Row_No, then
             // removes that entry. HasMorePages stays true while entries remain.
-            int FontSiz_wd = (int)Math.Round(Convert.ToDouble(9) * frmMain.倍率);
-            int FontSiz_d = (int)Math.Round(Convert.ToDouble(8) * frmMain.倍率);
+            int FontSiz_wd = (int)Math.Round(9.0 * frmMain.倍率);
+            int FontSiz_d = (int)Math.Round(8.0 * frmMain.倍率);
             Font device_font = new Font("MS UI Gothic", FontSiz_wd);
             Font comment_font = new Font("MS UI Gothic", FontSiz_d);
             Graphics gra = e.Graphics;
@@ -4114,17 +4107,17 @@ namespace LDProgrammer
                 int Line_next = 0;
                 if (frmMain.comment_flag)
                 {
-                    Line_next = Convert.ToInt32(Convert.ToDouble(77) * frmMain.倍率);
+                    Line_next = Convert.ToInt32(77.0 * frmMain.倍率);
                     // comment_Hight is set to the print scale here and reset in EndPrint.
-                    frmMain.comment_Hight = Convert.ToInt32(Convert.ToDouble(30) * frmMain.倍率);
+                    frmMain.comment_Hight = Convert.ToInt32(30.0 * frmMain.倍率);
                 }
                 else
                 {
-                    Line_next = Convert.ToInt32(Convert.ToDouble(47) * frmMain.倍率);
+                    Line_next = Convert.ToInt32(47.0 * frmMain.倍率);
                 }
                 // Column stride is 104 * scale across ten columns, so the right border sits at 10
                 // + 10 * Width_next.
-                int Width_next = Convert.ToInt32(Convert.ToDouble(104) * frmMain.倍率);
+                int Width_next = Convert.ToInt32(104.0 * frmMain.倍率);
 
                 for (int row = 0; row < ページ行数リスト.First(); row++)
                 {
@@ -4207,17 +4200,13 @@ namespace LDProgrammer
                 {
                     // Each margin is multiplied by 2.54 and truncated after the dialog closes, so
                     // 40 becomes 101.
-                    int aa = (int)(this.printDocument1.DefaultPageSettings.Margins.Left * 2.54);
-                    this.printDocument1.DefaultPageSettings.Margins.Left = aa;
+                    this.printDocument1.DefaultPageSettings.Margins.Left = (int)(this.printDocument1.DefaultPageSettings.Margins.Left * 2.54);
 
-                    aa = (int)(this.printDocument1.DefaultPageSettings.Margins.Right * 2.54);
-                    this.printDocument1.DefaultPageSettings.Margins.Right = aa;
+                    this.printDocument1.DefaultPageSettings.Margins.Right = (int)(this.printDocument1.DefaultPageSettings.Margins.Right * 2.54);
 
-                    aa = (int)(this.printDocument1.DefaultPageSettings.Margins.Top * 2.54);
-                    this.printDocument1.DefaultPageSettings.Margins.Top = aa;
+                    this.printDocument1.DefaultPageSettings.Margins.Top = (int)(this.printDocument1.DefaultPageSettings.Margins.Top * 2.54);
 
-                    aa = (int)(this.printDocument1.DefaultPageSettings.Margins.Bottom * 2.54);
-                    this.printDocument1.DefaultPageSettings.Margins.Bottom = aa;
+                    this.printDocument1.DefaultPageSettings.Margins.Bottom = (int)(this.printDocument1.DefaultPageSettings.Margins.Bottom * 2.54);
                 }
             }
         }
