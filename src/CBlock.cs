@@ -1222,7 +1222,7 @@ namespace LDProgrammer
                     g.DrawLine(p, new Point(this.Width - 1, (int)Math.Round(35 * frmMain.倍率) + frmMain.comment_Hight), new Point(this.Width - 1, this.Height));
 
             //インテリセンス表示
-            if ((int)mode > 1)
+            if (mode > clsItemList.Func.ST)
             {
                 if (frmMain.comment_flag)
                 {
@@ -1386,7 +1386,7 @@ namespace LDProgrammer
 
             if (frmMain.online_flag && online_flag)
             {
-                if ((int)mode > 1)
+                if (mode > clsItemList.Func.ST)
                 {
                     var moji = "";
                     // Only D-prefixed operands produce tooltip text. Two D operands are joined on
@@ -1684,7 +1684,7 @@ namespace LDProgrammer
                     g.DrawLine(p, new Point((int)Math.Round(104 * frmMain.倍率 - 1 + location.X), (int)Math.Round(35 * frmMain.倍率) + frmMain.comment_Hight + location.Y), new Point((int)Math.Round(104 * frmMain.倍率 - 1 + location.X), (int)Math.Round(60 * frmMain.倍率) + location.Y));
 
             //インテリセンス表示
-            if ((int)mode > 1 && frmMain.comment_flag)
+            if (mode > clsItemList.Func.ST && frmMain.comment_flag)
             {
                 try
                 {

@@ -1898,11 +1898,11 @@ namespace LDProgrammer
             if (cFB.Row != 0)
             {
                 SortedList<string, CBlock> next = Get_Next_FB(cFB);
-                if ((int)next["UP"].mode >= 1)
+                if (next["UP"].mode >= clsItemList.Func.ST)
                 {
                     // An existing link is removed only when the right neighbour is also in use
-                    // ((int)mode > 1); otherwise the link is set.
-                    if (next["UP"].Down_flag && cFB.Up_flag && (int)next["Right"].mode > 1)
+                    // (mode past ST); otherwise the link is set.
+                    if (next["UP"].Down_flag && cFB.Up_flag && next["Right"].mode > clsItemList.Func.ST)
                     {
                         Flag = false;
                     }
@@ -1918,7 +1918,7 @@ namespace LDProgrammer
                     if (cFB.Colum != 0)
                     {
                         // Same rule for the left column pair, keyed on the left block's mode.
-                        if (next["Left"].Up_flag && next["UPL"].Down_flag && (int)next["Left"].mode > 1)
+                        if (next["Left"].Up_flag && next["UPL"].Down_flag && next["Left"].mode > clsItemList.Func.ST)
                         {
                             Flag = false;
                         }
@@ -2749,8 +2749,8 @@ namespace LDProgrammer
                             //TAB SHIFT
                             case Keys.Tab:
 
-                                // Tab moves to the next block with (int)mode > 1; Shift+Tab moves
-                                // to the previous one.
+                                // Tab moves to the next block with a mode past ST; Shift+Tab
+                                // moves to the previous one.
                                 bool Next_On = false;
                                 if (this.click_temp != null)
                                 {
@@ -2767,7 +2767,7 @@ namespace LDProgrammer
                                             }
                                             foreach (CBlock block in project[y].block_list)
                                             {
-                                                if ((int)block.mode > 1)
+                                                if (block.mode > clsItemList.Func.ST)
                                                 {
                                                     if (y == this.click_temp.Row)
                                                     {
@@ -2800,7 +2800,7 @@ namespace LDProgrammer
                                             }
                                             foreach (CBlock block in project[y].block_list)
                                             {
-                                                if ((int)block.mode > 1)
+                                                if (block.mode > clsItemList.Func.ST)
                                                 {
                                                     if (y == this.click_temp.Row)
                                                     {
@@ -3259,7 +3259,7 @@ namespace LDProgrammer
                     }
                     if (DialogResult.OK == F.ShowDialog())//画面表示
                     {
-                        // An OR entry needs a used block ((int)mode > 1) above it; otherwise an
+                        // An OR entry needs a used block (mode past ST) above it; otherwise an
                         // error is shown and the block stays unchanged. On row 0 there is no UP
                         // entry, so the OR flag has no effect.
                         if (F.OR_Flag)
@@ -3268,7 +3268,7 @@ namespace LDProgrammer
 
                             if (next.ContainsKey("UP"))
                             {
-                                if ((int)next["UP"].mode > 1)
+                                if (next["UP"].mode > clsItemList.Func.ST)
                                 {
                                     next["UP"].Down_flag = true;
                                     next["UP"].Invalidate();
