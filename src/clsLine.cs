@@ -602,27 +602,27 @@ namespace LDProgrammer
                     // takes the first match. For anything else, label_kind stays 0.
                     if (ctr.label.Contains("X"))
                     {
-                        label_kind = 0;
+                        label_kind = clstcp_com.DeviceCode.X;
                     }
                     else if (ctr.label.Contains("Y"))
                     {
-                        label_kind = 1;
+                        label_kind = clstcp_com.DeviceCode.Y;
                     }
                     else if (ctr.label.Contains("M"))
                     {
-                        label_kind = 2;
+                        label_kind = clstcp_com.DeviceCode.M;
                     }
                     else if (ctr.label.Contains("D"))
                     {
-                        label_kind = 3;
+                        label_kind = clstcp_com.DeviceCode.D;
                     }
                     else if (ctr.label.Contains("C"))
                     {
-                        label_kind = 4;
+                        label_kind = clstcp_com.DeviceCode.C;
                     }
                     else if (ctr.label.Contains("T"))
                     {
-                        label_kind = 5;
+                        label_kind = clstcp_com.DeviceCode.T;
                     }
 
                     // Assumes a one-character prefix followed by digits. For example, "M120" gives

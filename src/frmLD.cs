@@ -2866,7 +2866,7 @@ namespace LDProgrammer
                             }
                         }
                     }
-                    else if (e.KeyValue >= 65 && e.KeyValue <= 90)
+                    else if (e.KeyValue >= (int)Keys.A && e.KeyValue <= (int)Keys.Z)
                     {
                         // コマンド入力画面を表示
                         this.BeginInvoke(Command_Show, click_temp, System.Convert.ToChar(e.KeyValue));
