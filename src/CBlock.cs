@@ -809,8 +809,7 @@ namespace LDProgrammer
                             if ((command_No != "CTU" && command_No != "CTD" && command_No != "PCT"))
                             {
                                 // Operands that start with K, H or M, and empty operands, show no
-                                // live value in the first slot. K and H are constants by this
-                                // code's own notes.
+                                // live value in the first slot. K and H mark constants.
                                 if (!label.StartsWith("K") && !label.StartsWith("H") && !label.StartsWith("M") && label != "")
                                 {
                                     // A bit index (source >= 0) shows the raw value at a fixed
@@ -1785,7 +1784,7 @@ namespace LDProgrammer
                             else
                             {
                                 // A short comment for the first operand prints on the second line,
-                                // but a short comment for the second operand at 1679 prints on the
+                                // but a short comment for the second operand (below) prints on the
                                 // first line, so the two cases are placed differently.
                                 g.DrawString(s[0], cfnt, clsColorInfor.Comment, new Point((int)Math.Round(5 * frmMain.倍率) + location.X, (int)Math.Round(5 * frmMain.倍率) + ((int)cfnt.Size + 2) + location.Y + 3));
                             }
