@@ -281,7 +281,7 @@ namespace LDProgrammer
 
             #region モニターデータ取得
             // ビット値
-            List<byte> list = new List<byte>();
+            List<byte> bit_bytes = new List<byte>();
 
             // The node's bytes are copied out while Monitorclass.data3 is locked, so the decoding
             // below works on a private snapshot and never indexes the shared list.
@@ -291,19 +291,19 @@ namespace LDProgrammer
                 if (Monitorclass.data3.ContainsKey(this.Call_Node))
                 {
                     // Call_Node is the dictionary key, so it has to match the string the data was
-                    // stored under. With no entry for it, the list stays empty and nothing is
+                    // stored under. With no entry for it, bit_bytes stays empty and nothing is
                     // decoded this tick.
-                    list.AddRange(Monitorclass.data3[this.Call_Node]);
+                    bit_bytes.AddRange(Monitorclass.data3[this.Call_Node]);
                 }
             }
             //Pingレスポンス対応
-            if (list.Any())
+            if (bit_bytes.Any())
             {
                 // Reached only when a snapshot exists; otherwise monitor_data keeps the values of
                 // the last decoded packet and the blocks are compared against those. The packet
                 // must be at least 734 bytes long, because the highest index read below is
                 // data[733].
-                data = list.ToArray();
+                data = bit_bytes.ToArray();
 
                 #region X接点
                 // y is a byte index. X and Y use bytes 0 to 61 (496 points each), M uses bytes 0
@@ -443,25 +443,25 @@ namespace LDProgrammer
             // key.
             lock (Monitorclass.data4)
             {
-                List<byte> list2 = new List<byte>();
+                List<byte> d_bytes = new List<byte>();
                 lock (Monitorclass.data4)
                 {
                     // 辞書にキーがあれば
                     if (Monitorclass.data4.ContainsKey(this.Call_Node))
                     {
-                        list2.AddRange(Monitorclass.data4[this.Call_Node]);
+                        d_bytes.AddRange(Monitorclass.data4[this.Call_Node]);
                         // The first three bytes of the stored buffer are dropped, so D_data[n] is
                         // byte n + 3 of it. A stored buffer shorter than three bytes makes
                         // RemoveRange throw.
-                        list2.RemoveRange(0, 3);
+                        d_bytes.RemoveRange(0, 3);
                     }
                 }
 
                 // When the key is absent, D_data keeps the array from the last successful read, so
                 // D-based blocks show the old values rather than zero.
-                if (list2.Any())
+                if (d_bytes.Any())
                 {
-                    monitor_data.D_data = list2.ToArray();
+                    monitor_data.D_data = d_bytes.ToArray();
                 }
             }
             #endregion
@@ -756,17 +756,17 @@ namespace LDProgrammer
                             }
                             else
                             {
-                                uint temp1 = 0, temp2;
+                                uint value = 0, next_byte;
                                 for (int i = 0; i < block.length; i++)
                                 {
-                                    temp2 = monitor_data.D_data[block.address[0] + i];
+                                    next_byte = monitor_data.D_data[block.address[0] + i];
                                     // Big-endian assembly: length 2 with D_data[10] = 0x01 and
                                     // D_data[11] = 0x02 gives 0x0102 = 258. A length above four
                                     // shifts the earliest bytes out of the uint.
-                                    temp1 <<= 8;
-                                    temp1 |= temp2;
+                                    value <<= 8;
+                                    value |= next_byte;
                                 }
-                                block.now_data[0] = temp1;
+                                block.now_data[0] = value;
                             }
                         }
                         else
@@ -804,14 +804,14 @@ namespace LDProgrammer
                             }
                             else
                             {
-                                uint temp1 = 0, temp2;
+                                uint value = 0, next_byte;
                                 for (int i = 0; i < block.length; i++)
                                 {
-                                    temp2 = monitor_data.D_data[block.address[1] + i];
-                                    temp1 <<= 8;
-                                    temp1 |= temp2;
+                                    next_byte = monitor_data.D_data[block.address[1] + i];
+                                    value <<= 8;
+                                    value |= next_byte;
                                 }
-                                block.now_data[1] = temp1;
+                                block.now_data[1] = value;
                             }
                         }
                         else
