@@ -148,8 +148,8 @@ namespace LDProgrammer
                     {
                         using (FileStream fs = new FileStream(dialog.FileName, FileMode.Create))
                         {
-                            var biao = new BinaryFormatter();
-                            biao.Serialize(fs, frmMain.frmrecored.log);
+                            var formatter = new BinaryFormatter();
+                            formatter.Serialize(fs, frmMain.frmrecored.log);
                             fs.Close();
                         }
                     }
@@ -232,9 +232,9 @@ namespace LDProgrammer
         /// <summary>
         /// Keeps at most 3000 frames, dropping the oldest once the cap is passed.
         /// </summary>
-        public void Add(byte[] bb)
+        public void Add(byte[] frame)
         {
-            log.logdate.AddLast(bb);
+            log.logdate.AddLast(frame);
             if(log.logdate.Count > 3000)
             {
                 log.logdate.RemoveFirst();
