@@ -54,10 +54,10 @@ namespace LDProgrammer
         private void frmMonitorStart_Load(object sender, EventArgs e)
         {
             //> PCのIPアドレスをプルダウンリストに追加
-            IPAddress[] hosts2 = clsNetConfig.LocalIPv4(); //ホスト名
+            IPAddress[] host_addresses = clsNetConfig.LocalIPv4(); //ホスト名
 
             // v4だけダウンリストに代入
-            IEnumerable<IPAddress> pcip = from ip in hosts2
+            IEnumerable<IPAddress> pcip = from ip in host_addresses
                 where ip.AddressFamily == AddressFamily.InterNetwork
                 select ip;
             // The items are IPAddress objects, not strings. The Contains check in Application_Idle
