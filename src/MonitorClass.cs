@@ -167,10 +167,10 @@ namespace LDProgrammer
                                 tcp.Force_Monitor_Setting(false, clstcp_com.DeviceCode.T, block.address[0], 0, false);
                             }
 
-                            foreach (var remap_block in forceItems.Where(item => item.label == block.label && item.source == block.source))
+                            foreach (var same_device_block in forceItems.Where(item => item.label == block.label && item.source == block.source))
                             {
-                                remap_block.force_flag = false;
-                                remap_block.forece_value = false;
+                                same_device_block.force_flag = false;
+                                same_device_block.forece_value = false;
                             }
 
                         }
