@@ -85,7 +85,7 @@ namespace LDProgrammer{
                     // Only items whose mode is at or after LD in clsItemList.Func are scanned as
                     // instructions; everything before it is skipped. Reordering that enum changes
                     // which items are counted here.
-                    if ((int)parameter.mode >= (int)clsItemList.Func.LD){
+                    if (parameter.mode >= clsItemList.Func.LD){
                         //命令パラメータを格納
                         tmp = new string[3];
 
@@ -609,7 +609,7 @@ namespace LDProgrammer{
                 string tmp = "";
 
                 //保存すべきコメントデータ
-                if (dataGridView1[e.ColumnIndex,e.RowIndex].Value != null) tmp = dataGridView1[e.ColumnIndex,e.RowIndex].Value.ToString();;
+                if (dataGridView1[e.ColumnIndex,e.RowIndex].Value != null) tmp = dataGridView1[e.ColumnIndex,e.RowIndex].Value.ToString();
 
                     // The comment is written straight into the lddata array at RowIndex, which
                     // relies on the row index being the device address. The index must follow the
