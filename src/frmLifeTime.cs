@@ -259,8 +259,8 @@ namespace LDProgrammer
                 return;
             }
             
-            string mb_str = "";
             string ma_str = "";
+            string mb_str = "";
             if (Monitorclass.ping_once(ip_propaty))
             {
                 CultureInfo ci = new CultureInfo("en-US");
@@ -272,26 +272,26 @@ namespace LDProgrammer
                     clstcp_com tcp = new clstcp_com(ip_propaty);
                     tcp.Connect();
 
-                    ulong dat0;
+                    ulong dat_ma;
 
-                    if(tcp.Read_Parameter_Single(20, 2, 2, out dat0))
+                    if(tcp.Read_Parameter_Single(20, 2, 2, out dat_ma))
                     {
-                        mb_str = ((double)dat0 / (25.0 * 3.0 * 2)).ToString("000.0", ci);
+                        ma_str = ((double)dat_ma / (25.0 * 3.0 * 2)).ToString("000.0", ci);
                         res_ma = true;
                     }
-                    ulong dat1;
-                    if(tcp.Read_Parameter_Single(20, 22, 2, out dat1))
+                    ulong dat_mb;
+                    if(tcp.Read_Parameter_Single(20, 22, 2, out dat_mb))
                     {
-                        ma_str = ((double)dat1 / (25.0 * 3.0 * 2)).ToString("000.0", ci);
+                        mb_str = ((double)dat_mb / (25.0 * 3.0 * 2)).ToString("000.0", ci);
                         res_mb = true;
                     }
                     tcp.Closed();
                     if (res_ma && res_mb)
                     {
-                        frmLifeTimeWrite fltw0 = new frmLifeTimeWrite(ip_propaty, mb_str, ma_str);
-                        fltw0.Text = ip_propaty;
-                        fltw0.ShowDialog();
-                        fltw0.Close();
+                        frmLifeTimeWrite write_form = new frmLifeTimeWrite(ip_propaty, ma_str, mb_str);
+                        write_form.Text = ip_propaty;
+                        write_form.ShowDialog();
+                        write_form.Close();
                         break;
                     }
                    
