@@ -145,17 +145,17 @@ namespace LDProgrammer
                     // A name containing any character listed by Path.GetInvalidFileNameChars is
                     // also refused.
                     char[] invalidFileChars = System.IO.Path.GetInvalidFileNameChars();
-                    bool readtrueChar = false;
-                    foreach (var readChar in invalidFileChars)
+                    bool hasInvalidChar = false;
+                    foreach (var invalidChar in invalidFileChars)
                     {
-                        if (logic_name.Contains(readChar))
+                        if (logic_name.Contains(invalidChar))
                         {
-                            readtrueChar = true;
+                            hasInvalidChar = true;
                             break;
                         }
                     }
 
-                    if(readtrueChar)
+                    if(hasInvalidChar)
                     {
                         MessageBox.Show("Invalid name.");
                         return;
