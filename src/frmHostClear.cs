@@ -27,9 +27,9 @@ namespace LDProgrammer {
 		private void frmHostClear_Load(object sender, EventArgs e) {
 			// One row per node across all networks. Both error columns hold "-" until that node
 			// first replies.
-			foreach (KeyValuePair<string, SortedDictionary<int, clsNodeProperty>> kvp in share.network_list) {
-				foreach(KeyValuePair<int,clsNodeProperty> kvp2 in kvp.Value)
-				listView1.Items.Add(new ListViewItem(new string[] { kvp2.Value.IP_Address, "-","-" }));
+			foreach (KeyValuePair<string, SortedDictionary<int, clsNodeProperty>> network in share.network_list) {
+				foreach(KeyValuePair<int,clsNodeProperty> node in network.Value)
+				listView1.Items.Add(new ListViewItem(new string[] { node.Value.IP_Address, "-","-" }));
 			}
 			// Wraps Error_Update in a typed delegate so BeginInvoke can pass the three arguments
 			// as an object array.
@@ -194,12 +194,12 @@ namespace LDProgrammer {
             {
                 if (Error_Info.ContainsKey(ip))
                 {
-                    byte[] i = Error_Info[ip];
+                    byte[] flags = Error_Info[ip];
                     // Index 0 is motor A and index 1 is motor B, matching the byte order stored by
                     // Error_Update.
                     for (int j = 0; j < 2; j++)
                     {
-                        if ((i[j] & 1) == 1)
+                        if ((flags[j] & 1) == 1)
                         {
                             if (j == 0)
                             {
@@ -222,7 +222,7 @@ namespace LDProgrammer {
                             }
                         }
 
-                        if ((i[j] & 2) == 2)
+                        if ((flags[j] & 2) == 2)
                         {
                             if (j == 0)
                             {
@@ -245,7 +245,7 @@ namespace LDProgrammer {
                             }
                         }
 
-                        if ((i[j] & 4) == 4)
+                        if ((flags[j] & 4) == 4)
                         {
                             if (j == 0)
                             {
@@ -268,7 +268,7 @@ namespace LDProgrammer {
                             }
                         }
 
-                        if ((i[j] & 8) == 8)
+                        if ((flags[j] & 8) == 8)
                         {
                             if (j == 0)
                             {
@@ -290,7 +290,7 @@ namespace LDProgrammer {
                                 lbl_PCB_B.BackColor = Color.White;
                             }
                         }
-                        if ((i[j] & 16) == 16)
+                        if ((flags[j] & 16) == 16)
                         {
                             if (j == 0)
                             {
@@ -314,7 +314,7 @@ namespace LDProgrammer {
 
                         }
 
-                        if ((i[j] & 32) == 32)
+                        if ((flags[j] & 32) == 32)
                         {
                             if (j == 0)
                             {
@@ -337,7 +337,7 @@ namespace LDProgrammer {
                             }
                         }
 
-                        if ((i[j] & 64) == 64)
+                        if ((flags[j] & 64) == 64)
                         {
                             if (j == 0)
                             {
@@ -360,7 +360,7 @@ namespace LDProgrammer {
                             }
                         }
 
-                        if ((i[j] & 128) == 128)
+                        if ((flags[j] & 128) == 128)
                         {
                             if (j == 0)
                             {
