@@ -44,24 +44,24 @@ namespace LDProgrammer
         private bool jog_mode_chk()
         {
 
-            UInt64 R_Para = 0;
-            UInt64 R_Para1 = 0;
+            UInt64 MA_Mode = 0;
+            UInt64 MB_Mode = 0;
             try
             {
                 clstcp_com ts = new clstcp_com(ip);
 
                 if (!ts.Connect()) return false;
 
-                ts.Read_Parameter_Single(3, 7, 1, out R_Para);
+                ts.Read_Parameter_Single(3, 7, 1, out MA_Mode);
 
-                ts.Read_Parameter_Single(3, 27, 1, out R_Para1);
+                ts.Read_Parameter_Single(3, 27, 1, out MB_Mode);
 
                 ts.Closed();
             }
 
             catch { return false; }
 
-            if (R_Para == 0)
+            if (MA_Mode == 0)
             {
                 //Normal Mode
                 radioButton_CCW_MA.Visible = true;
@@ -85,7 +85,7 @@ namespace LDProgrammer
             }
 
 
-            if (R_Para1 == 0)
+            if (MB_Mode == 0)
             {
                 //Normal Mode
                 radioButton_CCW_MB.Visible = true;
