@@ -101,13 +101,13 @@ namespace LDProgrammer
 
             foreach (string ipadd in auto_download_setting)
             {
-                bool flag = true;
+                bool ok = true;
                 result[ipadd] = new string[] { "-", "-" };
                 // A report whose state is a string refreshes the result columns. Reports with only
                 // a number move the bar.
                 backgroundWorker1.ReportProgress(0,ipadd);
-                flag = Monitorclass.ping_once(ipadd);
-                if (flag)
+                ok = Monitorclass.ping_once(ipadd);
+                if (ok)
                 {
 
                     // Neighbours are found by stepping the last octet and wrapping within 1..254.
@@ -221,7 +221,7 @@ namespace LDProgrammer
                         }
 
                         // Only the return of block 3 decides the status. Blocks 4 and 8 are sent
-                        // only after it succeeds, and their results do not change flag.
+                        // only after it succeeds, and their results do not change ok.
                         if (tcp_com.Write_Parameter_All(3, b_list.ToArray()))
                         {
                             tcp_com.Write_Parameter_All(4, pa_list.ToArray());
@@ -231,7 +231,7 @@ namespace LDProgrammer
                         }
                         else
                         {
-                            flag = false;
+                            ok = false;
                             result[ipadd][0] = "Failed.";
                         }
                     }
@@ -252,7 +252,7 @@ namespace LDProgrammer
                     pb_list = new List<byte>();
                     // Once a lower write has failed, the upper write and both logic steps are
                     // skipped, and the upper column keeps "-".
-                    if (flag)
+                    if (ok)
                     {
                         if (networkLib.ContainsKey(upipadd))
                         {
@@ -345,7 +345,7 @@ namespace LDProgrammer
                             }
                             else
                             {
-                                flag = false;
+                                ok = false;
                                 result[ipadd][1] = "Failed.";
                             }
                         }
@@ -365,15 +365,15 @@ namespace LDProgrammer
                     // as "user2", from FilePass\Logic\<LogicName>.bin. A LogicName of "" or "NA"
                     // means no file, so the node's logic for that side is removed instead.
                     clsftp ftp = new clsftp();
-                    if (flag)
+                    if (ok)
                     {
                         if (networkLib.ContainsKey(downipadd))
                         {
                             string file_path = networkLib[downipadd].LogicName;
                             if (file_path != "" && file_path != "NA")
                             {
-                                flag = ftp.Uploade(ipadd, "user1", frmMain.FilePass + @"\Logic\" + file_path + ".bin");
-                                if (flag)
+                                ok = ftp.Uploade(ipadd, "user1", frmMain.FilePass + @"\Logic\" + file_path + ".bin");
+                                if (ok)
                                 {
                                     tcp_com.Connect();
                                     tcp_com.Logic_SumCheck_down();
@@ -406,7 +406,7 @@ namespace LDProgrammer
                     }
                     backgroundWorker1.ReportProgress(75);
                     
-                    if (flag)
+                    if (ok)
                     {
                         if (networkLib.ContainsKey(upipadd))
                         {
@@ -415,8 +415,8 @@ namespace LDProgrammer
                             {
                                 // One-second pause between the two uploads to the same node.
                                 Thread.Sleep(1000);
-                                flag = ftp.Uploade(ipadd, "user2", frmMain.FilePass + @"\Logic\" + file_path + ".bin");
-                                if (flag)
+                                ok = ftp.Uploade(ipadd, "user2", frmMain.FilePass + @"\Logic\" + file_path + ".bin");
+                                if (ok)
                                 {
                                     tcp_com.Connect();
                                     tcp_com.Logic_SumCheck_up();
@@ -447,7 +447,7 @@ namespace LDProgrammer
                 }
                 else
                 {
-                    // Reached only when the ping failed, so flag is false here and both columns
+                    // Reached only when the ping failed, so ok is false here and both columns
                     // end as "Failed.". The steps are reported without contacting the node.
                     clstcp_com tcp_com = new clstcp_com(ipadd);
                     try
@@ -459,11 +459,11 @@ namespace LDProgrammer
                     }
                     catch
                     {
-                        flag = false;
+                        ok = false;
                     }
                     if (result.ContainsKey(ipadd))
                     {
-                        if (flag)
+                        if (ok)
                         {
                             result[ipadd] = new string[] { "Completed.", "Completed." };
                         }
