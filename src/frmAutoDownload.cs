@@ -114,20 +114,20 @@ namespace LDProgrammer
                     // A last octet of 1 gives lower 254 and upper 2. A last octet of 254 gives
                     // lower 253 and upper 1. The address must have four dot-separated parts.
                     string[] sp = ipadd.Split('.');
-                    int i = Convert.ToInt32(sp[3]);
+                    int last_octet = Convert.ToInt32(sp[3]);
 
-                    int i_down = i - 1;
-                    if (i_down == 0)
+                    int down_octet = last_octet - 1;
+                    if (down_octet == 0)
                     {
-                        i_down = 254;
+                        down_octet = 254;
                     }
-                    int i_up = i + 1;
-                    if (i_up >= 255)
+                    int up_octet = last_octet + 1;
+                    if (up_octet >= 255)
                     {
-                        i_up = 1;
+                        up_octet = 1;
                     }
-                    string downipadd = sp[0] + "." + sp[1] + "." + sp[2] + "." + i_down.ToString();
-                    string upipadd = sp[0] + "." + sp[1] + "." + sp[2] + "." + i_up.ToString();
+                    string downipadd = sp[0] + "." + sp[1] + "." + sp[2] + "." + down_octet.ToString();
+                    string upipadd = sp[0] + "." + sp[1] + "." + sp[2] + "." + up_octet.ToString();
 
                     clstcp_com tcp_com = new clstcp_com(ipadd);
                     tcp_com.Connect();
