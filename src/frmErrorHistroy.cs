@@ -40,14 +40,14 @@ namespace LDProgrammer
             }
             for (int i = 0; i + 1 < history.Length; i += 2)
             {
-                bool a = history[i] == 1;
-                string[] names = { a ? "UnderVoltage" : "BackEMF", "MPort", "MThermal", "PCB", "Lock", "Disconnected", "Jam", "Stimer" };
+                bool motorA = history[i] == 1;
+                string[] names = { motorA ? "UnderVoltage" : "BackEMF", "MPort", "MThermal", "PCB", "Lock", "Disconnected", "Jam", "Stimer" };
                 List<string> errors = new List<string>();
                 for (int bit = 0; bit < 8; bit++)
                 {
                     if ((history[i + 1] & (1 << bit)) != 0) errors.Add(names[bit]);
                 }
-                listView1.Items.Add(new ListViewItem(new string[] { (i / 2 + 1).ToString(), a ? "MA" : "MB", string.Join(", ", errors) }));
+                listView1.Items.Add(new ListViewItem(new string[] { (i / 2 + 1).ToString(), motorA ? "MA" : "MB", string.Join(", ", errors) }));
             }
         }
 
