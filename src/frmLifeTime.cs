@@ -324,7 +324,7 @@ namespace LDProgrammer
                 return;
             }
 
-            string Logic_name_back = "";
+            string Backup_path = "";
             DateTime Build_time = DateTime.MinValue;
             DateTime Build_time_back = DateTime.Now;
             string file_name = "";
@@ -346,7 +346,7 @@ namespace LDProgrammer
                 MessageBox.Show("There is no logic that can be loaded.", ip_propaty);
                 return;
             }
-            Logic_name_back = frmMain.FilePass + "\\Logic\\" + Logic_name;
+            Backup_path = frmMain.FilePass + "\\Logic\\" + Logic_name;
             if (Logic_name != file_name || Build_time != Build_time_back)
             {
                 if (DialogResult.OK == MessageBox.Show("Logic\n" + "  Logic name : " + Logic_name + "\n  Build time : " + Build_time + "\n"
@@ -356,7 +356,7 @@ namespace LDProgrammer
                                         , MessageBoxButtons.OKCancel, MessageBoxIcon.Question))
                 {
                     Logic_name = file_name;
-                    Logic_name_back = frmMain.FilePass + "\\Logic\\" + Logic_name;
+                    Backup_path = frmMain.FilePass + "\\Logic\\" + Logic_name;
  
                 }
                 else
@@ -389,15 +389,15 @@ namespace LDProgrammer
             {
                 if(File_size == Zip_dat.Count)
                 {
-                    using (FileStream rd_file = new FileStream(Logic_name_back + "_READ.zip", FileMode.Create))
+                    using (FileStream rd_file = new FileStream(Backup_path + "_READ.zip", FileMode.Create))
                     {
                         //バッファーから書込み
                         rd_file.Write(Zip_dat.ToArray(), 0, File_size);
                         rd_file.Close();
                         rd_file.Dispose();
                     }
-                    res = clsZip.Decompression(Logic_name_back + "_READ.zip", Logic_name_back + "_tmp", "");
-                    File.Delete(Logic_name_back + "_READ.zip");
+                    res = clsZip.Decompression(Backup_path + "_READ.zip", Backup_path + "_tmp", "");
+                    File.Delete(Backup_path + "_READ.zip");
                 }
                 else
                 {
@@ -422,13 +422,13 @@ namespace LDProgrammer
                 bf.Binder = new clsLDDataBinder();
                 try
                 {
-                    FileStream fs = new FileStream(Logic_name_back + "_tmp", System.IO.FileMode.Open);
+                    FileStream fs = new FileStream(Backup_path + "_tmp", System.IO.FileMode.Open);
                     ld_dat = (clsLDData)bf.Deserialize(fs);
                     Logic_name = ld_dat.Name;
                     Program.App.OldLogic_Addtional_Data(ref ld_dat);
                     //ファイルを閉じる。
                     fs.Close();
-                    File.Delete(Logic_name_back + "_tmp");
+                    File.Delete(Backup_path + "_tmp");
                 }
                 catch
                 {
