@@ -33,7 +33,7 @@ namespace NodeStub
         // パラメータ (index << 8 | sub) → value
         readonly Dictionary<int, ulong> parameters = new Dictionary<int, ulong>();
 
-        // デバイスメモリ (monitor frame layout, shared/notes/tcp.md §2)
+        // デバイスメモリ (as the monitor frames lay it out, see Data3 and Data4)
         readonly byte[] mem_x = new byte[62];      // 496 bits
         readonly byte[] mem_y = new byte[62];
         readonly byte[] mem_m = new byte[76];      // 608 bits
