@@ -11,7 +11,7 @@ using System.Text;
 namespace NodeStub
 {
     /// <summary>
-    /// One FTP control connection. Every reply is sent at once (clsftp reads it after 800 ms).
+    /// One FTP control connection. Every reply is sent at once (clsftp waits for each reply).
     /// </summary>
     class StubFtpSession
     {
