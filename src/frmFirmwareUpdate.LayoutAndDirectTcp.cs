@@ -43,7 +43,7 @@ namespace LDProgrammer
             Label label = new Label();
             label.BackColor = Color.DarkGray;
             label.BorderStyle = BorderStyle.FixedSingle;
-            label.Font = new Font("Proxy 1", 6.75f);
+            label.Font = new Font("MS UI Gothic", 6.75f);
             label.Location = new Point(x, y);
             label.Margin = new Padding(1, 0, 1, 0);
             label.Name = name;
