@@ -35,12 +35,10 @@ namespace LDProgrammer
         /* param nPype(mm)        */
         public static int CalucurateRPM(float fSpeed, float SlowDown,int nPype)
         {
-            int nRPM = 0;
             // Uses 3.14 for pi, and the ×1000 turns the mm pipe diameter into metres. Example: 1
             // m/s, ratio 10, 100 mm gives 1*10/3.14/100*1000 ≈ 32. nPype 0 gives infinity and
             // Convert throws OverflowException.
-            nRPM = Convert.ToInt32((fSpeed * SlowDown / ((double)3.14) / nPype) * 1000);
-            return (nRPM);
+            return Convert.ToInt32((fSpeed * SlowDown / 3.14 / nPype) * 1000);
         }
 
         /* ｍｄｅｃのRPM計算方法 */
@@ -49,26 +47,20 @@ namespace LDProgrammer
         /* param SlowDown(ratio)  */
         public static int CalcurateRPM(float fSpeed, float SlowDown)
         {
-            int nRPM = 0;
             // Example: 1 m/s at ratio 10 gives 10/3.14 ≈ 3. Convert.ToInt32 rounds half to even.
-            nRPM = Convert.ToInt32(fSpeed * SlowDown / ((double)3.14));
-            return (nRPM);
+            return Convert.ToInt32(fSpeed * SlowDown / 3.14);
         }
         /* convert from meter to inch */
         public static double ConvertInchFromMeter(int nMeter)
         {
-            double dInch = 0;
             // Divides by 25.4, so the input is really millimetres: 254 gives 10 inches.
-            dInch = (double)nMeter / 25.4;
-            return(dInch);
+            return nMeter / 25.4;
         }
         /* convert from meter to feet */
         public static double ConvertFeetFromMeter(int nMeter)
         {
-            double dFeet = 0;
             // Divides by 304.8, so the input is in millimetres: 3048 gives 10 feet.
-            dFeet = (double)nMeter/304.8;
-            return(dFeet);
+            return nMeter/304.8;
         }
         /* convert LitleEndian to BigEndian */
         public static byte[] ReturnBigEndian(byte[] bData, int nOffset, int nLength)
@@ -90,59 +82,59 @@ namespace LDProgrammer
         /* 引数：nSortData(ソート対象配列)　nMaxEntry（ソート配列の要素数） */
         public static void CombSort(ref int[] nSortData, int nMaxEntry)
         {
-            long a;
-            bool sw;
+            long gap;
+            bool swapped;
             bool End_Switch = true;
             long itr_num_max;
             long itr_num; // ループカウンタ
             long i, comp, sort, nTmp;
 
-            long MAX_Entry = Convert.ToInt64(nMaxEntry);
+            long MAX_Entry = nMaxEntry;
             long MIN_Entry = 0;
 
             itr_num_max = MAX_Entry - MIN_Entry + 1;
-            a = itr_num_max;
+            gap = itr_num_max;
 
             do
             {
                 // 1.3の割合で間隔を変える
-                a = Convert.ToInt32((a * 10 + 3) / 13);
+                gap = Convert.ToInt32((gap * 10 + 3) / 13);
 
                 // Gaps of 9 or 10 are bumped to 11 (the Comb11 rule).
-                if ((a == 9) || (a == 10))
+                if ((gap == 9) || (gap == 10))
                 {
-                    a = 11;
+                    gap = 11;
                 }
 
                 // 初期化
-                sw = false;
+                swapped = false;
 
-                // The pass compares indexes up to itr_num_max-a-2, each with the element a places
+                // The pass compares indexes up to itr_num_max-gap-2, each with the element gap places
                 // later.
-                for (i = itr_num_max - a - 1, itr_num = MIN_Entry; itr_num < i; ++itr_num)
+                for (i = itr_num_max - gap - 1, itr_num = MIN_Entry; itr_num < i; ++itr_num)
                 {
                     // If the first element is 0, the pass stops and the gap is forced to 1; with
                     // no swap this ends the sort.
                     if(nSortData[MIN_Entry] == 0)
                     {
-                        sw = false;
-                        a = 1;
+                        swapped = false;
+                        gap = 1;
                         break;
                     }
-                    comp = itr_num + a;
+                    comp = itr_num + gap;
                     // 比較して小さい方を 配列の先頭に移動する
                     if (nSortData[itr_num] > nSortData[comp])
                     {
                         nTmp = nSortData[comp];
                         nSortData[comp] = nSortData[itr_num];
                         nSortData[itr_num] = Convert.ToInt32(nTmp);
-                        sw = true;
+                        swapped = true;
                     }
                 }
 
-                if (sw == false)
+                if (swapped == false)
                 {
-                    if (a == 1)
+                    if (gap == 1)
                     {
                         End_Switch = false;
                     }
@@ -208,17 +200,14 @@ namespace LDProgrammer
         /* return ms */
         public static byte[] AddMemoryStream(ref MemoryStream ms, byte[] bData, int offset, int length)
         {
-            byte[] nData_buf = new byte[] { 0 };
             ms.Write(bData,offset,length);
-            nData_buf = ms.ToArray();
-            return (nData_buf);
+            return ms.ToArray();
         }
         /* MemoryStreamにホストIDを追加する */
         /* Dataの長さtLengthになるようにpadを継ぎ足す */
         /* return ms */
         public static byte[] AddMemoryStream(ref MemoryStream ms, byte[] bData, int offset, int dLength,int tLength, byte pad)
         {
-            byte[] nData_buf = new byte[] { 0 };
             ms.Write(bData, offset, dLength);
             // Adds pad bytes until tLength bytes are written. Nothing is padded when dLength is
             // tLength or more.
@@ -226,8 +215,7 @@ namespace LDProgrammer
             {
                 ms.WriteByte(pad);
             }
-            nData_buf = ms.ToArray();
-            return (nData_buf);
+            return ms.ToArray();
         }
         /* move data to MemoeryStream from bytes,and create bytes again */
         public static MemoryStream GetSocketData(ref byte[] readBuff, int nLength, int nTotalLen)
@@ -336,7 +324,7 @@ namespace LDProgrammer
         /* convert Rondo HexValue */
         public static byte ByteToBCD(byte bSrc)
         {
-            int dec0 = 0;
+            int bcd = 0;
             int tmpSrc = bSrc;
             byte ret = 0;
             // Turns the decimal digits into packed BCD, one nibble per digit. Example: 45 becomes
@@ -344,18 +332,18 @@ namespace LDProgrammer
             // unchanged.
             for (int i = 100; i > 0; i /= 10)
             {
-                dec0 += tmpSrc / i;
+                bcd += tmpSrc / i;
                 tmpSrc %= i;
-                dec0 <<= 4;
+                bcd <<= 4;
             }
-            dec0 >>= 4;
-            if (dec0 > 0xFF)
+            bcd >>= 4;
+            if (bcd > 0xFF)
             {
                 ret = bSrc;
             }
             else
             {
-                ret = Convert.ToByte(dec0);
+                ret = Convert.ToByte(bcd);
             }
             return ret;
         }
@@ -699,7 +687,7 @@ namespace LDProgrammer
                     }
                     if (OnSend != null)
                     {
-                        System.Net.IPEndPoint ep = (System.Net.IPEndPoint)(state.ep);
+                        System.Net.IPEndPoint ep = state.ep;
                         OnSend(ep.Address, blRet);
                     }
             }
@@ -708,7 +696,7 @@ namespace LDProgrammer
                 blRet = false;
                 if (OnSend != null)
                 {
-                    System.Net.IPEndPoint ep = (System.Net.IPEndPoint)(state.ep);
+                    System.Net.IPEndPoint ep = state.ep;
                     OnSend(ep.Address, blRet);
                 }
                 System.Console.WriteLine(ex.ErrorCode.ToString() + " " + ex.Message.ToString());
@@ -816,9 +804,9 @@ namespace LDProgrammer
                 // port is already bound, or the host has no IPv4 address, the catch returns false.
                 using (System.Net.Sockets.UdpClient client = new System.Net.Sockets.UdpClient(new IPEndPoint(ip4_ips.First(), 40001)))
                 {
-                    // A 4-byte NMT frame: byte 0 is 3 (same value as CommandHeader.NMTCOMMAND_P),
-                    // then the NMT code (1 reset, 2 start, 3 stop), then two zero bytes.
-                    client.Send(new byte[] { 3, (byte)nmt, 0, 0 }, 4, new IPEndPoint(IPAddress.Parse(clsNetConfig.Broadcast(send_ip.ToString())), 40001));
+                    // A 4-byte NMT frame: byte 0 is the NMT command header (3), then the NMT code
+                    // (1 reset, 2 start, 3 stop), then two zero bytes.
+                    client.Send(new byte[] { (byte)clsTool.CommandHeader.NMTCOMMAND_P, (byte)nmt, 0, 0 }, 4, new IPEndPoint(IPAddress.Parse(clsNetConfig.Broadcast(send_ip.ToString())), 40001));
                 } 
 
                 // True means only that the datagram was handed to the socket; no reply is awaited.
@@ -851,10 +839,10 @@ namespace LDProgrammer
     {
         public System.Net.IPAddress ip;
         public byte[] data;
-        public clsudp_recive(System.Net.IPAddress _ip,byte[] bb)
+        public clsudp_recive(System.Net.IPAddress _ip,byte[] _data)
         {
             ip = _ip;
-            data = bb;
+            data = _data;
         }
     }
 }
