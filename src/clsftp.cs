@@ -147,8 +147,7 @@ namespace LDProgrammer
             string outmessage = command + "\r\n";
             // The password is masked in the console echo; every other command is printed as sent.
             Console.Write(">>> " + (command.StartsWith("PASS ") ? "PASS ****\r\n" : outmessage));
-            byte[] BCommand = new byte[1024];
-            BCommand = Encoding.ASCII.GetBytes(outmessage.ToCharArray());
+            byte[] BCommand = Encoding.ASCII.GetBytes(outmessage.ToCharArray());
 
             //バッファに書いてジャ(^o^)／
             try
@@ -174,7 +173,7 @@ namespace LDProgrammer
         {
             //その他
             int Code = 0;
-            int NextSor = 0;
+            int lineCode = 0;
             String recv_data = "";
             String all_data = "";
 
@@ -200,15 +199,15 @@ namespace LDProgrammer
                     {
                         // Lines without a leading three-digit number, such as continuation text,
                         // parse to 0 and never end the loop.
-                        NextSor = int.Parse(recv_data.Substring(0, 3));
+                        lineCode = int.Parse(recv_data.Substring(0, 3));
                     }
                     catch
                     {
-                        NextSor = 0;
+                        lineCode = 0;
                     }
 
                     //この行が終わり?
-                    if (NextSor != 0)
+                    if (lineCode != 0)
                     {
                         if (recv_data.Substring(3, 1).Equals(" "))
                         {

@@ -319,8 +319,7 @@ namespace LDProgrammer
                 );
             FreeLibrary( hModule );
 
-            String Msg = Message.ToString();
-            return Msg;
+            return Message.ToString();
         }
     
     }
