@@ -445,23 +445,23 @@ namespace LDProgrammer
                 discovery_result.Add(ipAddress);
                 string host = ipAddress.ToString();
 
-                string[] tmp = host.Split('.');
-                string network = ( tmp[0] + "." + tmp[1] + "." + tmp[2] + ".xx" );
+                string[] octets = host.Split('.');
+                string network = ( octets[0] + "." + octets[1] + "." + octets[2] + ".xx" );
 
                 if (!mask_list.ContainsKey(host)) {
                     // Reply bytes 5 to 8 hold the device's subnet mask and bytes 9 to 12 its
                     // gateway, one octet each. A reply shorter than 13 bytes would throw here.
                     string mask = bData[5].ToString() + "." + bData[6].ToString() +"." + bData[7].ToString() + "." + bData[8].ToString();
-                    string wayg = bData[9].ToString() + "." + bData[10].ToString() +"." + bData[11].ToString() + "." + bData[12].ToString();
+                    string gateway = bData[9].ToString() + "." + bData[10].ToString() +"." + bData[11].ToString() + "." + bData[12].ToString();
                     
-                    mask_list.Add(host, new Cmask_gateway(mask, wayg));
+                    mask_list.Add(host, new Cmask_gateway(mask, gateway));
                 }
 
                 if (!CNetworkState.node_list.ContainsKey(network)) {
                     CNetworkState.node_list.Add(network, new List<int>() );
                 }
 
-                int no = Convert.ToInt32(tmp[3]);
+                int no = Convert.ToInt32(octets[3]);
 
                 if ( !CNetworkState.node_list[network].Contains(no) ) {
                     CNetworkState.node_list[network].Add(no);
@@ -514,15 +514,15 @@ namespace LDProgrammer
                     // taken from the first node in list order that has an entry in mask_list, and
                     // are not changed after that.
                     foreach (int key in CNetworkState.node_list[network].ToArray()) {
-                        foreach (object obj in groupBox2.Controls) {
-                            if (obj is Label) {
-                                if (((Label)obj).Text == key.ToString()) {
-                                    Label lbl = (Label)obj;
+                        foreach (object control in groupBox2.Controls) {
+                            if (control is Label) {
+                                if (((Label)control).Text == key.ToString()) {
+                                    Label lbl = (Label)control;
                                     lbl.BackColor = Color.CornflowerBlue;
 
                                     if (!is_exist_mask_gateway) {
-                                        string[] tmp = network.Split('.');
-                                        string host = tmp[0] + "." + tmp[1] + "." + tmp[2] + "." + key.ToString();
+                                        string[] octets = network.Split('.');
+                                        string host = octets[0] + "." + octets[1] + "." + octets[2] + "." + key.ToString();
 
                                         if (mask_list.ContainsKey(host)) {
                                             Cmask_gateway mg = mask_list[host];
@@ -547,10 +547,10 @@ namespace LDProgrammer
 
         // ネットワークリスト初期化
         private void NetworkList_Clear() {
-            foreach ( object obj in groupBox2.Controls) {
+            foreach ( object control in groupBox2.Controls) {
                 // label5 keeps its colour. Every other label in groupBox2 goes back to DarkGray.
-                if (obj is Label && obj != label5) {
-                    Label lbl = (Label)obj;
+                if (control is Label && control != label5) {
+                    Label lbl = (Label)control;
                     lbl.BackColor = Color.DarkGray;
                 }
             }
@@ -574,9 +574,9 @@ namespace LDProgrammer
                     string nwork = comboBox_Network.Text.Replace("xx", "");
 
                     foreach (int key in CNetworkState.node_list[comboBox_Network.Text]) {
-                        foreach (object obj in groupBox2.Controls) {
-                            if (obj is Label) {
-                                Label lbl = (Label)obj;
+                        foreach (object control in groupBox2.Controls) {
+                            if (control is Label) {
+                                Label lbl = (Label)control;
 
                                 // The selection is read from the label colours. Every
                                 // CornflowerBlue label in groupBox2 is taken, whatever the outer
@@ -633,7 +633,7 @@ namespace LDProgrammer
         }
 
         private bool ChkSubnetMask() {
-            ulong broadcast = uctMask_After.Get_IP_Value();
+            ulong mask = uctMask_After.Get_IP_Value();
             bool maskStart = false;
 
             // Bits are scanned from bit 0 upward. Once the first 1 appears, every higher bit up to
@@ -641,11 +641,11 @@ namespace LDProgrammer
             // because no 1 is ever found. Bits above 31 are not looked at.
             for (int i = 0; i < 32; i++) {
                 if (maskStart) {
-                    if (((broadcast >> i) & 0x1) == 0x0) {
+                    if (((mask >> i) & 0x1) == 0x0) {
                         return false;
                     }
                 } else {
-                    if (((broadcast >> i) & 0x1) == 0x1) {
+                    if (((mask >> i) & 0x1) == 0x1) {
                         maskStart = true;
                     }
                 }
@@ -685,7 +685,7 @@ namespace LDProgrammer
             string key     = param[0];
             string new_ip  = param[1];
             string new_ms  = param[2];
-            string new_wy  = param[3];
+            string new_gw  = param[3];
 
             bool function_ok;
 
@@ -695,7 +695,7 @@ namespace LDProgrammer
                 try {
                     clstcp_com tp = new clstcp_com(key + set);
                     tp.Connect();
-                    function_ok = tp.Write_Network_Parameter(new_ip + set, new_ms, new_wy);
+                    function_ok = tp.Write_Network_Parameter(new_ip + set, new_ms, new_gw);
                     tp.Closed();
                 }
                 catch {
@@ -715,10 +715,10 @@ namespace LDProgrammer
 
             Label lbl = null;
 
-            foreach (object obj in groupBox2.Controls) {
-                if (obj is Label) {
-                    if (((Label)obj).Text == e.ProgressPercentage.ToString()) {
-                        lbl = (Label)obj;
+            foreach (object control in groupBox2.Controls) {
+                if (control is Label) {
+                    if (((Label)control).Text == e.ProgressPercentage.ToString()) {
+                        lbl = (Label)control;
                         break;
                     }
                 }
