@@ -10,19 +10,19 @@ namespace LDProgrammer
             if (backgroundWorker1.IsBusy == true)
                 return;
 
-            Label tmp = (Label)sender;
-            if (tmp.BackColor == Color.DarkGray)
+            Label lbl = (Label)sender;
+            if (lbl.BackColor == Color.DarkGray)
                 return;
 
-            if (tmp.BackColor == Color.CornflowerBlue)
-                tmp.BackColor = Color.White;
+            if (lbl.BackColor == Color.CornflowerBlue)
+                lbl.BackColor = Color.White;
             else
-                tmp.BackColor = Color.CornflowerBlue;
+                lbl.BackColor = Color.CornflowerBlue;
         }
 
-        private void Change_Update_Mode(bool mode)
+        private void Change_Update_Mode(bool updating)
         {
-            if (mode == true)
+            if (updating == true)
             {
                 groupBox1.Enabled = false;
                 comboBox_iplist.Enabled = false;

@@ -313,7 +313,7 @@ namespace LDProgrammer
         /// </summary>
         public bool SearchStringFromBinary(byte[] bData, string strSearch)
         {
-            bool b = false;
+            bool found = false;
 
             MemoryStream ms = new MemoryStream(bData);
 
@@ -323,20 +323,20 @@ namespace LDProgrammer
 
             if (n != -1)
             {
-                b = true;
+                found = true;
             }
 
             ms.Close();
             ms.Dispose();
 
-            return b;
+            return found;
         }
         /// <summary>
         /// Same as the string version, but takes the raw byte pattern to search for.
         /// </summary>
         public bool SearchStringFromBinary(byte[] bData, byte[] search)
         {
-            bool b = false;
+            bool found = false;
 
             MemoryStream ms = new MemoryStream(bData);
 
@@ -344,13 +344,13 @@ namespace LDProgrammer
 
             if (n != -1)
             {
-                b = true;
+                found = true;
             }
 
             ms.Close();
             ms.Dispose();
 
-            return b;
+            return found;
         }
 
         /// <summary>
@@ -437,17 +437,17 @@ namespace LDProgrammer
             }
 
             int Length = bytSrc.Length;
-            Boolean Result = true;
+            Boolean equal = true;
 
             for (int i = 0; i < Length; i++)
             {
                 if (bytSrc[i] != bytDest[i])
                 {
-                    Result = false;
+                    equal = false;
                     break;
                 }
             }
-            return Result;
+            return equal;
         }
 
         /// <summary>
@@ -456,7 +456,7 @@ namespace LDProgrammer
         /// </summary>
         private bool ReadBinFile(string strFileName, ref byte[] bData)
         {
-            bool b = false;
+            bool ok = false;
 
             try
             {
@@ -468,13 +468,13 @@ namespace LDProgrammer
 
                 fs.Close();
 
-                b = true;
+                ok = true;
             }
             catch (Exception)
             {
             }
 
-            return b;
+            return ok;
         }
 
         /// <summary>
@@ -678,9 +678,9 @@ namespace LDProgrammer
             if (res == DialogResult.OK)
             {
                 byte[] bData = null;
-                bool b = ReadBinFile(this.openFileDialog1.FileName.Trim(), ref bData);
+                bool loaded = ReadBinFile(this.openFileDialog1.FileName.Trim(), ref bData);
 
-                if (b)
+                if (loaded)
                 {
                     if (SearchStringFromBinary(bData, "IB-E01"))
                     {
@@ -704,9 +704,9 @@ namespace LDProgrammer
             if (res == DialogResult.OK)
             {
                 byte[] bData = null;
-                bool b = ReadBinFile(this.openFileDialog1.FileName.Trim(), ref bData);
+                bool loaded = ReadBinFile(this.openFileDialog1.FileName.Trim(), ref bData);
 
-                if (b)
+                if (loaded)
                 {
                     byte[] bin_check = { 0x52, 0xff, 0xc6, 0x38, 0xff, 0xc6, 0x43 };
                     if (SearchStringFromBinary(bData, bin_check))
@@ -791,17 +791,17 @@ namespace LDProgrammer
                             // A Stop message is broadcast before any transfer starts. It is sent
                             // only after the user confirms.
                             CUdpComm.Send_Network_Message(CUdpComm.NMT.Stop, IPAddress.Broadcast);
-                            byte[] b = null;
-                            ReadBinFile(textBox_nxp.Text, ref b);
-                            if (b != null)
+                            byte[] image = null;
+                            ReadBinFile(textBox_nxp.Text, ref image);
+                            if (image != null)
                             {
                                 // Mode selects the image type for every tcp call in DoWork: 1 for
                                 // the file checked by button_nxp_file, 2 for the one checked by
                                 // button_r8_file.
                                 Mode = 1;
                                 // DoWork reports block numbers 1..n, which ProgressChanged scales by 100.
-                                progressBar1.Maximum = (b.Length + 511) / 512 * 100;
-                                backgroundWorker1.RunWorkerAsync(b);
+                                progressBar1.Maximum = (image.Length + 511) / 512 * 100;
+                                backgroundWorker1.RunWorkerAsync(image);
                                 Change_Update_Mode(true);
                             }
                         }
@@ -838,14 +838,14 @@ namespace LDProgrammer
                         if (DialogResult.OK == MessageBox.Show("Make sure disconnected I/O Connection.\r\nThe Ladder program will be stopped while updating the firmware.\r\nClick OK to updating the firmware", "Firmware Update", MessageBoxButtons.OKCancel, MessageBoxIcon.Asterisk))
                         {
                             CUdpComm.Send_Network_Message(CUdpComm.NMT.Stop, IPAddress.Broadcast);
-                            byte[] b = null;
-                            ReadBinFile(textBox_r8.Text, ref b);
-                            if (b != null)
+                            byte[] image = null;
+                            ReadBinFile(textBox_r8.Text, ref image);
+                            if (image != null)
                             {
                                 Mode = 2;
                                 // Mode 2 also reports up to node count + 900 during its final wait.
-                                progressBar1.Maximum = Math.Max((b.Length + 511) / 512, firmware_result.Count + 900) * 100;
-                                backgroundWorker1.RunWorkerAsync(b);
+                                progressBar1.Maximum = Math.Max((image.Length + 511) / 512, firmware_result.Count + 900) * 100;
+                                backgroundWorker1.RunWorkerAsync(image);
                                 Change_Update_Mode(true);
                             }
                         }
@@ -868,16 +868,14 @@ namespace LDProgrammer
         /// </summary>
         private void backgroundWorker1_DoWork(object sender, DoWorkEventArgs e)
         {
-            var argument = e.Argument;
-            byte[] FwUpdateData = (byte[])argument;
+            byte[] FwUpdateData = (byte[])e.Argument;
             if (FwUpdateData != null)
             {
                 // Block count example: 1300 bytes gives 2 full blocks plus 276 bytes, so 3 blocks
                 // with a last block of 276 bytes. A 1024-byte image gives 2 blocks, and the last
                 // block is a full 512. An empty image gives 0 blocks.
                 int send_count_max = FwUpdateData.Length / 512;
-                int send_count_rem = 0;
-                send_count_rem = FwUpdateData.Length % 512;
+                int send_count_rem = FwUpdateData.Length % 512;
 
                 if (send_count_rem != 0)
                 {
@@ -904,41 +902,41 @@ namespace LDProgrammer
 
                 foreach (int node_num in firmware_result.Keys.ToArray())
                 {
-                    bool b = false;
+                    bool ok = false;
                     string ipaddr = network_address + node_num.ToString();
                     // After cancellation is requested, each remaining node is marked NG without
                     // being contacted.
                     if (backgroundWorker1.CancellationPending)
                     {
-                        b = false;
+                        ok = false;
                     }
                     else
                     {
                         if (Monitorclass.ping_once(ipaddr))
                         {
                             clstcp_com tcp = new clstcp_com(ipaddr);
-                            b = tcp.Connect();
-                            if (b)
+                            ok = tcp.Connect();
+                            if (ok)
                             {
                                 // The node turns Downloading only after the TCP connection
                                 // succeeds. A node that fails the ping or the connect goes
                                 // straight to NG.
                                 firmware_result[node_num] = Result.Downloading;
-                                b = tcp.Change_Firmware_Mode(Mode);
-                                if (b)
+                                ok = tcp.Change_Firmware_Mode(Mode);
+                                if (ok)
                                 {
-                                    b = tcp.Remove_Firmware_Data(Mode);
-                                    if (b)
+                                    ok = tcp.Remove_Firmware_Data(Mode);
+                                    if (ok)
                                     {
-                                        b = tcp.Send_Binary_Info(Mode, FwUpdateData);
-                                        if (b)
+                                        ok = tcp.Send_Binary_Info(Mode, FwUpdateData);
+                                        if (ok)
                                         {
                                             for (int i = 0; i < send_count_max; i++)
                                             {
-                                                // b holds the result of the previous block, so the
+                                                // ok holds the result of the previous block, so the
                                                 // first failed write stops the transfer to that
                                                 // node.
-                                                if (!b)
+                                                if (!ok)
                                                 {
                                                     break;
                                                 }
@@ -953,7 +951,7 @@ namespace LDProgrammer
                                                 }
                                                 Array.Copy(FwUpdateData, i * 512, Data, 0, Data.Length);
                                                 // Block numbers sent to the device start at 1.
-                                                b = tcp.Write_Binary_Data(Mode, Data, i + 1);
+                                                ok = tcp.Write_Binary_Data(Mode, Data, i + 1);
 
                                                 // Reports the block number. ProgressChanged
                                                 // multiplies it by 100 to set the bar value.
@@ -961,16 +959,16 @@ namespace LDProgrammer
                                             }
                                         }
                                     }
-                                    if (b)
+                                    if (ok)
                                     {
-                                        b = tcp.Binary_Send_Complete(Mode);
+                                        ok = tcp.Binary_Send_Complete(Mode);
                                     }
                                     // In mode 1 each node applies its image right after the
                                     // transfer. In mode 2 this step is held back until every node
                                     // has received its image.
-                                    if (b && (Mode == 1))
+                                    if (ok && (Mode == 1))
                                     {
-                                        b = tcp.Binary_Update(Mode);
+                                        ok = tcp.Binary_Update(Mode);
                                     }
                                 }
                                 tcp.Closed();
@@ -978,7 +976,7 @@ namespace LDProgrammer
                         }
                     }
 
-                    if (b)
+                    if (ok)
                     {
                         firmware_result[node_num] = Result.OK;
                     }
