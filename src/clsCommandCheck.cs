@@ -186,7 +186,7 @@ namespace LDProgrammer
 
             int[] Args = new int[3];
 
-            string[] Sub_cmd = new string[3];
+            string[] Prefix = new string[3];
 
             int[] source = new int[3] { -1, -1, -1 };
 
@@ -324,19 +324,19 @@ namespace LDProgrammer
 
                             case "PC":
 
-                                Sub_cmd[n] = "PC";
+                                Prefix[n] = "PC";
 
                                 break;
 
                             case "SD":
 
-                                Sub_cmd[n] = "SD";
+                                Prefix[n] = "SD";
 
                                 break;
 
                             default:
 
-                                Sub_cmd[n] = args[0].Substring(0, 1).ToUpper();
+                                Prefix[n] = args[0].Substring(0, 1).ToUpper();
 
                                 break;
 
@@ -344,18 +344,18 @@ namespace LDProgrammer
 
 
 
-                        if (Header.Contains(Sub_cmd[n]))
+                        if (Header.Contains(Prefix[n]))
 
                         {
 
-                            if (Sub_cmd[n] == "H")
+                            if (Prefix[n] == "H")
 
                             {
 
                                 // Replace strips every occurrence of the prefix letter, not just
                                 // the leading one, and the remainder is read as hex. For example
                                 // "H-1F" gives -31.
-                                string str_h = args[0].Replace(Sub_cmd[n], "");
+                                string str_h = args[0].Replace(Prefix[n], "");
 
                                 if (str_h.StartsWith("-"))
 
@@ -369,7 +369,7 @@ namespace LDProgrammer
 
                                 {
 
-                                    Args[n] = Convert.ToInt32(args[0].Replace(Sub_cmd[n], ""), 16);
+                                    Args[n] = Convert.ToInt32(args[0].Replace(Prefix[n], ""), 16);
 
                                 }
 
@@ -382,7 +382,7 @@ namespace LDProgrammer
 
                                 // All other prefixes are decimal, so "D10" gives 10. Any parse
                                 // failure or overflow throws and becomes an ArgN_Err.
-                                Args[n] = Convert.ToInt32(args[0].Replace(Sub_cmd[n], ""));
+                                Args[n] = Convert.ToInt32(args[0].Replace(Prefix[n], ""));
 
                             }
 
@@ -582,7 +582,7 @@ namespace LDProgrammer
 
                         // OUT to a D word must name a bit, as in "D10.3", and the word must be at
                         // most 94.
-                        if (Sub_cmd[0] == "D")
+                        if (Prefix[0] == "D")
 
                         {
 
@@ -604,13 +604,13 @@ namespace LDProgrammer
 
                         }
 
-                        else if (Sub_cmd[0] != "Y" && Sub_cmd[0] != "M")
+                        else if (Prefix[0] != "Y" && Prefix[0] != "M")
 
                         {
 
                             // S is accepted for OUT only from S16 upward; the later S range check
                             // then caps it below 32.
-                            if (Sub_cmd[0] == "S" && Args[0] >= 16)
+                            if (Prefix[0] == "S" && Args[0] >= 16)
 
                             {
 
@@ -638,7 +638,7 @@ namespace LDProgrammer
 
                         mode = clsItemList.Func.LBL;
 
-                        if (Sub_cmd[0] != "P")
+                        if (Prefix[0] != "P")
 
                         {
 
@@ -652,7 +652,7 @@ namespace LDProgrammer
 
                         mode = clsItemList.Func.JMP;
 
-                        if (Sub_cmd[0] != "P")
+                        if (Prefix[0] != "P")
 
                         {
 
@@ -668,7 +668,7 @@ namespace LDProgrammer
 
                         // Only word and bit devices that can be cleared are allowed. The bit-index
                         // test then rules out "D10.3", so RST of D always clears a whole word.
-                        if (Sub_cmd[0] != "Y" && Sub_cmd[0] != "M" && Sub_cmd[0] != "D" && Sub_cmd[0] != "C" && Sub_cmd[0] != "PC" && Sub_cmd[0] != "T")
+                        if (Prefix[0] != "Y" && Prefix[0] != "M" && Prefix[0] != "D" && Prefix[0] != "C" && Prefix[0] != "PC" && Prefix[0] != "T")
 
                         {
 
@@ -688,7 +688,7 @@ namespace LDProgrammer
 
 
 
-                        if (Sub_cmd[0] == "D" && Args[0] > 94)
+                        if (Prefix[0] == "D" && Args[0] > 94)
 
                         {
 
@@ -704,7 +704,7 @@ namespace LDProgrammer
 
                         mode = clsItemList.Func.SET;
 
-                        if (Sub_cmd[0] != "M" && Sub_cmd[0] != "Y")
+                        if (Prefix[0] != "M" && Prefix[0] != "Y")
 
                         {
 
@@ -728,7 +728,7 @@ namespace LDProgrammer
 
                         // Edge contacts take bit devices only; constants, pointers and SD are
                         // rejected.
-                        if (Sub_cmd[0] == "D" || Sub_cmd[0] == "K" || Sub_cmd[0] == "P" || Sub_cmd[0] == "H" || Sub_cmd[0] == "SD")
+                        if (Prefix[0] == "D" || Prefix[0] == "K" || Prefix[0] == "P" || Prefix[0] == "H" || Prefix[0] == "SD")
 
                         {
 
@@ -752,7 +752,7 @@ namespace LDProgrammer
 
                         mode = clsItemList.Func.LDF;
 
-                        if (Sub_cmd[0] == "D" || Sub_cmd[0] == "K" || Sub_cmd[0] == "P" || Sub_cmd[0] == "H" || Sub_cmd[0] == "SD")
+                        if (Prefix[0] == "D" || Prefix[0] == "K" || Prefix[0] == "P" || Prefix[0] == "H" || Prefix[0] == "SD")
 
                         {
 
@@ -774,7 +774,7 @@ namespace LDProgrammer
 
                     case "INC":
 
-                        if (Sub_cmd[0] != "D")
+                        if (Prefix[0] != "D")
 
                         {
 
@@ -800,7 +800,7 @@ namespace LDProgrammer
 
                     case "DEC":
 
-                        if (Sub_cmd[0] != "D")
+                        if (Prefix[0] != "D")
 
                         {
 
@@ -829,7 +829,7 @@ namespace LDProgrammer
                         mode = clsItemList.Func.LD;
 
                         // A D contact must name a bit, and any other device must not carry one.
-                        if (Sub_cmd[0] == "D")
+                        if (Prefix[0] == "D")
 
                         {
 
@@ -847,7 +847,7 @@ namespace LDProgrammer
 
                         {
 
-                            if (Sub_cmd[0] == "K" || Sub_cmd[0] == "P" || Sub_cmd[0] == "H" || Sub_cmd[0] == "SD")
+                            if (Prefix[0] == "K" || Prefix[0] == "P" || Prefix[0] == "H" || Prefix[0] == "SD")
 
                             {
 
@@ -879,7 +879,7 @@ namespace LDProgrammer
 
                         }
 
-                        if (Sub_cmd[0] == "D")
+                        if (Prefix[0] == "D")
 
                         {
 
@@ -897,7 +897,7 @@ namespace LDProgrammer
 
                         {
 
-                            if (Sub_cmd[0] == "K" || Sub_cmd[0] == "P" || Sub_cmd[0] == "H" || Sub_cmd[0] == "SD")
+                            if (Prefix[0] == "K" || Prefix[0] == "P" || Prefix[0] == "H" || Prefix[0] == "SD")
 
                             {
 
@@ -937,13 +937,13 @@ namespace LDProgrammer
 
                 {
 
-                    if (Sub_cmd[n] != null)
+                    if (Prefix[n] != null)
 
                     {
 
                         // P pointers are labels for jumps only and are never function-block
                         // operands.
-                        if (Sub_cmd[n] == "P")
+                        if (Prefix[n] == "P")
 
                         {
 
@@ -1049,7 +1049,7 @@ namespace LDProgrammer
 
                     {
 
-                        if (!_arg.X && Sub_cmd[n] == "X")
+                        if (!_arg.X && Prefix[n] == "X")
 
                         {
 
@@ -1073,7 +1073,7 @@ namespace LDProgrammer
 
                         }
 
-                        if (!_arg.Y && Sub_cmd[n] == "Y")
+                        if (!_arg.Y && Prefix[n] == "Y")
 
                         {
 
@@ -1097,7 +1097,7 @@ namespace LDProgrammer
 
                         }
 
-                        if (!_arg.M && Sub_cmd[n] == "M")
+                        if (!_arg.M && Prefix[n] == "M")
 
                         {
 
@@ -1127,7 +1127,7 @@ namespace LDProgrammer
 
                         {
 
-                            if (Sub_cmd[n] == "D")
+                            if (Prefix[n] == "D")
 
                             {
 
@@ -1153,7 +1153,7 @@ namespace LDProgrammer
 
                         }
 
-                        else if (Sub_cmd[n] == "D" && source[n] >= 0)
+                        else if (Prefix[n] == "D" && source[n] >= 0)
 
                         {
 
@@ -1179,7 +1179,7 @@ namespace LDProgrammer
 
 
 
-                        if (!_arg.C && Sub_cmd[n] == "C")
+                        if (!_arg.C && Prefix[n] == "C")
 
                         {
 
@@ -1205,7 +1205,7 @@ namespace LDProgrammer
 
 
 
-                        if (!_arg.PC && Sub_cmd[n] == "PC")
+                        if (!_arg.PC && Prefix[n] == "PC")
 
                         {
 
@@ -1231,7 +1231,7 @@ namespace LDProgrammer
 
 
 
-                        if (!_arg.T && Sub_cmd[n] == "T")
+                        if (!_arg.T && Prefix[n] == "T")
 
                         {
 
@@ -1263,7 +1263,7 @@ namespace LDProgrammer
 
                         {
 
-                            if (Sub_cmd[n] == "K" || Sub_cmd[n] == "H")
+                            if (Prefix[n] == "K" || Prefix[n] == "H")
 
                             {
 
@@ -1293,7 +1293,7 @@ namespace LDProgrammer
 
                         {
 
-                            if (Sub_cmd[n] == "K" || Sub_cmd[n] == "H")
+                            if (Prefix[n] == "K" || Prefix[n] == "H")
 
                             {
 
@@ -1330,7 +1330,7 @@ namespace LDProgrammer
 
 
 
-                        if (!_arg.S && Sub_cmd[n] == "S")
+                        if (!_arg.S && Prefix[n] == "S")
 
                         {
 
@@ -1358,7 +1358,7 @@ namespace LDProgrammer
 
                         // SD is allowed only in MOV and compare blocks, and only at single-word
                         // length.
-                        if(Sub_cmd[n] == "SD")
+                        if(Prefix[n] == "SD")
 
                         {
 
@@ -1422,11 +1422,11 @@ namespace LDProgrammer
 
                         case 0:
 
-                            if (Sub_cmd[0] == "K" || Sub_cmd[0] == "H")
+                            if (Prefix[0] == "K" || Prefix[0] == "H")
 
                             {
 
-                                if(Sub_cmd[1] == "K" || Sub_cmd[1] == "H")
+                                if(Prefix[1] == "K" || Prefix[1] == "H")
 
                                 {
 
@@ -1444,11 +1444,11 @@ namespace LDProgrammer
 
                         case 1:
 
-                            if (Sub_cmd[0] == "K" || Sub_cmd[0] == "H")
+                            if (Prefix[0] == "K" || Prefix[0] == "H")
 
                             {
 
-                                if (Sub_cmd[1] == "K" || Sub_cmd[1] == "H")
+                                if (Prefix[1] == "K" || Prefix[1] == "H")
 
                                 {
 
@@ -1476,7 +1476,7 @@ namespace LDProgrammer
 
                             {
 
-                                if (Sub_cmd[0] == "K" || Sub_cmd[0] == "H")
+                                if (Prefix[0] == "K" || Prefix[0] == "H")
 
                                 {
 
@@ -1484,7 +1484,7 @@ namespace LDProgrammer
 
                                 }
 
-                                if (Sub_cmd[1] == "K" || Sub_cmd[1] == "H")
+                                if (Prefix[1] == "K" || Prefix[1] == "H")
 
                                 {
 
@@ -1518,7 +1518,7 @@ namespace LDProgrammer
 
                             length = 1;
 
-                            if (Sub_cmd[1] == "SD")
+                            if (Prefix[1] == "SD")
 
                             {
 
@@ -1542,7 +1542,7 @@ namespace LDProgrammer
 
                             {
 
-                                if (Sub_cmd[0] != "D")
+                                if (Prefix[0] != "D")
 
                                 {
 
@@ -1550,7 +1550,7 @@ namespace LDProgrammer
 
                                 }
 
-                                else if (Sub_cmd[1] != "D")
+                                else if (Prefix[1] != "D")
 
                                 {
 
@@ -1567,7 +1567,7 @@ namespace LDProgrammer
 
 
                     // The MOV destination word must be below D95, whatever the length.
-                    if (Sub_cmd[1] == "D" && Args[1] >= 95)
+                    if (Prefix[1] == "D" && Args[1] >= 95)
 
                     {
 
@@ -1583,7 +1583,7 @@ namespace LDProgrammer
 
                     // ZRST clears a span of devices; start + count may not pass 600 for M or 95
                     // for D. For example, M590 with 20 words is rejected.
-                    if (Sub_cmd[0] == "M")
+                    if (Prefix[0] == "M")
 
                     {
 
@@ -1597,7 +1597,7 @@ namespace LDProgrammer
 
                     }
 
-                    else if (Sub_cmd[0] == "D")
+                    else if (Prefix[0] == "D")
 
                     {
 
@@ -1644,7 +1644,7 @@ namespace LDProgrammer
 
 
             // Device address ranges are applied after the command-specific checks, so one address
-            // range holds for every command. Empty slots have a null Sub_cmd and match no case.
+            // range holds for every command. Empty slots have a null Prefix and match no case.
             for (int n = 0; n < 3; n++)
 
             {
@@ -1653,7 +1653,7 @@ namespace LDProgrammer
 
                 {
 
-                    switch (Sub_cmd[n])
+                    switch (Prefix[n])
 
                     {
 
@@ -1974,11 +1974,11 @@ namespace LDProgrammer
 
 
 
-            if (Sub_cmd[0] != null)
+            if (Prefix[0] != null)
 
             {
 
-                if (Sub_cmd[0] == "H")
+                if (Prefix[0] == "H")
 
                 {
 
@@ -1988,7 +1988,7 @@ namespace LDProgrammer
 
                         // The label is rebuilt from the parsed value, so "d010" becomes "D10" and
                         // "h1f" becomes "H1F". Negative hex keeps its sign before the digits.
-                        block.label = Sub_cmd[0] + Args[0].ToString("X");
+                        block.label = Prefix[0] + Args[0].ToString("X");
 
                     }
 
@@ -1996,7 +1996,7 @@ namespace LDProgrammer
 
                     {
 
-                        block.label = Sub_cmd[0] + "-" + (-Args[0]).ToString("X");
+                        block.label = Prefix[0] + "-" + (-Args[0]).ToString("X");
 
                     }
 
@@ -2006,7 +2006,7 @@ namespace LDProgrammer
 
                 {
 
-                    block.label = Sub_cmd[0] + Args[0].ToString();
+                    block.label = Prefix[0] + Args[0].ToString();
 
                 }
 
@@ -2014,11 +2014,11 @@ namespace LDProgrammer
 
                 
 
-            if (Sub_cmd[1] != null)
+            if (Prefix[1] != null)
 
             {
 
-                if (Sub_cmd[1] == "H")
+                if (Prefix[1] == "H")
 
                 {
 
@@ -2026,7 +2026,7 @@ namespace LDProgrammer
 
                     {
 
-                        block.label2 = Sub_cmd[1] + Args[1].ToString("X");
+                        block.label2 = Prefix[1] + Args[1].ToString("X");
 
                     }
 
@@ -2034,7 +2034,7 @@ namespace LDProgrammer
 
                     {
 
-                        block.label2 = Sub_cmd[1] + "-" + (-Args[1]).ToString("X");
+                        block.label2 = Prefix[1] + "-" + (-Args[1]).ToString("X");
 
                     }
 
@@ -2044,7 +2044,7 @@ namespace LDProgrammer
 
                 {
 
-                    block.label2 = Sub_cmd[1] + Args[1].ToString();
+                    block.label2 = Prefix[1] + Args[1].ToString();
 
                 }
 
@@ -2052,11 +2052,11 @@ namespace LDProgrammer
 
                
 
-            if (Sub_cmd[2] != null)
+            if (Prefix[2] != null)
 
             {
 
-                if (Sub_cmd[2] == "H")
+                if (Prefix[2] == "H")
 
                 {
 
@@ -2064,7 +2064,7 @@ namespace LDProgrammer
 
                     {
 
-                        block.label3 = Sub_cmd[2] + Args[2].ToString("X");
+                        block.label3 = Prefix[2] + Args[2].ToString("X");
 
                     }
 
@@ -2072,7 +2072,7 @@ namespace LDProgrammer
 
                     {
 
-                        block.label3 = Sub_cmd[2] + "-" + (-Args[2]).ToString("X");
+                        block.label3 = Prefix[2] + "-" + (-Args[2]).ToString("X");
 
                     }
 
@@ -2082,7 +2082,7 @@ namespace LDProgrammer
 
                 {
 
-                    block.label3 = Sub_cmd[2] + Args[2].ToString();
+                    block.label3 = Prefix[2] + Args[2].ToString();
 
                 }
 
