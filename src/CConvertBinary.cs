@@ -488,16 +488,16 @@ namespace LDProgrammer
             int m = (date >> 5) & 0xF;
             int d = date & 0x1F;
 
-            // Hour comes from bits 15–11, the minute (held in s) from bits 10–5, and the seconds
-            // (held in i) from bits 4–0 doubled, so only even seconds come back.
+            // Hour comes from bits 15–11, the minute from bits 10–5, and the seconds from bits
+            // 4–0 doubled, so only even seconds come back.
             int time = (header[2] << 8) + header[3];
             int h = (time >> 11) & 0x1F;
-            int s = (time >> 5) & 0x3F;
-            int i = (time & 0x1F) * 2;
+            int minute = (time >> 5) & 0x3F;
+            int second = (time & 0x1F) * 2;
 
             // Out-of-range fields, such as month 0 or day 0, make the DateTime constructor throw,
             // and nothing in this method catches it.
-            createdata = new DateTime(y, m, d, h, s, i);
+            createdata = new DateTime(y, m, d, h, minute, second);
 
 
             // The name is read from bytes 8–31, and Trim drops the space padding.
