@@ -26,7 +26,7 @@ namespace LDProgrammer
             // Bytes 2–3 hold the target and bytes 4–5 the source, both big-endian. END_LINE
             // becomes a 0xFE record and END a 0xFF record, with zero operands.
             List<byte> binarylist = new List<byte>();
-            bool[] bool_flag = new bool[2];
+            bool[] is_K = new bool[2];
             string[] arg_type = new string[2];
             byte[] temp = new byte[6];
 
@@ -34,8 +34,8 @@ namespace LDProgrammer
             {
                 if (line.Function != "END" && line.Function != "END_LINE")
                 {
-                    bool_flag[0] = false;
-                    bool_flag[1] = false;
+                    is_K[0] = false;
+                    is_K[1] = false;
                     arg_type[0] = "";
                     arg_type[1] = "";
                     // temp is reused for every line and must be zeroed first, because byte 1 is
@@ -173,7 +173,7 @@ namespace LDProgrammer
                             temp[1] |= 6;
                             break;
                         case ("K"):
-                            bool_flag[0] = true;
+                            is_K[0] = true;
                             temp[1] |= 7;
                             // A K target is stored as target minus arg1.min_K. With a min_K of
                             // -32768, K-1 is stored as 32767. The reader adds min_K back.
@@ -193,7 +193,7 @@ namespace LDProgrammer
                     //ソース
                     if (arg_type[1] == "K")
                     {
-                        bool_flag[1] = true;
+                        is_K[1] = true;
                         // The second K argument of ZRST is stored as written, without the min_K
                         // offset.
                         if (clsItemList.commandlist.ContainsKey(line.Function) && line.Function != "ZRST")
@@ -271,26 +271,26 @@ namespace LDProgrammer
                                     }
                                     else if (line.Argument2.StartsWith("SD"))
                                         temp[1] |= 13;
-                                    else if (bool_flag[1])
+                                    else if (is_K[1])
                                         temp[1] |= 11;
                                     else
                                         temp[1] |= 15;
                                 }
                                 else if (line.Argument2.StartsWith("SD"))
                                 {
-                                    if (bool_flag[0])
+                                    if (is_K[0])
                                         temp[1] |= 10;
                                     else
                                         temp[1] |= 14;
                                 }
-                                else if (bool_flag[0] || bool_flag[1])
+                                else if (is_K[0] || is_K[1])
                                 {
                                     // Without SD operands, a K target gives 1, otherwise a K
                                     // source gives 2. A target containing "C" sets the whole byte
                                     // to 2, which drops the AND/OR flags.
-                                    if (bool_flag[0])
+                                    if (is_K[0])
                                         temp[1] |= 1;
-                                    else if (bool_flag[1])
+                                    else if (is_K[1])
                                         temp[1] |= 2;
                                 }
                                 else if (line.Argument1.Contains("C"))
@@ -329,9 +329,9 @@ namespace LDProgrammer
                                 // whole byte, so Length 3 gives 0x20. When Length[0] is 0, byte 1
                                 // keeps the flags and type built above. The reader returns this
                                 // nibble as len.
-                                int num = line.Length[0] - 1;
-                                if (num >= 0)
-                                    temp[1] = (byte)(num << 4);
+                                int length_code = line.Length[0] - 1;
+                                if (length_code >= 0)
+                                    temp[1] = (byte)(length_code << 4);
                                 temp[2] = (byte)((target >> 8) & 0xFF);
                                 temp[3] = (byte)(target & 0xFF);
                                 temp[4] = (byte)((source >> 8) & 0xFF);
@@ -532,11 +532,11 @@ namespace LDProgrammer
                     {
                         // When several names share a code, the first one enumerated wins. An
                         // unknown code leaves fun empty.
-                        var b1 = clsItemList.Comand.Where(com => com.Value == bin[0]).Select(com => com.Key);
+                        var names = clsItemList.Comand.Where(com => com.Value == bin[0]).Select(com => com.Key);
                         string fun = "";
-                        foreach (var b in b1)
+                        foreach (var name in names)
                         {
-                            fun = b;
+                            fun = name;
                             break;
                         }
 
@@ -557,10 +557,10 @@ namespace LDProgrammer
 
                         string arg1 = "";
                         string arg2 = "";
-                        int num = 0;
+                        int operand_value = 0;
 
-                        sbyte stepnum = -1;
-                        sbyte stepnum2 = -1;
+                        sbyte source_bit1 = -1;
+                        sbyte source_bit2 = -1;
                         byte length1 = 0;
                         byte length2 = 0;
 
@@ -580,40 +580,40 @@ namespace LDProgrammer
                             {
                                 case (0):
                                     arg1 = "X";
-                                    num = (bin[2] << 8) | bin[3];
+                                    operand_value = (bin[2] << 8) | bin[3];
                                     break;
                                 case (1):
                                     arg1 = "Y";
-                                    num = (bin[2] << 8) | bin[3];
+                                    operand_value = (bin[2] << 8) | bin[3];
                                     break;
                                 case (2):
                                     arg1 = "M";
-                                    num = (bin[2] << 8) | bin[3];
+                                    operand_value = (bin[2] << 8) | bin[3];
                                     break;
                                 case (3):
                                     arg1 = "D";
-                                    num = (bin[2] << 8) | bin[3];
+                                    operand_value = (bin[2] << 8) | bin[3];
                                     break;
                                 case (4):
                                     arg1 = "C";
-                                    num = (bin[2] << 8) | bin[3];
+                                    operand_value = (bin[2] << 8) | bin[3];
                                     break;
                                 case (5):
                                     arg1 = "PC";
-                                    num = (bin[2] << 8) | bin[3];
+                                    operand_value = (bin[2] << 8) | bin[3];
                                     break;
                                 case (6):
                                     arg1 = "T";
                                     // T operands use only byte 3; byte 2 is ignored.
-                                    num = bin[3];
+                                    operand_value = bin[3];
                                     break;
                                 case (7):
                                     arg1 = "K";
-                                    num = (bin[2] << 8) | bin[3];
+                                    operand_value = (bin[2] << 8) | bin[3];
                                     // Adding min_K back undoes the offset applied in
                                     // Convert_to_binary.
                                     if (clsItemList.commandlist.ContainsKey(fun))
-                                        num += clsItemList.commandlist[fun].arg1.min_K;
+                                        operand_value += clsItemList.commandlist[fun].arg1.min_K;
                                     break;
                             }
 
@@ -625,21 +625,21 @@ namespace LDProgrammer
 
                             if (command == null)
                             {
-                                arg1 += num.ToString();
+                                arg1 += operand_value.ToString();
                                 length1 = bin[4];
-                                // stepnum is the index of the highest set bit of byte 5, so the
+                                // source_bit1 is the index of the highest set bit of byte 5, so the
                                 // one-hot 0x08 gives 3. A zero byte means no bit and also clears
                                 // length1.
                                 if (bin[5] == 0)
                                 {
-                                    stepnum = -1;
+                                    source_bit1 = -1;
                                     length1 = 0;
                                 }
                                 else
                                     for (int i = 0; i <= 7; i++)
                                         if (bin[5] >> i == 0x01)
                                         {
-                                            stepnum = (sbyte)i;
+                                            source_bit1 = (sbyte)i;
                                             break;
                                         }
 
@@ -657,18 +657,18 @@ namespace LDProgrammer
                                 switch (command.binary_mode)
                                 {
                                     case (0):
-                                        arg1 += num.ToString();
+                                        arg1 += operand_value.ToString();
                                         length1 = bin[4];
                                         if (bin[5] == 0)
                                         {
-                                            stepnum = -1;
+                                            source_bit1 = -1;
                                             length1 = 0;
                                         }
                                         else
                                             for (int i = 0; i <= 7; i++)
                                                 if (bin[5] >> i == 0x01)
                                                 {
-                                                    stepnum = (sbyte)i;
+                                                    source_bit1 = (sbyte)i;
                                                     break;
                                                 }
                                         break;
@@ -686,8 +686,8 @@ namespace LDProgrammer
 
                                         arg1 += bin[3].ToString();
                                         arg2 = "K" + ((bin[4] << 8) | bin[5]).ToString();
-                                        stepnum = -1;
-                                        stepnum2 = -1;
+                                        source_bit1 = -1;
+                                        source_bit2 = -1;
                                         length1 = 0;
                                         length2 = 0;
                                         break;
@@ -752,15 +752,15 @@ namespace LDProgrammer
                                         // min_K is added here.
                                         arg1 += ((bin[2] << 8) | bin[3]).ToString();
                                         arg2 += ((bin[4] << 8) | bin[5]).ToString();
-                                        stepnum = -1;
-                                        stepnum2 = -1;
+                                        source_bit1 = -1;
+                                        source_bit2 = -1;
                                         break;
                                     case (3):
                                         // Arguments are emitted only when the command enables
                                         // them, and arg2 gets arg2.min_K added back.
                                         if (command.arg1_enable)
                                         {
-                                            arg1 += num.ToString();
+                                            arg1 += operand_value.ToString();
                                         }
                                         else
                                         {
@@ -774,8 +774,8 @@ namespace LDProgrammer
                                         {
                                             arg2 = "";
                                         }
-                                        stepnum = -1;
-                                        stepnum2 = -1;
+                                        source_bit1 = -1;
+                                        source_bit2 = -1;
                                         length1 = 0;
                                         length2 = 0;
                                         // len is the high nibble of byte 1, the Length[0]−1 that
@@ -790,7 +790,7 @@ namespace LDProgrammer
 
                         }
                         // Out_flag is looked up from the raw opcode, not from fun.
-                        nemolist.Add(new clsNemoniccs(A_flag, O_flag, fun, arg1, arg2, len) { Length = new byte[2] { length1, length2 }, Source_bit = new int[2] { stepnum, stepnum2 }, Out_flag = clsItemList.Check_Function_Out(bin[0]) });
+                        nemolist.Add(new clsNemoniccs(A_flag, O_flag, fun, arg1, arg2, len) { Length = new byte[2] { length1, length2 }, Source_bit = new int[2] { source_bit1, source_bit2 }, Out_flag = clsItemList.Check_Function_Out(bin[0]) });
                     }
                     else if (bin[0] == 0xFE)
                     {
