@@ -449,7 +449,7 @@ namespace LDProgrammer
 
 
             System.Text.Encoding ascii = System.Text.Encoding.ASCII;
-            byte[] myByteArray = new byte[24];
+            byte[] myByteArray;
             // Encoding.ASCII writes one byte per character and turns each non-ASCII character into
             // '?'. Names longer than 24 bytes are cut at 24.
             myByteArray = ascii.GetBytes(name);
