@@ -98,28 +98,28 @@ namespace LDProgrammer
                 else if (nmc.Function == "MRD")
                 {
                     Nemonics_temp.RemoveAt(0);
-                    Point temppoint = MPS_list_temp.Last();
-                    int leng = 0;
+                    Point branch_point = MPS_list_temp.Last();
+                    int free_row = 0;
                     // Searches below the current row for one whose cells from the branch column
-                    // through column 9 are all ST, meaning empty wire. leng stays 0 when none is
+                    // through column 9 are all ST, meaning empty wire. free_row stays 0 when none is
                     // found. Row 0 can never be chosen because the search starts at current.Y + 1.
                     for (int i = current.Y + 1; i < lien_param_temp.Count(); i++)//空白行を探索
                     {
-                        if (leng != 0) { break; }
-                        for (int k = temppoint.X; k <= 9; k++)
+                        if (free_row != 0) { break; }
+                        for (int k = branch_point.X; k <= 9; k++)
                         {
                             if (lien_param_temp[i].lien_parm[k].mode != clsItemList.Func.ST) { break; }
-                            else if (k == 9) { leng = i; }
+                            else if (k == 9) { free_row = i; }
                         }
                     }
-                    if (leng == 0)//空白行が見つからないなら行を新設
+                    if (free_row == 0)//空白行が見つからないなら行を新設
                     {
                         lien_param_temp.Add(new lien_parmeter());
-                        current = new Point(temppoint.X, lien_param_temp.Count - 1);
+                        current = new Point(branch_point.X, lien_param_temp.Count - 1);
                     }
                     else
                     {
-                        current = new Point(temppoint.X, leng);
+                        current = new Point(branch_point.X, free_row);
                     }
                     // Vertical wires are drawn in the column just left of the branch point, from
                     // the MPS row down to the new row. The MPS row gets only Down, the target row
@@ -157,7 +157,7 @@ namespace LDProgrammer
                         lien_param_temp.Add(new lien_parmeter());
                         MPS_start = false;
                     }
-                    block_parm mm = new block_parm()
+                    block_parm cell = new block_parm()
                     {
                         mode = clsItemList.Get_Command_Mode(nmc.Function),
                         command_No = nmc.Function,
@@ -270,9 +270,9 @@ namespace LDProgrammer
                         {
                             for (int i = current.X; i < 9; i++)
                             {
-                                block_parm oo = new block_parm();
-                                oo.mode = clsItemList.Func.ST;
-                                lien_param_temp[current.Y].lien_parm[i] = oo;
+                                block_parm wire = new block_parm();
+                                wire.mode = clsItemList.Func.ST;
+                                lien_param_temp[current.Y].lien_parm[i] = wire;
                             }
                             current = new Point(9, current.Y);
                         }
@@ -284,7 +284,7 @@ namespace LDProgrammer
                                 lien_param_temp.Add(new lien_parmeter());
                             }
                         }
-                        lien_param_temp[current.Y].lien_parm[current.X] = mm;
+                        lien_param_temp[current.Y].lien_parm[current.X] = cell;
 
                         clsNemoniccs next_Nemonics = null;
                         // Index 1 is the mnemonic after this one, because the current one is still
@@ -323,7 +323,7 @@ namespace LDProgrammer
                         // as a line start as well.
                         if (init_func)//ファンクションが入った後の命令最初一回だけ起動
                         {
-                            lien_param_temp[current.Y].lien_parm[current.X] = mm;
+                            lien_param_temp[current.Y].lien_parm[current.X] = cell;
                             if (nmc.Function != "LBL")
                             {
                                 AND_addr_list.Add(current);
@@ -335,8 +335,8 @@ namespace LDProgrammer
                         }
                         else
                         {
-                            int countr = 0;
-                            int countz = 1;
+                            int nest_count = 0;
+                            int ahead_index = 1;
                             bool cluster_v = false;
                             // Looks ahead to find which block instruction closes this new block.
                             // Each contact without AND or OR opens a nesting level, and ANB or ORB
@@ -344,25 +344,25 @@ namespace LDProgrammer
                             // the block kind. If no close is found, the block is treated as ANB.
                             do
                             {
-                                clsNemoniccs aaa = Nemonics_temp[countz];
-                                if (aaa.Function == "ANB")//地点を記録
+                                clsNemoniccs ahead = Nemonics_temp[ahead_index];
+                                if (ahead.Function == "ANB")//地点を記録
                                 {
                                     cluster_v = true;
-                                    countr -= 1;
+                                    nest_count -= 1;
                                 }
-                                else if (aaa.Function == "ORB")//地点を記録
+                                else if (ahead.Function == "ORB")//地点を記録
                                 {
                                     cluster_v = false;
-                                    countr -= 1;
+                                    nest_count -= 1;
                                 }
-                                else if (aaa.AND_Flag == false && aaa.OR_Flag == false)//地点を記録
+                                else if (ahead.AND_Flag == false && ahead.OR_Flag == false)//地点を記録
                                 {
-                                    countr += 1;
+                                    nest_count += 1;
                                 }
-                                if (countr < 0) { break; }
-                                countz++;
-                            } while (countz != (Nemonics_temp.Count));
-                            if (countr >= 0) { cluster_v = true; }
+                                if (nest_count < 0) { break; }
+                                ahead_index++;
+                            } while (ahead_index != (Nemonics_temp.Count));
+                            if (nest_count >= 0) { cluster_v = true; }
 
                             // For ANB, the block continues on the same row to the right, and its
                             // start is recorded so ANB can later remove it.
@@ -370,7 +370,7 @@ namespace LDProgrammer
                             {
                                 cluster_addr_list.Add(current);
                                 AND_addr_list.Add(current);
-                                lien_param_temp[current.Y].lien_parm[current.X] = mm;
+                                lien_param_temp[current.Y].lien_parm[current.X] = cell;
                                 current = new Point((current.X) + 1, current.Y);
                                 and_pos_count_list.Add(0);
                                 cluster_flag = false;
@@ -397,21 +397,21 @@ namespace LDProgrammer
                                     genri_x = cluster_addr_list.Last().X;
                                     and_pos_count_list[and_pos_count_list.Count - 1]++;
                                 }
-                                // c skips the rows above current.Y, because they cannot hold the
+                                // skipped counts the rows above current.Y, passed over as they cannot hold the
                                 // new block.
-                                int c = 0;
-                                foreach (lien_parmeter u in lien_param_temp)
+                                int skipped = 0;
+                                foreach (lien_parmeter row in lien_param_temp)
                                 {
                                     bool use = true;
                                     for (int i = genri_x; i < current.X; i++)
                                     {
-                                        if (c < current.Y)
+                                        if (skipped < current.Y)
                                         {
                                             use = false;
-                                            c++;
+                                            skipped++;
                                             break;
                                         }
-                                        else if (u.lien_parm[i].mode != clsItemList.Func.ST) { use = false; break; }
+                                        else if (row.lien_parm[i].mode != clsItemList.Func.ST) { use = false; break; }
                                     }
                                     if (use) { break; }
                                     genri_y++;
@@ -425,14 +425,14 @@ namespace LDProgrammer
                                 current = new Point(genri_x, genri_y);
                                 AND_addr_list.Add(current);
                                 cluster_addr_list.Add(current);
-                                lien_param_temp[current.Y].lien_parm[current.X] = mm;
+                                lien_param_temp[current.Y].lien_parm[current.X] = cell;
                                 current = new Point((current.X) + 1, current.Y);
                             }
                         }
                     }
                     else if (nmc.AND_Flag)//AND命令の時（AND命令は分岐先空白？に最初からradderを打ち込まない制御による最適化を行っている為拡張性を重視してない）
                     {
-                        lien_param_temp[current.Y].lien_parm[current.X] = mm;
+                        lien_param_temp[current.Y].lien_parm[current.X] = cell;
                         current = new Point((current.X) + 1, current.Y);
                     }
                     else if (nmc.OR_Flag)//OR命令の時
@@ -455,8 +455,8 @@ namespace LDProgrammer
                             }
                             current = new Point(current.X, current.Y + 1);
                         }
-                        mm.Up_flag = true;
-                        lien_param_temp[current.Y].lien_parm[current.X] = mm;
+                        cell.Up_flag = true;
+                        lien_param_temp[current.Y].lien_parm[current.X] = cell;
                         lien_param_temp[current.Y - 1].lien_parm[current.X].Down_flag = true;
                         // In column 0 there is no cell to the left to carry the joining wire, so
                         // only the vertical link in the same column is set.
@@ -523,10 +523,10 @@ namespace LDProgrammer
                 }
                 DateTime dt;
                 string name = CConvertBinary.BinaryHeaderToNemonics(head,out dt);              
-                clsLDData sqc = new clsLDData(name);
-                sqc.Name = name;
-                this.Binary_to_Nemonic(body,ref sqc);
-                _ld_data = sqc;
+                clsLDData new_data = new clsLDData(name);
+                new_data.Name = name;
+                this.Binary_to_Nemonic(body,ref new_data);
+                _ld_data = new_data;
                 return true;
             }
             return false;
