@@ -52,7 +52,7 @@ namespace LDProgrammer
             Motor_port_type
         }
 
-        private static List<string> timer1=new List<string>();
+        private static List<string> timer_list=new List<string>();
         private static List<string> PCBDetection = new List<string>(); 
         public static SortedDictionary<string, byte> Comand = new SortedDictionary<string, byte>();
         public static SortedDictionary<string, ld_command> commandlist = new SortedDictionary<string, ld_command>();
@@ -68,7 +68,7 @@ namespace LDProgrammer
             // reached and included.
             for (double i = 0.0;i <= 25.5 ;i += 0.5)
             {
-                timer1.Add(i.ToString("0.0"));
+                timer_list.Add(i.ToString("0.0"));
             }
 
 
@@ -305,7 +305,7 @@ namespace LDProgrammer
                     temp.Add("3-stage");
                     break;
                 case Type.Timer:
-                    return timer1;
+                    return timer_list;
                 case Type.MotorLockTime:
                     // These entries and the CurrentLimit and PCB lists below differ from the keys
                     // in Get_Parameter_List, so a chosen text may not be found there.
