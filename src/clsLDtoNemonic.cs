@@ -1283,7 +1283,7 @@ namespace LDProgrammer
         private void LDtoNimonic_AND(CBlock block, ref bool start_flag)
         {
             // 両方リストに登録するタイプのファンクション
-            clsNemoniccs I = null;
+            clsNemoniccs instruction = null;
             clsNemoniccs unit1 = null;
 
             // LBL命令はここ
@@ -1306,7 +1306,7 @@ namespace LDProgrammer
                         }
                             
 
-                        I = new clsNemoniccs("LD", block.label);
+                        instruction = new clsNemoniccs("LD", block.label);
                         
                     }
                     else
@@ -1326,9 +1326,9 @@ namespace LDProgrammer
 
                         // The AND form keeps the LD function name and is marked by the first
                         // constructor flag. Only the text shows AND.
-                        I = new clsNemoniccs(true,false,"LD", block.label);                        
+                        instruction = new clsNemoniccs(true,false,"LD", block.label);                        
                     }
-                    I.Source_bit[0] = block.source;                    
+                    instruction.Source_bit[0] = block.source;                    
                     break;
 
                 case clsItemList.Func.LDI:
@@ -1348,7 +1348,7 @@ namespace LDProgrammer
                             Console.WriteLine("LDI " + block.label + "." + block.source);
                         }
                             
-                        I = new clsNemoniccs("LDI",block.label);
+                        instruction = new clsNemoniccs("LDI",block.label);
                         
                     }
                     else
@@ -1367,9 +1367,9 @@ namespace LDProgrammer
                             Console.WriteLine("ANDI " + block.label + "." + block.source);
                         }
 
-                        I = new clsNemoniccs(true, false, "LDI", block.label);
+                        instruction = new clsNemoniccs(true, false, "LDI", block.label);
                     }
-                    I.Source_bit[0] = block.source;
+                    instruction.Source_bit[0] = block.source;
                     break;
 
                 case clsItemList.Func.OUT:
@@ -1385,8 +1385,8 @@ namespace LDProgrammer
                                        + block.source + "\r\n";
                         Console.WriteLine("OUT " + block.label + "." + block.source);
                     }
-                    I = new clsNemoniccs("OUT", block.label);
-                    I.Source_bit[0] = block.source;
+                    instruction = new clsNemoniccs("OUT", block.label);
+                    instruction.Source_bit[0] = block.source;
 
                     break;
 
@@ -1403,7 +1403,7 @@ namespace LDProgrammer
                                 + block.label2 + "." + block.source2 + "\r\n";
                         }
 
-                        I = new clsNemoniccs(block.command_No, block.label, block.label2, block.subcmd);
+                        instruction = new clsNemoniccs(block.command_No, block.label, block.label2, block.subcmd);
                     }
                     else
                     {
@@ -1422,7 +1422,7 @@ namespace LDProgrammer
                                     + block.label2 + "." + block.source2 + "\r\n";
                             }
 
-                            I = new clsNemoniccs(block.command_No, block.label, block.label2, block.subcmd);
+                            instruction = new clsNemoniccs(block.command_No, block.label, block.label2, block.subcmd);
                         }
                         else
                         {
@@ -1436,18 +1436,18 @@ namespace LDProgrammer
                                     + block.label2 + "." + block.source2 + "\r\n";
                             }
 
-                            I = new clsNemoniccs(true, false, block.command_No, block.label, block.label2, block.subcmd);
+                            instruction = new clsNemoniccs(true, false, block.command_No, block.label, block.label2, block.subcmd);
                         }
                         
                     }
                     // FMOV replaces the object built above with its three-label form, and then the
                     // source bits and length are set on it.
                     if (block.command_No == "FMOV")
-                        I = new clsNemoniccs("FMOV", block.label, block.label2, block.label3);
+                        instruction = new clsNemoniccs("FMOV", block.label, block.label2, block.label3);
                     
 
-                    I.Source_bit = new[] { block.source, block.source2 };
-                    I.Length = new byte[] { block.length, 0 };
+                    instruction.Source_bit = new[] { block.source, block.source2 };
+                    instruction.Length = new byte[] { block.length, 0 };
                     break;
 
                 case clsItemList.Func.END:
@@ -1456,46 +1456,46 @@ namespace LDProgrammer
                     {
                         strLD += "END ";
                         Console.WriteLine("END");
-                        I = new clsNemoniccs("END");
+                        instruction = new clsNemoniccs("END");
                     }
                         
                     else
                     {
                         strLD += "END ";
                         Console.WriteLine("END");
-                        I = new clsNemoniccs("END");
+                        instruction = new clsNemoniccs("END");
                     }
                         
                     break;
 
                 case clsItemList.Func.LBL:
                     strLD += "LBL " + block.label + "\r\n";
-                    I = new clsNemoniccs("LBL", block.label);
+                    instruction = new clsNemoniccs("LBL", block.label);
                     break;
 
                 // JMP adds an instruction but writes no text.
                 case clsItemList.Func.JMP:
-                    I = new clsNemoniccs("JMP", block.label);
+                    instruction = new clsNemoniccs("JMP", block.label);
                     break;
 
                 case clsItemList.Func.RST:
                     strLD += "RST " + block.label + "\r\n";
-                    I = new clsNemoniccs("RST", block.label);
+                    instruction = new clsNemoniccs("RST", block.label);
                     break;
 
                 case clsItemList.Func.SET:
                     strLD += "SET " + block.label + "\r\n";
-                    I = new clsNemoniccs("SET", block.label);
+                    instruction = new clsNemoniccs("SET", block.label);
                     break;
 
                 case clsItemList.Func.INC:
                     strLD += "INC " + block.label + "\r\n";
-                    I = new clsNemoniccs("INC", block.label);
+                    instruction = new clsNemoniccs("INC", block.label);
                     break;
 
                 case clsItemList.Func.DEC:
                     strLD += "DEC " + block.label + "\r\n";
-                    I = new clsNemoniccs("DEC", block.label);
+                    instruction = new clsNemoniccs("DEC", block.label);
                     break;
 
                 case clsItemList.Func.LDP:
@@ -1514,7 +1514,7 @@ namespace LDProgrammer
                             Console.WriteLine("LDP " + block.label + "." + block.source);
                         }
                             
-                        I = new clsNemoniccs("LDP", block.label);
+                        instruction = new clsNemoniccs("LDP", block.label);
                         
                     }
                     else
@@ -1531,9 +1531,9 @@ namespace LDProgrammer
                             Console.WriteLine("ANDP " + block.label + "." + block.source);
                         }
                             
-                        I = new clsNemoniccs(true,false,"LDP", block.label);
+                        instruction = new clsNemoniccs(true,false,"LDP", block.label);
                     }
-                    I.Source_bit[0] = block.source;
+                    instruction.Source_bit[0] = block.source;
                     break;
 
                 case clsItemList.Func.LDF:
@@ -1552,7 +1552,7 @@ namespace LDProgrammer
                             Console.WriteLine("LDF " + block.label + "." + block.source);
                         }
 
-                        I = new clsNemoniccs("LDF", block.label);
+                        instruction = new clsNemoniccs("LDF", block.label);
                         
                     }
                     else
@@ -1570,15 +1570,15 @@ namespace LDProgrammer
                             Console.WriteLine("ANDF " + block.label + "." + block.source);
                         }
                             
-                        I = new clsNemoniccs(true, false, "LDF", block.label);
+                        instruction = new clsNemoniccs(true, false, "LDF", block.label);
                     }
-                    I.Source_bit[0] = block.source;
+                    instruction.Source_bit[0] = block.source;
                     break;
 
                 case clsItemList.Func.INV:
                     strLD += "INV\r\n";
                     Console.WriteLine("INV\r\n");
-                    I = new clsNemoniccs("INV","");
+                    instruction = new clsNemoniccs("INV","");
                     
                     // INV or MEP at the start of a chain has nothing to act on, so it is flagged.
                     if (start_flag)
@@ -1589,7 +1589,7 @@ namespace LDProgrammer
                 case clsItemList.Func.MEP:
                     strLD += "MEP\r\n";
                     Console.WriteLine("MEP");
-                    I =  new clsNemoniccs("MEP", block.label);
+                    instruction =  new clsNemoniccs("MEP", block.label);
 
                     
                     if (start_flag)
@@ -1597,8 +1597,8 @@ namespace LDProgrammer
                     break;
             }
 
-            if(I != null)
-            Nemonic.Add(I);
+            if(instruction != null)
+            Nemonic.Add(instruction);
 
             // 基本的にはFUNCTION値で条件が分布できるように作られている
 
@@ -1624,7 +1624,7 @@ namespace LDProgrammer
         private void LDtoNimonic_OR(CBlock block)
         {
             // 1つのリストにORと単発命令のリストがあるファンクション
-            clsNemoniccs I = null;
+            clsNemoniccs instruction = null;
 
             switch (block.mode)
             {
@@ -1641,8 +1641,8 @@ namespace LDProgrammer
                                 + block.source + "\r\n";
                         Console.WriteLine("OR " + block.label + "." + block.source);
                     }
-                    I = new clsNemoniccs(false, true, "LD", block.label);
-                    I.Source_bit[0] = block.source;
+                    instruction = new clsNemoniccs(false, true, "LD", block.label);
+                    instruction.Source_bit[0] = block.source;
                     break;
 
                 case clsItemList.Func.LDI:
@@ -1657,8 +1657,8 @@ namespace LDProgrammer
                                 + block.source + "\r\n";
                         Console.WriteLine("ORI " + block.label);
                     }
-                    I = new clsNemoniccs(false, true, "LDI", block.label);
-                    I.Source_bit[0] = block.source;
+                    instruction = new clsNemoniccs(false, true, "LDI", block.label);
+                    instruction.Source_bit[0] = block.source;
                     break;
 
                 case clsItemList.Func.FB:
@@ -1676,7 +1676,7 @@ namespace LDProgrammer
                                     + block.label2 + "." + block.source2 + "\r\n";
                         }
 
-                        I = new clsNemoniccs(block.command_No, block.label, block.label2, block.subcmd);
+                        instruction = new clsNemoniccs(block.command_No, block.label, block.label2, block.subcmd);
                     }
                     else
                     {
@@ -1690,13 +1690,13 @@ namespace LDProgrammer
                                 + block.label2 + "." + block.source2 + "\r\n";
                         }
 
-                        I = new clsNemoniccs(false, true, block.command_No, block.label, block.label2, block.subcmd);
+                        instruction = new clsNemoniccs(false, true, block.command_No, block.label, block.label2, block.subcmd);
                     }
                     
 
 
-                    I.Source_bit = new[] { block.source, block.source2 };
-                    I.Length = new byte[] { block.length, 0 };
+                    instruction.Source_bit = new[] { block.source, block.source2 };
+                    instruction.Length = new byte[] { block.length, 0 };
                     break;
 
                 case clsItemList.Func.LDP:
@@ -1707,8 +1707,8 @@ namespace LDProgrammer
                         strLD += "ORP " + block.label + "."
                                         + block.source + "\r\n";
                     }
-                    I = new clsNemoniccs(false, true, "LDP", block.label);
-                    I.Source_bit[0] = block.source;
+                    instruction = new clsNemoniccs(false, true, "LDP", block.label);
+                    instruction.Source_bit[0] = block.source;
                     break;
 
                 case clsItemList.Func.LDF:
@@ -1720,13 +1720,13 @@ namespace LDProgrammer
                                 "ORF " + block.label + "."
                                         + block.source + "\r\n";
                     }
-                    I = new clsNemoniccs(false, true, "LDF", block.label);
-                    I.Source_bit[0] = block.source;
+                    instruction = new clsNemoniccs(false, true, "LDF", block.label);
+                    instruction.Source_bit[0] = block.source;
                     break;
             }
 
-            if (I != null)
-            Nemonic.Add(I);
+            if (instruction != null)
+            Nemonic.Add(instruction);
         }
 
         // 指定した場所のOR開始点を削除する
