@@ -976,26 +976,26 @@ namespace LDProgrammer
                                 }
 
                             // 命令ブロックの数を数える
-                            int colm1 = 0;
-                            for(int colm2 = ORのStart位置.X + 1; colm2 <= target.Colum;colm2++)
-                            if(project[target.Row].block_list[colm2].mode > clsItemList.Func.ST)
-                                colm1++;
+                            int block_count = 0;
+                            for(int colm = ORのStart位置.X + 1; colm <= target.Colum;colm++)
+                            if(project[target.Row].block_list[colm].mode > clsItemList.Func.ST)
+                                block_count++;
 
                             // 列カウントが0なら
-                            if(colm1 == 0)
-                            for (int colm2 = ORのStart位置.X + 1; colm2 <= target.Colum; colm2++)
-                              project[target.Row].block_list[colm2].error_flag = true;
+                            if(block_count == 0)
+                            for (int colm = ORのStart位置.X + 1; colm <= target.Colum; colm++)
+                              project[target.Row].block_list[colm].error_flag = true;
 
                             //横一列につながっているか
-                            colm1 = 0;
-                            for (int colm2 = ORのStart位置.X + 1; colm2 <= target.Colum; colm2++)
-                                if (project[ORのStart位置.Y].block_list[colm2].mode > clsItemList.Func.ST)
-                                    colm1++;
+                            block_count = 0;
+                            for (int colm = ORのStart位置.X + 1; colm <= target.Colum; colm++)
+                                if (project[ORのStart位置.Y].block_list[colm].mode > clsItemList.Func.ST)
+                                    block_count++;
 
                             // 列カウントが0なら
-                            if (colm1 == 0)
-                                for (int colm2 = ORのStart位置.X + 1; colm2 <= target.Colum; colm2++)
-                                    project[ORのStart位置.Y].block_list[colm2].error_flag = true;
+                            if (block_count == 0)
+                                for (int colm = ORのStart位置.X + 1; colm <= target.Colum; colm++)
+                                    project[ORのStart位置.Y].block_list[colm].error_flag = true;
 
 
 
