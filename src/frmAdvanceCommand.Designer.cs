@@ -55,7 +55,7 @@ namespace LDProgrammer
             this.ShowInTaskbar = false;
             this.StartPosition = System.Windows.Forms.FormStartPosition.Manual;
             this.Text = "frmAdvanceComment";
-            this.Load += new System.EventHandler(this.frmAdvanceComment_Load);
+            this.Load += new System.EventHandler(this.frmAdvanceCommand_Load);
             this.ResumeLayout(false);
 
         }

@@ -81,7 +81,7 @@ namespace LDProgrammer
         }
 
         public bool show_flag;
-        private void frmAdvanceComment_Load(object sender, EventArgs e)
+        private void frmAdvanceCommand_Load(object sender, EventArgs e)
         {
             KeyPreview = true;//フォームでキー入力を受ける
             show_flag = true;
