@@ -16,7 +16,7 @@ namespace LDProgrammer
         public readonly int Index;
         public readonly int SubIndex;
         public readonly int Length;
-        private int old_value;
+        private int old_index;
 
         private bool _ReadOnly = false;
         private bool keyPressHandled = false;
@@ -46,7 +46,7 @@ namespace LDProgrammer
         {
             // Remembers the selection on entry so that an unmatched typed entry can be reverted
             // when focus leaves.
-            this.old_value = SelectedIndex;
+            this.old_index = SelectedIndex;
         }
         void excombobox_LostFocus(object sender, EventArgs e)
         {
@@ -56,11 +56,11 @@ namespace LDProgrammer
                 {
                     // When the typed text matches no item, the box falls back to the last valid
                     // index. If that index is out of range, the exception is swallowed.
-                    SelectedIndex = old_value;
+                    SelectedIndex = old_index;
                 }
                 else
                 {
-                    this.old_value = SelectedIndex;
+                    this.old_index = SelectedIndex;
                 }
 
             }
@@ -74,12 +74,12 @@ namespace LDProgrammer
             {
                 // First throws when no entry has this value. The catch turns that into false, so a
                 // value missing from the list leaves the text unchanged.
-                string str = select_data.First(item => item.Value == value).Key;
-                if (str != "")
+                string text = select_data.First(item => item.Value == value).Key;
+                if (text != "")
                 {  
-                    this.Text = str;
-                    // old_value holds the item's index, as Enter keeps it.
-                    this.old_value = Items.IndexOf(str);
+                    this.Text = text;
+                    // The item's index is kept, as Enter keeps it.
+                    this.old_index = Items.IndexOf(text);
                     return true;
                 }
                 else
