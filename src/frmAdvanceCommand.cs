@@ -52,13 +52,13 @@ namespace LDProgrammer
             // sorted order whatever order its array uses.
             listBox1.Sorted = true;
 
-            string[] Com_Array = new string[] { "LD", "LDI", "LDP", "LDF", "OUT", "INV", "LBL", "JMP", "RST", "SET", "MEP", "INC", "DEC" };
-            string[] Com_Array2 = new string[] { "AND", "ANDI", "ANDP", "ANDF" };
-            string[] Com_Array3 = new string[] { "OR", "ORI", "ORP", "ORF" };
+            string[] Com_Bit = new string[] { "LD", "LDI", "LDP", "LDF", "OUT", "INV", "LBL", "JMP", "RST", "SET", "MEP", "INC", "DEC" };
+            string[] Com_Bit_AND = new string[] { "AND", "ANDI", "ANDP", "ANDF" };
+            string[] Com_Bit_OR = new string[] { "OR", "ORI", "ORP", "ORF" };
 
-            listBox1.Items.AddRange(Com_Array);
-            listBox1.Items.AddRange(Com_Array2);
-            listBox1.Items.AddRange(Com_Array3);
+            listBox1.Items.AddRange(Com_Bit);
+            listBox1.Items.AddRange(Com_Bit_AND);
+            listBox1.Items.AddRange(Com_Bit_OR);
 
             listBox1.Items.AddRange(clsItemList.commandlist.Keys.ToArray());
 
