@@ -111,15 +111,15 @@ namespace LDProgrammer
         {
             DateTime start = DateTime.Now;
 
-            bool[] flag_x = new bool[lddata.Comment_X.Length];
-            bool[] flag_y = new bool[lddata.Comment_Y.Length];
-            bool[] flag_m = new bool[lddata.Comment_M.Length];
-            bool[] flag_d = new bool[lddata.Comment_D.Length];
-            bool[] flag_t = new bool[lddata.Comment_T.Length];
-            bool[] flag_c = new bool[lddata.Comment_C.Length];
-            bool[] flag_p = new bool[lddata.Comment_PC.Length];
-            bool[] flag_s = new bool[32];
-            bool[] flag_sd = new bool[100];
+            bool[] used_x = new bool[lddata.Comment_X.Length];
+            bool[] used_y = new bool[lddata.Comment_Y.Length];
+            bool[] used_m = new bool[lddata.Comment_M.Length];
+            bool[] used_d = new bool[lddata.Comment_D.Length];
+            bool[] used_t = new bool[lddata.Comment_T.Length];
+            bool[] used_c = new bool[lddata.Comment_C.Length];
+            bool[] used_p = new bool[lddata.Comment_PC.Length];
+            bool[] used_s = new bool[32];
+            bool[] used_sd = new bool[100];
 
             // Only the last element of each lien_parm is examined, and only modes of 2 or above
             // are scanned for addresses.
@@ -128,7 +128,7 @@ namespace LDProgrammer
                 var parm = item.lien_parm.Last();
                 if ((int)parm.mode >= 2)
                 {
-                    string[] StmParm = new string[] { parm.label, parm.label2, parm.label3 };
+                    string[] labels = new string[] { parm.label, parm.label2, parm.label3 };
 
                     if (parm.mode == clsItemList.Func.FB)//ファンク命令
                     {
@@ -143,7 +143,7 @@ namespace LDProgrammer
                                 {
                                     if (parm.label2.StartsWith("D"))
                                     {
-                                        flag_d[Convert.ToInt16(parm.label2.Remove(0, 1)) + i] = true;
+                                        used_d[Convert.ToInt16(parm.label2.Remove(0, 1)) + i] = true;
                                     }
                                 }
                             }
@@ -159,7 +159,7 @@ namespace LDProgrammer
                                 {
                                     if (parm.label2.StartsWith("D"))
                                     {
-                                        flag_d[Convert.ToInt16(parm.label2.Remove(0, 1)) + i] = true;
+                                        used_d[Convert.ToInt16(parm.label2.Remove(0, 1)) + i] = true;
                                     }
                                 }
                             }
@@ -175,21 +175,21 @@ namespace LDProgrammer
                                 {
                                     for (int i = 0; i < Convert.ToInt16(parm.label2.Remove(0, 1)); i++)
                                     {
-                                        flag_m[Convert.ToInt16(parm.label.Remove(0, 1)) + i] = true;
+                                        used_m[Convert.ToInt16(parm.label.Remove(0, 1)) + i] = true;
                                     }
                                 }
                                 else if (parm.label.StartsWith("D"))
                                 {
                                     for (int i = 0; i < Convert.ToInt16(parm.label2.Remove(0, 1)); i++)
                                     {
-                                        flag_d[Convert.ToInt16(parm.label.Remove(0, 1)) + i] = true;
+                                        used_d[Convert.ToInt16(parm.label.Remove(0, 1)) + i] = true;
                                     }
                                 }
                                 else if (parm.label.StartsWith("Y"))
                                 {
                                     for (int i = 0; i < Convert.ToInt16(parm.label2.Remove(0, 1)); i++)
                                     {
-                                         flag_y[Convert.ToInt16(parm.label.Remove(0, 1)) + i] = true;
+                                         used_y[Convert.ToInt16(parm.label.Remove(0, 1)) + i] = true;
                                     }
                                 }
                             }
@@ -199,50 +199,50 @@ namespace LDProgrammer
                         {
                             // Each label is tried on its own, so a null, non-numeric or
                             // out-of-range label skips only that label.
-                            foreach (string o in StmParm)
+                            foreach (string label in labels)
                             {
                                 try
                                 {
-                                    if (o.StartsWith("X"))
+                                    if (label.StartsWith("X"))
                                     {
-                                        flag_x[System.Convert.ToInt16(o.Remove(0, 1))] = true;
+                                        used_x[System.Convert.ToInt16(label.Remove(0, 1))] = true;
                                     }
-                                    else if (o.StartsWith("Y"))
+                                    else if (label.StartsWith("Y"))
                                     {
-                                        flag_y[System.Convert.ToInt16(o.Remove(0, 1))] = true;
+                                        used_y[System.Convert.ToInt16(label.Remove(0, 1))] = true;
                                     }
-                                    else if (o.StartsWith("M"))
+                                    else if (label.StartsWith("M"))
                                     {
-                                        flag_m[System.Convert.ToInt16(o.Remove(0, 1))] = true;
+                                        used_m[System.Convert.ToInt16(label.Remove(0, 1))] = true;
                                     }
-                                    else if (o.StartsWith("D"))
+                                    else if (label.StartsWith("D"))
                                     {
-                                        flag_d[System.Convert.ToInt16(o.Remove(0, 1))] = true;
+                                        used_d[System.Convert.ToInt16(label.Remove(0, 1))] = true;
                                         // A D operand also marks the following words, up to
                                         // parm.length in all.
                                         for (int i = 1; i < parm.length; i++)
                                         {
-                                            flag_d[Convert.ToInt16(o.Remove(0, 1)) + i] = true;
+                                            used_d[Convert.ToInt16(label.Remove(0, 1)) + i] = true;
                                         }
                                     }
-                                    else if (o.StartsWith("T"))
+                                    else if (label.StartsWith("T"))
                                     {
-                                        flag_t[System.Convert.ToInt16(o.Remove(0, 1))] = true;
+                                        used_t[System.Convert.ToInt16(label.Remove(0, 1))] = true;
                                     }
-                                    else if (o.StartsWith("C"))
+                                    else if (label.StartsWith("C"))
                                     {
-                                        flag_c[System.Convert.ToInt16(o.Remove(0, 1))] = true;
+                                        used_c[System.Convert.ToInt16(label.Remove(0, 1))] = true;
                                     }
-                                    else if (o.StartsWith("SD"))
+                                    else if (label.StartsWith("SD"))
                                     {
                                     }
-                                    else if (o.StartsWith("S"))
+                                    else if (label.StartsWith("S"))
                                     {
-                                        flag_s[System.Convert.ToInt16(o.Remove(0, 1))] = true;
+                                        used_s[System.Convert.ToInt16(label.Remove(0, 1))] = true;
                                     }
-                                    else if (o.StartsWith("PC"))
+                                    else if (label.StartsWith("PC"))
                                     {
-                                        flag_p[System.Convert.ToInt16(o.Remove(0, 2))] = true;
+                                        used_p[System.Convert.ToInt16(label.Remove(0, 2))] = true;
                                     }
                                 }
                                 catch { }
@@ -257,38 +257,38 @@ namespace LDProgrammer
                         {
                             if (parm.label.StartsWith("X"))
                             {
-                                flag_x[System.Convert.ToInt16(parm.label.Remove(0, 1))] = true;
+                                used_x[System.Convert.ToInt16(parm.label.Remove(0, 1))] = true;
                             }
                             else if (parm.label.StartsWith("Y"))
                             {
-                                flag_y[System.Convert.ToInt16(parm.label.Remove(0, 1))] = true;
+                                used_y[System.Convert.ToInt16(parm.label.Remove(0, 1))] = true;
                             }
                             else if (parm.label.StartsWith("M"))
                             {
-                                flag_m[System.Convert.ToInt16(parm.label.Remove(0, 1))] = true;
+                                used_m[System.Convert.ToInt16(parm.label.Remove(0, 1))] = true;
                             }
                             else if (parm.label.StartsWith("D"))
                             {
-                                flag_d[System.Convert.ToInt16(parm.label.Remove(0, 1))] = true;
+                                used_d[System.Convert.ToInt16(parm.label.Remove(0, 1))] = true;
                             }
                             else if (parm.label.StartsWith("T"))
                             {
-                                flag_t[System.Convert.ToInt16(parm.label.Remove(0, 1))] = true;
+                                used_t[System.Convert.ToInt16(parm.label.Remove(0, 1))] = true;
                             }
                             else if (parm.label.StartsWith("C"))
                             {
-                                flag_c[System.Convert.ToInt16(parm.label.Remove(0, 1))] = true;
+                                used_c[System.Convert.ToInt16(parm.label.Remove(0, 1))] = true;
                             }
                             else if (parm.label.StartsWith("SD"))
                             {
                             }
                             else if (parm.label.StartsWith("S"))
                             {
-                                flag_s[System.Convert.ToInt16(parm.label.Remove(0, 1))] = true;
+                                used_s[System.Convert.ToInt16(parm.label.Remove(0, 1))] = true;
                             }
                             else if (parm.label.StartsWith("PC"))
                             {
-                                flag_p[System.Convert.ToInt16(parm.label.Remove(0, 2))] = true;
+                                used_p[System.Convert.ToInt16(parm.label.Remove(0, 2))] = true;
                             }
                         }
                         catch { }
@@ -303,7 +303,7 @@ namespace LDProgrammer
                     // The first character is always "*" or a space, which lets the Text setter
                     // match on it and the getter trim it away. i is the device number, equal to
                     // the comment's index.
-                    if (flag_x[i]) { X_List.Add("*X" + i.ToString() + " " + item); }
+                    if (used_x[i]) { X_List.Add("*X" + i.ToString() + " " + item); }
                     else{ X_List.Add(" X" + i.ToString() + " " + item);}
                         i++;
                 }
@@ -311,7 +311,7 @@ namespace LDProgrammer
                 i = 0;
                 foreach (var item in lddata.Comment_Y)
                 {
-                    if (flag_y[i]) { Y_List.Add("*Y" + i.ToString() + " " + item); }
+                    if (used_y[i]) { Y_List.Add("*Y" + i.ToString() + " " + item); }
                     else { Y_List.Add(" Y" + i.ToString() + " " + item); }
                     i++;
                 }
@@ -319,7 +319,7 @@ namespace LDProgrammer
                 i = 0;
                 foreach (var item in lddata.Comment_D)
                 {
-                    if (flag_d[i]) { D_List.Add("*D" + i.ToString() + " " + item ); }
+                    if (used_d[i]) { D_List.Add("*D" + i.ToString() + " " + item ); }
                     else{ D_List.Add(" D" + i.ToString() + " " + item ); }
                     i++;
                 }
@@ -327,7 +327,7 @@ namespace LDProgrammer
                 i = 0;
                 foreach (var item in lddata.Comment_M)
                 {
-                    if (flag_m[i]) { M_List.Add("*M" + i.ToString() + " " + item); }
+                    if (used_m[i]) { M_List.Add("*M" + i.ToString() + " " + item); }
                     else { M_List.Add(" M" + i.ToString() + " " + item); }
                     i++;
                 }
@@ -335,7 +335,7 @@ namespace LDProgrammer
                 i = 0;
                 foreach (var item in lddata.Comment_T)
                 {
-                    if (flag_t[i]) { T_List.Add("*T" + i.ToString() + " " + item); }
+                    if (used_t[i]) { T_List.Add("*T" + i.ToString() + " " + item); }
                     else { T_List.Add(" T" + i.ToString() + " " + item); }
                     i++;
                 }
@@ -343,7 +343,7 @@ namespace LDProgrammer
                 i = 0;
                 foreach (var item in lddata.Comment_C)
                 {
-                    if (flag_c[i]) { C_List.Add("*C" + i.ToString() + " " + item); }
+                    if (used_c[i]) { C_List.Add("*C" + i.ToString() + " " + item); }
                     else { C_List.Add(" C" + i.ToString() + " " + item); }
                     i++;
                 }
@@ -351,7 +351,7 @@ namespace LDProgrammer
                 i = 0;
                 foreach (var item in lddata.Comment_PC)
                 {
-                    if (flag_p[i]) { PC_List.Add("*PC" + i.ToString() + " " + item); }
+                    if (used_p[i]) { PC_List.Add("*PC" + i.ToString() + " " + item); }
                     else { PC_List.Add(" PC" + i.ToString() + " " + item); }
                     i++;
                 }
@@ -363,7 +363,7 @@ namespace LDProgrammer
                     i = 0;
                     foreach (var item in lddata.Comment_S)
                     {
-                        if (flag_s[i]) { S_List.Add("*S" + i.ToString() + " " + item); }
+                        if (used_s[i]) { S_List.Add("*S" + i.ToString() + " " + item); }
                         else { S_List.Add(" S" + i.ToString() + " " + item); }
                         i++;
                     }
@@ -374,7 +374,7 @@ namespace LDProgrammer
                     i = 0;
                     foreach (var item in lddata.Comment_SD)
                     {
-                        if (flag_sd[i]) { SD_List.Add("*SD" + i.ToString() + " " + item); }
+                        if (used_sd[i]) { SD_List.Add("*SD" + i.ToString() + " " + item); }
                         else { SD_List.Add(" SD" + i.ToString() + " " + item); }
                         i++;
                     }
