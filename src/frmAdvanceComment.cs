@@ -121,12 +121,12 @@ namespace LDProgrammer
             bool[] used_s = new bool[32];
             bool[] used_sd = new bool[100];
 
-            // Only the last element of each lien_parm is examined, and only modes of 2 or above
+            // Only the last element of each lien_parm is examined, and only modes from LD on
             // are scanned for addresses.
             foreach (var item in lddata.Logic_param)
             {
                 var parm = item.lien_parm.Last();
-                if ((int)parm.mode >= 2)
+                if (parm.mode >= clsItemList.Func.LD)
                 {
                     string[] labels = new string[] { parm.label, parm.label2, parm.label3 };
 
