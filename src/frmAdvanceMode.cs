@@ -165,8 +165,8 @@ namespace LDProgrammer
                 {
                     // Reverses the expansion done on Return, so the text parses back to the same
                     // block. For example, "GT (>)" with length 2 is shown as "GT2".
-                    int _n = Array.IndexOf(Com_Condition_change, com_text);
-                    com_text = Com_Condition[_n] + this.block.length;
+                    int conditionIndex = Array.IndexOf(Com_Condition_change, com_text);
+                    com_text = Com_Condition[conditionIndex] + this.block.length;
                 }
                 else if (Com_Mov.Contains(com_text))
                 {
@@ -295,12 +295,12 @@ namespace LDProgrammer
                 try
                 {
                     //Returnで
-                    String[] s = this.textBox1.Text.Trim().Split(' ');
+                    String[] tokens = this.textBox1.Text.Trim().Split(' ');
 
-                    // Consecutive spaces produce empty tokens that count toward s.Length, so "LD
+                    // Consecutive spaces produce empty tokens that count toward tokens.Length, so "LD
                     // X0" is read as three tokens with an empty first argument. One token is a
                     // command only, two add one argument, three add two.
-                    switch (s.Length)
+                    switch (tokens.Length)
                     {
                         case 1:
                             arg1_enable = false;
@@ -308,14 +308,14 @@ namespace LDProgrammer
                             break;
 
                         case 2:
-                            arg1 = s[1];
+                            arg1 = tokens[1];
                             arg1_enable = true;
                             arg2_enable = false;
                             break;
 
                         case 3:
-                            arg1 = s[1];
-                            arg2 = s[2];
+                            arg1 = tokens[1];
+                            arg2 = tokens[2];
                             arg1_enable = true;
                             arg2_enable = true;
                             break;
@@ -325,18 +325,18 @@ namespace LDProgrammer
                         // token is skipped, and the third and fourth become arg1 and arg2. A
                         // suffixed form such as "EQ2" with three arguments is rejected here.
                         case 4:
-                            if(s[0] == "FMOV")
+                            if(tokens[0] == "FMOV")
                             {
-                                arg1 = s[1];
-                                arg2 = s[2];
-                                arg3 = s[3];
+                                arg1 = tokens[1];
+                                arg2 = tokens[2];
+                                arg3 = tokens[3];
                                 arg1_enable = true;
                                 arg2_enable = true;
                             }
-                            else if(Com_Condition.Contains(s[0]))
+                            else if(Com_Condition.Contains(tokens[0]))
                             {
-                                arg1 = s[2];
-                                arg2 = s[3];
+                                arg1 = tokens[2];
+                                arg2 = tokens[3];
                                 arg1_enable = true;
                                 arg2_enable = true;
                             }
@@ -353,7 +353,7 @@ namespace LDProgrammer
                     }
 
                     //省略ビット命令の置き換え
-                    command = s[0];
+                    command = tokens[0];
                     // AND and OR shorthands map by index onto the first four Com_Bit entries, so
                     // ANDI becomes LDI and ORP becomes LDP. These arrays must keep the same order.
                     if (Com_Bit_AND.Contains(command))
@@ -631,9 +631,9 @@ namespace LDProgrammer
             {
                 // Two or more tokens mean an argument is being typed, while one token means the
                 // command itself.
-                String[] s = textBox1.Text.Trim().Split(' ');
+                String[] tokens = textBox1.Text.Trim().Split(' ');
 
-                if (s.Length >= 2)  //連続した文字1で配列1つ目、連続した文字2で配列の2つ目(スペースで文字を分けているため)
+                if (tokens.Length >= 2)  //連続した文字1で配列1つ目、連続した文字2で配列の2つ目(スペースで文字を分けているため)
                 {
                     //コマンド入力画面は一足先に消す
                     if(frmcommand.show_flag)
@@ -642,15 +642,15 @@ namespace LDProgrammer
                     }
 
                     //配列に入った変数の中で最後の一つを見る
-                    String s_last = s.Last();
+                    String last_token = tokens.Last();
                     // Only the first character is tested, so "PC" and "SD" are caught through "P"
                     // and "S".
-                    if (Header.Contains(s_last.Substring(0, 1)))    //１文字目をせらべ変数リストに入っているコマンドなら以下の処理
+                    if (Header.Contains(last_token.Substring(0, 1)))    //１文字目をせらべ変数リストに入っているコマンドなら以下の処理
                     {
-                        if(s.Length == 2 && s[1] == "SD")
+                        if(tokens.Length == 2 && tokens[1] == "SD")
                         {
-                            s_last = "SD";
-                            frmcomment.Text = s_last;
+                            last_token = "SD";
+                            frmcomment.Text = last_token;
                         }
 
                         if (!frmcomment.show_flag)
@@ -663,7 +663,7 @@ namespace LDProgrammer
 
                             // Text carries the partial token. KeyDown compares it with the end of
                             // textBox1 to decide whether Return picks a candidate or submits.
-                            frmcomment.Text = s_last;
+                            frmcomment.Text = last_token;
 
                             frmcomment.show_flag = true;
                             this.Focus();
@@ -672,7 +672,7 @@ namespace LDProgrammer
                         {
                             // A dot in the last token means a bit index is being typed, so the
                             // variable list is hidden.
-                            if (s.Last().Contains("."))
+                            if (tokens.Last().Contains("."))
                             {
                                 //空白部分が変数で消費された後はdot(.)をいれない限り出現しない
                                 frmcomment.Visible = false;
@@ -683,12 +683,12 @@ namespace LDProgrammer
                                 if (!frmcomment.Visible)
                                 {
                                     frmcomment.Visible = true;
-                                    frmcomment.Text = s_last;
+                                    frmcomment.Text = last_token;
                                     this.Focus();
                                 }
                                 else
                                 {
-                                    frmcomment.Text = s_last;
+                                    frmcomment.Text = last_token;
                                 }
                             }
 
@@ -705,7 +705,7 @@ namespace LDProgrammer
                         frmcomment.Visible = false;
                     }
 
-                    if (s.Length == 1 && e.KeyCode != Keys.Back)    //1文字目が入力されたのち、frmCommandを開く
+                    if (tokens.Length == 1 && e.KeyCode != Keys.Back)    //1文字目が入力されたのち、frmCommandを開く
                     {
                         if (!frmcommand.show_flag)
                         {
@@ -742,11 +742,11 @@ namespace LDProgrammer
         /// 入力候補返還時の処理(コマンド入力候補画面から)
         /// 入力された文字をこの画面のtextboxに反映
         /// </summary>
-        /// <param name="obj">入力確定されたコマンドの文字列</param>
-        void frmcommand_OnSendArgt(string obj)
+        /// <param name="picked">入力確定されたコマンドの文字列</param>
+        void frmcommand_OnSendArgt(string picked)
         {
             //確定された文字をこの画面のtextboxに反映
-            textBox1.Text = obj;
+            textBox1.Text = picked;
             textBox1.SelectionStart = textBox1.Text.Length;        //カーソルを文末
         }
 
@@ -758,10 +758,10 @@ namespace LDProgrammer
         {
             // A non-empty Text left in the command list overwrites the whole text box when that
             // list closes.
-            String s = frmcommand.Text;
-            if (s != "")
+            String picked = frmcommand.Text;
+            if (picked != "")
             {
-                textBox1.Text = s;
+                textBox1.Text = picked;
                 textBox1.SelectionStart = textBox1.Text.Length;        //カーソルを文末
             }
         }
@@ -770,23 +770,23 @@ namespace LDProgrammer
         /// コマンド入力候補画面のDoublieclick押下時の処理
         /// 文末の文字を入力候補リストの文字に変換する
         /// </summary>
-        void frmcomment_OnSendArgt(string obj)
+        void frmcomment_OnSendArgt(string picked)
         {
 
             //スペースで区切った文字列の配列
-            String[] s = this.textBox1.Text.Trim().Split(' ');
+            String[] tokens = this.textBox1.Text.Trim().Split(' ');
 
             //文末の文字を候補文字で変更
-            s[s.Length - 1] = obj;
+            tokens[tokens.Length - 1] = picked;
             
             //この画面のtextboxリセット
             textBox1.Clear();
             //文字列を再構築(文末に半角ブランクを追加)
-            foreach (String ss in s)
+            foreach (String token in tokens)
             {
                 // Trailing blanks were trimmed before splitting, so the token replaced is the last
                 // non-blank one. For example, "MOV D1 D" with "D100" becomes "MOV D1 D100".
-                textBox1.Text += ss + " ";
+                textBox1.Text += token + " ";
 
             }
             //文末の半角ブランクを除く
@@ -802,22 +802,22 @@ namespace LDProgrammer
         /// </summary>
         private void frmcomment_FormClosing(object sender, FormClosingEventArgs e)
         {
-            String s = frmcomment.Text;
-            if (s != "")
+            String text = frmcomment.Text;
+            if (text != "")
             {
                 //スペースで区切った文字列の配列
-                String[] _s = this.textBox1.Text.Split(' ');
+                String[] tokens = this.textBox1.Text.Split(' ');
 
                 //文末の文字を候補文字で変更
-                _s[_s.Length - 1] = s;
+                tokens[tokens.Length - 1] = text;
 
                 //文字列を再構築
-                s = "";
-                foreach (String _ss in _s)
+                text = "";
+                foreach (String token in tokens)
                 {
-                    s += _ss + " ";
+                    text += token + " ";
                 }
-                textBox1.Text = s.TrimEnd();
+                textBox1.Text = text.TrimEnd();
             }
         }
 
