@@ -301,8 +301,8 @@ namespace LDProgrammer
 				else
 				{
 					//Highlight the accordance of argument's head index and index comment
-					string text = textBox_Arg1.Text.Substring(0, 1);
-					if (comboBox_Format.Items.Contains(text)) comboBox_Format.Text = text;
+					string prefix = textBox_Arg1.Text.Substring(0, 1);
+					if (comboBox_Format.Items.Contains(prefix)) comboBox_Format.Text = prefix;
 				}
 			}
 			catch { }
@@ -411,11 +411,11 @@ namespace LDProgrammer
 		private void textBox_Arg1_TextChanged(object sender, EventArgs e)
 		{
 			TextBox textBox = (System.Windows.Forms.TextBox)sender;
-			string[] text = textBox.Text.Split(new char[] { '.', '-' }); //初将来的にはSDもコンボにチェックを入れて入るように形になれば良いのですが・・・
-			bool flg = false;
+			string[] parts = textBox.Text.Split(new char[] { '.', '-' }); //初将来的にはSDもコンボにチェックを入れて入るように形になれば良いのですが・・・
+			bool twoLetterPrefix = false;
 
-			if (textBox_Arg1.Text.StartsWith("PC") || textBox_Arg1.Text.StartsWith("SD")) { comboBox_Format.SelectedItem = textBox.Text; flg = true; } //SDのコンボは置いておく為の処置
-			else if (textBox_Arg1.Text.StartsWith("SD")) { comboBox_Format.SelectedItem = textBox.Text; flg = true; }
+			if (textBox_Arg1.Text.StartsWith("PC") || textBox_Arg1.Text.StartsWith("SD")) { comboBox_Format.SelectedItem = textBox.Text; twoLetterPrefix = true; } //SDのコンボは置いておく為の処置
+			else if (textBox_Arg1.Text.StartsWith("SD")) { comboBox_Format.SelectedItem = textBox.Text; twoLetterPrefix = true; }
 			else
 			{
 				try
@@ -443,7 +443,7 @@ namespace LDProgrammer
 				{
 					// source_flag is cleared when nothing follows the '.' or when there is no '.'
 					// at all. The next '.' typed then opens the source dialog again.
-					if (text[1] == "")
+					if (parts[1] == "")
 					{
 						source_flag = false;
 					}
@@ -474,24 +474,24 @@ namespace LDProgrammer
 					// and no source is set yet.
 					if (textBox.Text.StartsWith("D") || textBox.Text.StartsWith("d")) //D以外は当面使わない
 					{
-						using (frmInputNo Inf = new frmInputNo())
+						using (frmInputNo bitDialog = new frmInputNo())
 						{
-							Inf.No_Setting(0);
+							bitDialog.No_Setting(0);
 
-							Inf.StartPosition = FormStartPosition.Manual;
-							Inf.Location = this.PointToScreen(textBox_Arg1.Bounds.Location);
+							bitDialog.StartPosition = FormStartPosition.Manual;
+							bitDialog.Location = this.PointToScreen(textBox_Arg1.Bounds.Location);
 							// The dialog opens next to Argument1, offset 60 px right and 6 px down
 							// from the box's screen position.
-							Inf.Location = new Point(Inf.Location.X + 60, Inf.Location.Y + 6);
+							bitDialog.Location = new Point(bitDialog.Location.X + 60, bitDialog.Location.Y + 6);
 							// A result of 0 or more is appended after the '.'. Otherwise the last
 							// character, the '.', is removed.
-							Inf.ShowDialog();
+							bitDialog.ShowDialog();
 
 							//入力値を代入
-							if (Inf.InputNo >= 0)
+							if (bitDialog.InputNo >= 0)
 							{
 								source_flag = true;
-								this.source = Inf.InputNo;
+								this.source = bitDialog.InputNo;
 								textBox_Arg1.AppendText(this.source.ToString());
 							}
 							else
@@ -508,15 +508,15 @@ namespace LDProgrammer
 					try
 					{
 						int i = 0;
-						// flg marks the two-letter prefixes PC and SD. "PC12.3" parses as 12 and
+						// twoLetterPrefix marks the two-letter prefixes PC and SD. "PC12.3" parses as 12 and
 						// "M7" as 7. A non-numeric or out-of-range row throws and is ignored.
-						if (flg)
+						if (twoLetterPrefix)
 						{
-							i = Convert.ToInt32(text[0].Substring(2));
+							i = Convert.ToInt32(parts[0].Substring(2));
 						}
 						else
 						{
-							i = Convert.ToInt32(text[0].Substring(1));
+							i = Convert.ToInt32(parts[0].Substring(1));
 						}
 						this.dataGridView1.Rows[i].Selected = true;
 						this.dataGridView1.FirstDisplayedScrollingRowIndex = i;
@@ -529,7 +529,7 @@ namespace LDProgrammer
 		private void textBox_Arg2_TextChanged(object sender, System.EventArgs e)
 		{
 			TextBox textBox = (System.Windows.Forms.TextBox)sender;
-			bool flg = false;
+			bool twoLetterPrefix = false;
 
 			//数値レジスタのテキストボックス単独記述
 			//移動系ボックス専用
@@ -543,22 +543,22 @@ namespace LDProgrammer
 					this.comboBox_Format.SelectedItem = textBox.Text;
 				}
 			}
-			else if (textBox_Arg2.Text.StartsWith("PC") || textBox_Arg2.Text.StartsWith("SD")) { comboBox_Format.SelectedItem = textBox.Text; flg = true; } //SDのコンボは置いておく為の処置
+			else if (textBox_Arg2.Text.StartsWith("PC") || textBox_Arg2.Text.StartsWith("SD")) { comboBox_Format.SelectedItem = textBox.Text; twoLetterPrefix = true; } //SDのコンボは置いておく為の処置
 			else if (textBox.Text.Length > 0 && !this.comboBox_Format.Items.Contains(textBox.Text.Substring(0, 1))) { return; } //数値レジスタ入力があったので、比較値が出るまでは保留
 
-			string[] text = textBox.Text.Split(new char[] { '.', '-' }); //初将来的にはSDもコンボにチェックを入れて入るように形になれば良いのですが・・・
+			string[] parts = textBox.Text.Split(new char[] { '.', '-' }); //初将来的にはSDもコンボにチェックを入れて入るように形になれば良いのですが・・・
 
 			try
 			{
 				int i = 0;
 				//Highlight the accordance of argument's head index and index comment
-				if (flg)
+				if (twoLetterPrefix)
 				{
-					i = Convert.ToInt32(text[0].Substring(2));
+					i = Convert.ToInt32(parts[0].Substring(2));
 				}
 				else
 				{
-					i = Convert.ToInt32(text[0].Substring(1));
+					i = Convert.ToInt32(parts[0].Substring(1));
 				}
 				this.dataGridView1.Rows[i].Selected = true;
 				this.dataGridView1.FirstDisplayedScrollingRowIndex = i;
@@ -729,40 +729,40 @@ namespace LDProgrammer
 				// so RowIndex is the address. An empty cell is stored as "".
 				if (e.ColumnIndex == 2)
 				{
-					string str = "";
+					string comment = "";
 					if (this.dataGridView1[e.ColumnIndex, e.RowIndex].Value != null)
 					{
-						str = this.dataGridView1[e.ColumnIndex, e.RowIndex].Value.ToString();
+						comment = this.dataGridView1[e.ColumnIndex, e.RowIndex].Value.ToString();
 					}
 
 					switch (this.comboBox_Format.SelectedIndex)
 					{
 						case 0:
-							LD_data.Comment_X[e.RowIndex] = str;
+							LD_data.Comment_X[e.RowIndex] = comment;
 							break;
 						case 1:
-							LD_data.Comment_Y[e.RowIndex] = str;
+							LD_data.Comment_Y[e.RowIndex] = comment;
 							break;
 						case 2:
-							LD_data.Comment_M[e.RowIndex] = str;
+							LD_data.Comment_M[e.RowIndex] = comment;
 							break;
 						case 3:
-							LD_data.Comment_D[e.RowIndex] = str;
+							LD_data.Comment_D[e.RowIndex] = comment;
 							break;
 						case 4:
-							LD_data.Comment_T[e.RowIndex] = str;
+							LD_data.Comment_T[e.RowIndex] = comment;
 							break;
 						case 5:
-							LD_data.Comment_C[e.RowIndex] = str;
+							LD_data.Comment_C[e.RowIndex] = comment;
 							break;
 						case 6:
-							LD_data.Comment_PC[e.RowIndex] = str;
+							LD_data.Comment_PC[e.RowIndex] = comment;
 							break;
 						case 7:
-							LD_data.Comment_S[e.RowIndex] = str;
+							LD_data.Comment_S[e.RowIndex] = comment;
 							break;
 						case 8:
-							LD_data.Comment_SD[e.RowIndex] = str;
+							LD_data.Comment_SD[e.RowIndex] = comment;
 							break;
 					}
 				}
@@ -813,23 +813,23 @@ namespace LDProgrammer
 			// sub option list.
 			if (clsItemList.commandlist.ContainsKey(comboBox_Func.Text.ToUpper())){
 
-				var t = clsItemList.commandlist[comboBox_Func.Text.ToUpper()];
+				var command = clsItemList.commandlist[comboBox_Func.Text.ToUpper()];
 
-				if (t.arg1_enable) textBox_Arg1.Enabled = true; else { textBox_Arg1.Enabled = false; textBox_Arg1.Text = ""; }
-				if (t.arg2_enable) textBox_Arg2.Enabled = true; else { textBox_Arg2.Enabled = false; textBox_Arg2.Text = ""; }
+				if (command.arg1_enable) textBox_Arg1.Enabled = true; else { textBox_Arg1.Enabled = false; textBox_Arg1.Text = ""; }
+				if (command.arg2_enable) textBox_Arg2.Enabled = true; else { textBox_Arg2.Enabled = false; textBox_Arg2.Text = ""; }
 				// Enabling Argument3 disables the sub combo. axis_set below can still enable it
 				// again.
-				if (t.arg3_enable) { textBox_Arg3.Enabled = true; sub_cmd_combo.Enabled = false; } else { textBox_Arg3.Enabled = false; textBox_Arg3.Text = ""; }
-				if (t.axis_set)
+				if (command.arg3_enable) { textBox_Arg3.Enabled = true; sub_cmd_combo.Enabled = false; } else { textBox_Arg3.Enabled = false; textBox_Arg3.Text = ""; }
+				if (command.axis_set)
 				{
 					sub_cmd_combo.Enabled = true;
-					if (t.binary_mode == 2)
+					if (command.binary_mode == 2)
 					{
 						string[] subcmds = { "1", "2", "3", "4" };
 						sub_cmd_combo.Items.Clear();
 						sub_cmd_combo.Items.AddRange(subcmds);
 					}
-					else if (t.binary_mode == 3)
+					else if (command.binary_mode == 3)
 					{
 						string[] subcmds = { "MA", "MB" };
 						sub_cmd_combo.Items.Clear();
@@ -871,8 +871,8 @@ namespace LDProgrammer
 					comboBox_Func.BeginUpdate();
 					// Checking a radio button runs radioButton_Compare_Mov_CheckedChanged, which
 					// clears comboBox_Func.Text and all argument boxes. The typed text is kept in
-					// tmp and put back after the switch.
-					string tmp = comboBox_Func.Text;
+					// typed and put back after the switch.
+					string typed = comboBox_Func.Text;
 
 					if (this.radioButton_Bit.Checked)
 					{
@@ -886,7 +886,7 @@ namespace LDProgrammer
 							if (items.Any())
 							{
 								this.radioButton_Compare.Checked = true;
-								comboBox_Func.Text = tmp;
+								comboBox_Func.Text = typed;
 								comboBox_Func.SelectionStart = comboBox_Func.Text.Length;
 							}
 						}
@@ -897,7 +897,7 @@ namespace LDProgrammer
 							if (items.Any())
 							{
 								this.radioButton_Action.Checked = true;
-								comboBox_Func.Text = tmp;
+								comboBox_Func.Text = typed;
 								comboBox_Func.SelectionStart = comboBox_Func.Text.Length;
 							}
 						}
@@ -909,7 +909,7 @@ namespace LDProgrammer
 						if (items.Any())
 						{
 							this.radioButton_Bit.Checked = true;
-							comboBox_Func.Text = tmp;
+							comboBox_Func.Text = typed;
 							comboBox_Func.SelectionStart = comboBox_Func.Text.Length;
 						}
 					}
@@ -923,30 +923,30 @@ namespace LDProgrammer
 		private void textBox_Arg_Enter(object sender, EventArgs e)
 		{
 			TextBox textBox = (System.Windows.Forms.TextBox)sender;
-			string[] text = textBox.Text.Split(new char[] { '.', '-' }); //初将来的にはSDもコンボにチェックを入れて入るように形になれば良いのですが・・・
+			string[] parts = textBox.Text.Split(new char[] { '.', '-' }); //初将来的にはSDもコンボにチェックを入れて入るように形になれば良いのですが・・・
 			int line_no = 0;
 
 			try
 			{
 				if (textBox.Text.StartsWith("PC"))
 				{
-					// "PC12.3" is split on '.' and '-', so text[0] is "PC12" and row 12 is
+					// "PC12.3" is split on '.' and '-', so parts[0] is "PC12" and row 12 is
 					// selected.
-					line_no = Convert.ToInt32(text[0].Substring(2));
+					line_no = Convert.ToInt32(parts[0].Substring(2));
 					comboBox_Format.Text = "PC";
 				}
 				else if (textBox.Text.StartsWith("SD"))
 				{
-					line_no = Convert.ToInt32(text[0].Substring(2));
+					line_no = Convert.ToInt32(parts[0].Substring(2));
 					comboBox_Format.Text = "SD";
 				}
 				else
 				{
-					string tmp = textBox.Text.Substring(0, 1);
-					if (this.comboBox_Format.Items.Contains(tmp))
+					string prefix = textBox.Text.Substring(0, 1);
+					if (this.comboBox_Format.Items.Contains(prefix))
 					{
-						line_no = Convert.ToInt32(text[0].Substring(1));
-						this.comboBox_Format.Text = tmp;
+						line_no = Convert.ToInt32(parts[0].Substring(1));
+						this.comboBox_Format.Text = prefix;
 					}
 				}
 
@@ -971,7 +971,7 @@ namespace LDProgrammer
 
 		private void Used_Check(object state)
 		{
-			var d1 = DateTime.Now; //検証用
+			var start = DateTime.Now; //検証用
 
 			Used_X = new bool[LD_data.Comment_X.Length];
 			Used_Y = new bool[LD_data.Comment_Y.Length];
@@ -988,7 +988,7 @@ namespace LDProgrammer
 
 				if (blk.mode > clsItemList.Func.ST) //Contact関連は除外
 				{
-					string[] text = { blk.label, blk.label2, blk.label3 };
+					string[] labels = { blk.label, blk.label2, blk.label3 };
 
 					if (blk.mode == clsItemList.Func.FB)
 					{
@@ -1061,47 +1061,47 @@ namespace LDProgrammer
 						}
 						else
 						{
-							foreach (string str in text)
+							foreach (string label in labels)
 							{
 								//比較時に？が入っている可能性があるので、判定で除外
 								try
 								{
-									if (str.StartsWith("X"))
+									if (label.StartsWith("X"))
 									{
-										Used_X[Convert.ToInt16(str.Remove(0, 1))] = true;
+										Used_X[Convert.ToInt16(label.Remove(0, 1))] = true;
 									}
-									else if (str.StartsWith("Y"))
+									else if (label.StartsWith("Y"))
 									{
-										Used_Y[Convert.ToInt16(str.Remove(0, 1))] = true;
+										Used_Y[Convert.ToInt16(label.Remove(0, 1))] = true;
 									}
-									else if (str.StartsWith("M"))
+									else if (label.StartsWith("M"))
 									{
-										Used_M[Convert.ToInt16(str.Remove(0, 1))] = true;
+										Used_M[Convert.ToInt16(label.Remove(0, 1))] = true;
 									}
-									else if (str.StartsWith("D"))
+									else if (label.StartsWith("D"))
 									{
-										Used_D[Convert.ToInt16(str.Remove(0, 1))] = true;
+										Used_D[Convert.ToInt16(label.Remove(0, 1))] = true;
 										// A D argument also marks the following blk.length-1
 										// words. D20 with length 2 marks D20 and D21.
 										for (int i = 1; i < blk.length; i++)
 										{
-											Used_D[Convert.ToInt16(str.Remove(0, 1)) + i] = true;
+											Used_D[Convert.ToInt16(label.Remove(0, 1)) + i] = true;
 										}
 									}
-									else if (str.StartsWith("T"))
+									else if (label.StartsWith("T"))
 									{
-										Used_T[Convert.ToInt16(str.Remove(0, 1))] = true;
+										Used_T[Convert.ToInt16(label.Remove(0, 1))] = true;
 									}
-									else if (str.StartsWith("C"))
+									else if (label.StartsWith("C"))
 									{
-										Used_C[Convert.ToInt16(str.Remove(0, 1))] = true;
+										Used_C[Convert.ToInt16(label.Remove(0, 1))] = true;
 									}
-									else if (!str.StartsWith("SD"))
+									else if (!label.StartsWith("SD"))
 									{
-										if (str.StartsWith("S")) { Used_S[Convert.ToInt16(str.Remove(0, 1))] = true; }
-										else if (str.StartsWith("PC")) //PC以外の復号を行うと、共用体に被せている特殊処理が上書きされてしまう
+										if (label.StartsWith("S")) { Used_S[Convert.ToInt16(label.Remove(0, 1))] = true; }
+										else if (label.StartsWith("PC")) //PC以外の復号を行うと、共用体に被せている特殊処理が上書きされてしまう
 										{
-											Used_PC[Convert.ToInt16(str.Remove(0, 2))] = true;
+											Used_PC[Convert.ToInt16(label.Remove(0, 2))] = true;
 										}
 									}
 								}
@@ -1152,7 +1152,7 @@ namespace LDProgrammer
 			}
 
 			// The time taken by the scan is written to the console.
-			System.Console.WriteLine("スレッド処理時間 : " + (DateTime.Now - d1).ToString());
+			System.Console.WriteLine("スレッド処理時間 : " + (DateTime.Now - start).ToString());
 		}
 	}
 }
